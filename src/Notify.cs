@@ -27,7 +27,7 @@ public class Notify : MonoBehaviour
     /// <summary>
     /// notifyDuration of 0 leaves the notification open until CloseNotification is called.
     /// </summary>
-    public void OpenNotification(string title, string description, string notifyType, float notifyDuration)
+    public void OpenNotification(string title, string description, string notifyType, float notifyDuration = 10f)
     {
         activeNotification = true;
         titleText.text = title;

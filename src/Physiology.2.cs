@@ -861,7 +861,7 @@ public partial class Physiology : MonoBehaviour
         }
     }
 
-    public void AddAppliedItem(string name, GameObject item)
+    public void AddAppliedItem(string name, GameObject item = null)
     {
         appliedItems.Add(name, item);
         raycastProto.UpdateArray();

@@ -268,7 +268,7 @@ public partial class Physiology : MonoBehaviour {
 		yield return null;
 	}
 
-	public void AddToTopBarOnly(string message, bool playSound)
+	public void AddToTopBarOnly(string message, bool playSound = false)
 	{
 		// Messages are dropped while the game is paused, including during Initialize.
 		if(Time.timeScale != 0)
@@ -279,7 +279,7 @@ public partial class Physiology : MonoBehaviour {
 	}
 
 	//Add new event to the top gray area and log that has a timestamp and changes with respect to timescale
-	public void NewEvent(string message, string eventName, bool playSound)
+	public void NewEvent(string message, string eventName, bool playSound = false)
 	{
 		// Takes a snapshot of the vitals at the moment of the event, so the log keeps the values
 		// that applied then and not later ones.
@@ -335,7 +335,7 @@ public partial class Physiology : MonoBehaviour {
 		}	
 	}
 
-	public void NewEvent(string message, string eventName, float eventDose, string eventUnit, string eventTarget, bool playSound)
+	public void NewEvent(string message, string eventName, float eventDose, string eventUnit, string eventTarget = null, bool playSound = false)
 	{
 		VitalSign vital = new VitalSign();
         vital.heartRate = heartRate;
@@ -416,7 +416,7 @@ public partial class Physiology : MonoBehaviour {
 	}
 
 	//another version of the last method
-	public void NewStealthEvent(string message, string eventName, float eventDose, string eventUnit, string eventTarget)
+	public void NewStealthEvent(string message, string eventName, float eventDose, string eventUnit, string eventTarget = null)
 	{
 		VitalSign vital = new VitalSign();
         vital.heartRate = heartRate;

@@ -17,7 +17,15 @@ namespace UnityEngine
         public int cullingMask = -1;
         public float depth;
         public RenderTexture targetTexture;
-        public static Camera main => Player.AllComponents(false).OfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
+        internal static readonly List<Camera> all = new List<Camera>();
+        public static Camera main
+        {
+            get
+            {
+                all.RemoveAll(c => c.destroyed);
+                return all.FirstOrDefault(c => c.isActiveAndEnabled && c.CompareTag("MainCamera"));
+            }
+        }
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
         float Focal => Screen.height / 2f / Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
@@ -126,6 +134,7 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         public const int DefaultRaycastLayers = ~4;
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        internal static readonly List<Rigidbody> bodies = new List<Rigidbody>();
 
         internal static bool Cast(Collider c, Ray ray, float maxDistance, out RaycastHit hit)
         {
@@ -155,9 +164,9 @@ namespace UnityEngine
         // Moves the rigidbodies, then sends the trigger and collision messages for boxes that began or stopped overlapping.
         internal static void Step(float dt)
         {
-            var bodies = Player.AllComponents(false).OfType<Rigidbody>().ToList();
+            bodies.RemoveAll(b => b.destroyed);
             if (bodies.Count == 0 && touching.Count == 0) return;
-            foreach (var b in bodies) b.Integrate(dt);
+            foreach (var b in bodies) if (b.gameObject.activeInHierarchy) b.Integrate(dt);
             var colliders = Player.AllComponents(false).OfType<Collider>().Where(c => c.enabled).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
@@ -277,6 +286,7 @@ namespace UnityEngine
         public bool isPlaying => endsAt >= 0 && (loop || Time.unscaledTime < endsAt);
         public void Play() { if (clip == null) return; played.Add(clip); endsAt = Time.unscaledTime + clip.length / Math.Max(0.01f, Math.Abs(pitch)); }
         public void PlayDelayed(float delay) => Play();
+        public void Play(ulong delay) => Play();
         public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1f);
         public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) played.Add(c); }
         public void Stop() { endsAt = -1; }
@@ -412,6 +422,7 @@ namespace UnityEngine
         public void Stop() { playing = false; }
         public void Stop(bool withChildren) { playing = false; }
         public void Pause() { playing = false; }
+        public void Pause(bool withChildren) { playing = false; }
         public void Clear() { }
         public void Emit(int count) { emitted += count; }
         public EmissionModule emission => new EmissionModule(this);
@@ -440,5 +451,8 @@ namespace UnityEngine
     }
 
     public class Light : Behaviour { public float intensity = 1; public Color color = Color.white; }
-    public class ScriptableObject : Object { }
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
+    }
 }

@@ -224,3 +224,15 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation UnloadSceneAsync(string name) => UnloadSceneAsync(Player.SceneIndex(name));
     }
 }
+
+namespace UnityEngine
+{
+    // Only named by a `using static` line; nothing of it is used.
+    public sealed class GraphicsBuffer { }
+}
+
+namespace UnityEngine.AI
+{
+    // Only the namespace is named by a `using` line.
+    internal static class NavMesh { }
+}

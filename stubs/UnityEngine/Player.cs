@@ -90,10 +90,17 @@ namespace UnityEngine
         static void Enable(Behaviour b) { b.enableCalled = true; Messages.Send(b, "OnEnable"); }
         static void Disable(Behaviour b) { b.enableCalled = false; Messages.Send(b, "OnDisable"); }
 
+        internal static void Register(Component c)
+        {
+            if (c is Behaviour b) behaviours.Add(b);
+            if (c is Rigidbody r) Physics.bodies.Add(r);
+            if (c is Camera cam) Camera.all.Add(cam);
+        }
+
         internal static void ComponentAdded(Component c)
         {
+            Register(c);
             if (!(c is Behaviour b)) return;
-            behaviours.Add(b);
             if (building || !c.gameObject.activeInHierarchy) return;
             Awake(b);
             if (b.isActiveAndEnabled && !b.enableCalled) Enable(b);
@@ -293,7 +300,7 @@ namespace UnityEngine
             else Player.roots.Add(copy);
             if (position.HasValue) copy.transform.position = position.Value;
             if (rotation.HasValue) copy.transform.rotation = rotation.Value;
-            foreach (var c in map.Values.OfType<Component>().ToList()) { if (c is Behaviour b) Player.behaviours.Add(b); }
+            foreach (var c in map.Values.OfType<Component>().ToList()) Player.Register(c);
             if (copy.activeInHierarchy) Player.ActiveChanged(copy, true);
             return map[original];
         }

@@ -1,0 +1,213 @@
+// The scenario scenes (CareHome, Park, Restaurant, Alley, Office, Tutorial): one builder, differing by the Scene_*
+// component on the patient. It makes the patient and its parts, the monitor, the canvas with a button for each
+// tool string, the windows, pop-ups and cameras the code finds, gets and reads.
+using System;
+using System.Linq;
+using Cinemachine;
+using Obi;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using static Host.Build;
+
+namespace Host
+{
+    static partial class ScenarioScene
+    {
+        public static readonly string[] Tools =
+        {
+            "ASA", "lorazepam", "activatedcharcoal", "dextabs", "nitrospray", "glucagon", "adenosine6mg", "adenosine12mg", "calciumchloride",
+            "epipushdose", "D50", "sodiumbicarb", "capnography", "transferpatient", "endscenario", "stopwatch", "rollpatient", "spineboard",
+            "responsiveness", "palpate", "inspect", "pulse", "stethoscope", "vagal", "cervical_collar", "thermometer", "glucometer",
+            "pulse_oximeter", "opa", "npa", "salbutamol", "albuterol", "atrovent", "nasal_cannula", "igel", "3lead", "12lead", "defibpads",
+            "needle_d", "traumashears", "traumashears2", "bandage", "laryngoscope", "scalpel", "magill", "deepsuction", "yaunkauer", "bpcuff",
+            "tourniquet", "nrb", "nebulizer", "cpap", "cpr_thirtytotwo", "cpr_continuous", "pelvicbinder", "bvm", "io_drill", "iv_pump",
+            "iv_cathlon", "iv_saline", "iv_ringers", "iv_d5w", "iv_dopamine", "iv_saline_100", "iv_d5w_250", "medicationmanager", "supine", "sitting"
+        };
+
+        static readonly string[] BodyParts =
+        {
+            "male_head", "male_ear_left", "male_ear_right", "male_nose", "male_mouth", "male_neck", "male_chest", "male_spine", "male_back",
+            "male_pelvis", "male_shoulder_left", "male_shoulder_right", "male_arm_upper_left", "male_arm_upper_right", "male_arm_lower_left",
+            "male_arm_lower_right", "male_wrist_left", "male_wrist_right", "male_hand_left", "male_hand_right", "male_leg_upper_left",
+            "male_leg_upper_right", "male_leg_mid_left", "male_leg_mid_right", "male_leg_lower_left", "male_leg_lower_right", "male_foot_left",
+            "male_foot_right", "male_shirt", "male_pants", "male_shoes"
+        };
+
+        static readonly string[] Bones =
+        {
+            "Root", "hips", "Spine", "Spine1", "Spine2", "Chest", "Neck", "Head", "Head_end", "Clavicle.L", "Clavicle.R", "Shoulder.L", "Shoulder.R",
+            "Bicep.L", "Bicep.R", "Forearm.L", "Forearm.R", "Hand.L", "Hand.R", "Index.3.L_end", "Index.3.R_end", "Thigh.L", "Thigh.R",
+            "Shin.L", "Shin.R", "Foot.L", "Foot.R", "Ear.L", "Ear.R", "Nose"
+        };
+
+        public static void Create<TScene>() where TScene : MonoBehaviour, IScene
+        {
+            // The main camera looks down on the scene from above, so every part's box can be clicked through it.
+            var cam = Go("Main Camera", null, typeof(Camera), typeof(AudioSource));
+            cam.tag = "MainCamera";
+            cam.transform.position = new Vector3(0, 10, 0);
+            cam.transform.eulerAngles = new Vector3(90, 0, 0);
+            Go("EventSystem", null, typeof(EventSystem));
+            var solver = Go("Obi Solver", null, typeof(ObiSolver));
+
+            // The patient: its parent carries the character customization; it carries the scenario's parts.
+            var model = Go("Patient Model", null, typeof(CharacterCustomization));
+            var patient = Go("Patient", model.transform, typeof(Animator), typeof(PatientVoice));
+            var phys = patient.AddComponent<Physiology>();
+            patient.AddComponent<TScene>();
+            patient.AddComponent<ScenarioAttacher>();
+            var parts = Go("Patient Parts", null).AddComponent<PatientParts>();
+            Skeleton(patient, parts);
+
+            var canvas = Ui("Canvas", null, typeof(Canvas), typeof(AudioSource));
+            var newUi = Ui("New UI", canvas.transform);
+            Toolbar(newUi.transform);
+            var dropdown = ScenarioWindows(canvas.transform, newUi.transform, phys);
+
+            var monitor = Monitor(dropdown);
+
+            foreach (var c in patient.GetComponents<MonoBehaviour>()) Cameras(c);
+            Go("Stretcher", null);
+            FillArt(canvas);
+            FillArt(patient);
+            FillArt(monitor);
+        }
+
+        /// <summary>The bones and the clickable body parts, laid out apart so each box can be clicked alone.</summary>
+        static void Skeleton(GameObject patient, PatientParts parts)
+        {
+            var bone = Bones.ToDictionary(n => n, n => Go(n, patient.transform));
+            var mesh = Go("Body", patient.transform);
+            for (int i = 0; i < BodyParts.Length; i++)
+            {
+                var part = Go(BodyParts[i], mesh.transform, typeof(MeshRenderer));
+                part.tag = "RootObject";
+                part.transform.localPosition = new Vector3((i % 6) * 0.3f - 0.75f, 0, (i / 6) * 0.3f - 0.75f);
+                part.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+            }
+            var mouth = Go("Mouth", patient.transform, typeof(BoxCollider));
+            mouth.transform.localPosition = mesh.transform.Find("male_mouth").localPosition;
+            mouth.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+            parts.patientOverallReference = patient.transform.parent.gameObject;
+            parts.patientReference = patient;
+            parts.mouthReference = mouth;
+            parts.hipsReference = bone["hips"]; parts.rootReference = bone["Root"];
+            parts.thighLReference = bone["Thigh.L"]; parts.thighRReference = bone["Thigh.R"];
+            parts.shinLReference = bone["Shin.L"]; parts.shinRReference = bone["Shin.R"];
+            parts.footLReference = bone["Foot.L"]; parts.footRReference = bone["Foot.R"];
+            parts.spine1Reference = bone["Spine1"]; parts.spine2Reference = bone["Spine2"];
+            parts.neckReference = bone["Neck"]; parts.headReference = bone["Head"]; parts.headEndReference = bone["Head_end"];
+            parts.earLReference = bone["Ear.L"]; parts.earRReference = bone["Ear.R"]; parts.noseReference = bone["Nose"];
+            parts.chestReference = bone["Chest"];
+            parts.clavicleLReference = bone["Clavicle.L"]; parts.clavicleRReference = bone["Clavicle.R"];
+            parts.shoulderLReference = bone["Shoulder.L"]; parts.shoulderRReference = bone["Shoulder.R"];
+            parts.forearmLReference = bone["Forearm.L"]; parts.forearmRReference = bone["Forearm.R"];
+            parts.bicepLReference = bone["Bicep.L"]; parts.bicepRReference = bone["Bicep.R"];
+            parts.HandLReference = bone["Hand.L"]; parts.HandRReference = bone["Hand.R"];
+            var ambulance = Go("Ambulance", null, typeof(Ambulance));
+            parts.ambulanceReference = ambulance;
+            var oxygen = Go("Ambulance Oxygen", ambulance.transform);
+            Go("Oxygen Port", oxygen.transform); Go("Oxygen Outlet", oxygen.transform);
+            parts.ambulanceOxygenReference = oxygen;
+        }
+
+        /// <summary>A toolbar button for each tool string the code selects.</summary>
+        static void Toolbar(Transform parent)
+        {
+            var bar = Ui("Toolbar", parent);
+            foreach (var tool in Tools)
+            {
+                var b = Button(tool, bar.transform);
+                b.gameObject.AddComponent<ButtonScript>().buttonString = tool;
+            }
+        }
+
+        static Dropdown ScenarioWindows(Transform canvas, Transform newUi, Physiology phys)
+        {
+            var notification = Ui("Notification", canvas, typeof(Animator));
+            notification.AddComponent<Notify>();
+            Text("Title", notification.transform); Text("Message", notification.transform);
+
+            var stopwatch = Ui("Stopwatch", canvas, typeof(Animator)).AddComponent<InGameStopwatch>();
+            stopwatch.stopwatchText = Text("Time", stopwatch.transform, "00:00");
+
+            var topBar = Ui("Top Bar", newUi, typeof(Animator)).AddComponent<TopBar>();
+            topBar.textBox = Text("Messages", topBar.transform);
+            topBar.audioSource = canvas.GetComponent<AudioSource>();
+            topBar.normalArrow = Button("Arrow Button", topBar.transform, topBar.ArrowButton, "v").gameObject;
+            topBar.flippedArrow = Button("Flipped Arrow Button", topBar.transform, topBar.ArrowButton, "^").gameObject;
+            topBar.flippedArrow.SetActive(false);
+            topBar.GetComponent<Animator>().AddEvent("New Message", 1f, "UpdateMessage");
+            phys.topBar = topBar;
+
+            var rightPanel = Ui("Right Panel", newUi);
+            var dropdownCanvas = Ui("Dropdown Canvas", newUi, typeof(Canvas), typeof(Animator));
+            var dropdown = Ui("Dropdown", dropdownCanvas.transform, typeof(Image)).AddComponent<Dropdown>();
+            phys.dropDown = dropdown;
+            DropdownMenu(dropdown, canvas);
+
+            var black = Group("Black Screen", canvas, 1);
+            phys.blackScreen = black;
+
+            var dispatchPopup = Popup("Dispatch", canvas, true);
+            var dispatch = dispatchPopup.gameObject.AddComponent<Dispatch>();
+            dispatch.dispatchText = Text("Dispatch Text", dispatchPopup.transform);
+            var start = Button("Start Button", dispatchPopup.transform, dispatch.StartScenario, "Start");
+            dispatch.buttonText = start.GetComponentInChildren<TextMeshProUGUI>();
+            dispatch.topBar = topBar.transform;
+            dispatch.rightPanel = rightPanel.transform;
+            dispatch.dropdown = dropdownCanvas.transform;
+            phys.dispatchPopUp = dispatch;
+            return dropdown;
+        }
+
+        static readonly (string name, Type type)[] ItemWindows =
+        {
+            ("Fluid Infusions", typeof(IVInfusions)), ("Manual Resuscitator", typeof(BVMWindow)), ("Non-Rebreather Mask", typeof(NRBWindow)),
+            ("Nasal Cannula", typeof(NasalCannulaWindow)), ("Nebulizer", typeof(NebulizerWindow)), ("CPAP", typeof(CPAPWindow)),
+            ("CPR", typeof(CPRWindow)), ("Endotracheal Tube", typeof(ETTWindow)), ("IV Pump", typeof(IVPumpWindow)),
+            ("Medication", typeof(MedAdmin)), ("Medication Administration", typeof(MedAdminWindow)), ("Patient Monitor", typeof(LifePakWindow)),
+            ("Item", typeof(GenericItem))
+        };
+
+        /// <summary>The dropdown: its header, the scrolling view with the menu page and the item windows in the order the code indexes them.</summary>
+        static void DropdownMenu(Dropdown dropdown, Transform canvas)
+        {
+            var d = dropdown.transform;
+            dropdown.image = dropdown.GetComponent<Image>();
+            dropdown.titleText = Text("Title", d, "Assessment");
+            dropdown.arrow = Ui("Arrow", d, typeof(Image)).AddComponent<ArrowScript>();
+            dropdown.closeButton = Button("Close Item", d, dropdown.CloseItemWindow).gameObject;
+            dropdown.closeButton.SetActive(false);
+            dropdown.scrollbar = Ui("Scrollbar", d).AddComponent<Scrollbar>();
+            var view = Ui("Scroll View", d).AddComponent<PreventDrag>();
+            dropdown.transRef = (RectTransform)view.transform;
+            dropdown.dropdownContent = view.transform;
+            dropdown.windowAssessment = Ui("Assessment", view.transform).transform;
+            dropdown.itemWindows = new Transform[ItemWindows.Length];
+            for (int i = 0; i < ItemWindows.Length; i++)
+            {
+                var (name, type) = ItemWindows[i];
+                var w = type == typeof(LifePakWindow) ? MonitorWindow(view.transform, canvas) : Ui(name, view.transform).transform;
+                if (w.GetComponent(type) == null) w.gameObject.AddComponent(type);
+                w.localScale = Vector3.zero;
+                dropdown.itemWindows[i] = w;
+            }
+            dropdown.itemWindows[12].GetComponent<GenericItem>().dropdown = dropdown;
+        }
+
+        /// <summary>The virtual cameras each Scene_* script reads.</summary>
+        static void Cameras(MonoBehaviour c)
+        {
+            foreach (var f in c.GetType().GetFields())
+            {
+                if (f.FieldType == typeof(CinemachineFreeLook) || f.FieldType == typeof(CinemachineVirtualCamera))
+                    f.SetValue(c, Go(f.Name, null, f.FieldType).GetComponent(f.FieldType));
+                else if (f.FieldType == typeof(GameObject) && f.DeclaringType.Name.StartsWith("Scene_"))
+                    f.SetValue(c, Go(f.Name, null));
+            }
+        }
+    }
+}

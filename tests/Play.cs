@@ -1,0 +1,34 @@
+// Test helpers: a fresh run of the game through the host, with its own saved settings file.
+using System.IO;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    static class Play
+    {
+        /// <summary>A new run from the given scene, with an empty PlayerPrefs file unless one is kept from an earlier run.</summary>
+        public static Session Start(int seed = 0, string scene = "Main Menu", bool keepPrefs = false)
+        {
+            if (!keepPrefs)
+            {
+                string file = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".json");
+                System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", file);
+            }
+            PlayerPrefs.Reload();
+            Time.timeScale = 1;
+            return new Session(seed, scene);
+        }
+
+        /// <summary>Runs each line as a user's action; returns what the last one printed.</summary>
+        public static string Do(this Session s, params string[] lines)
+        {
+            string output = "";
+            foreach (var l in lines) output = s.Execute(l);
+            return output;
+        }
+    }
+}
