@@ -98,8 +98,13 @@ namespace Host
 
         public static string PathOf(GameObject go)
         {
+            // A name that siblings share gets its place among them: "Lifepak Monitor[2]".
             var names = new List<string>();
-            for (Transform t = go.transform; t != null; t = t.parent) names.Insert(0, t.name);
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                var same = t.parent == null ? null : t.parent.Cast<Transform>().Where(c => c.name == t.name).ToList();
+                names.Insert(0, same != null && same.Count > 1 ? t.name + "[" + same.IndexOf(t) + "]" : t.name);
+            }
             return string.Join("/", names);
         }
 

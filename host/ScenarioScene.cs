@@ -42,6 +42,22 @@ namespace Host
             "Shin.L", "Shin.R", "Foot.L", "Foot.R", "Ear.L", "Ear.R", "Nose"
         };
 
+        /// <summary>What the builder made, handed to the parts each area adds.</summary>
+        public class Built
+        {
+            public Physiology phys;
+            public GameObject patient, model, canvas, newUi, monitor, camera;
+            public Dropdown dropdown;
+        }
+
+        // Each area of the game adds its own objects, prefabs and listeners in a file of its own.
+        static partial void MonitorDevices(Built b);
+        static partial void PlayParts(Built b);
+        static partial void AirwayTools(Built b);
+        static partial void CirculationTools(Built b);
+        static partial void MedicationTools(Built b);
+        static partial void TutorialParts(Built b);
+
         public static void Create<TScene>() where TScene : MonoBehaviour, IScene
         {
             // The main camera looks down on the scene from above, so every part's box can be clicked through it.
@@ -49,6 +65,7 @@ namespace Host
             cam.tag = "MainCamera";
             cam.transform.position = new Vector3(0, 10, 0);
             cam.transform.eulerAngles = new Vector3(90, 0, 0);
+            cam.AddComponent<RayCastPrototype>();
             Go("EventSystem", null, typeof(EventSystem));
             var solver = Go("Obi Solver", null, typeof(ObiSolver));
 
@@ -69,7 +86,14 @@ namespace Host
             var monitor = Monitor(dropdown);
 
             foreach (var c in patient.GetComponents<MonoBehaviour>()) Cameras(c);
-            Go("Stretcher", null);
+            phys.stretcher = Go("Stretcher", null);
+            var built = new Built { phys = phys, patient = patient, model = model, canvas = canvas, newUi = newUi, dropdown = dropdown, monitor = monitor, camera = cam };
+            MonitorDevices(built);
+            PlayParts(built);
+            AirwayTools(built);
+            CirculationTools(built);
+            MedicationTools(built);
+            if (typeof(TScene) == typeof(Scene_Tutorial)) TutorialParts(built);
             FillArt(canvas);
             FillArt(patient);
             FillArt(monitor);

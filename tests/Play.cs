@@ -23,6 +23,15 @@ namespace Tests
             return new Session(seed, scene);
         }
 
+        /// <summary>From the main menu: New Scenario, the scope and tutorial prompts answered No, a user-defined pick, Start; waits for the scene.</summary>
+        public static void StartScenario(Session s, string scenario)
+        {
+            s.Do("click New Scenario", "wait 1");
+            if (s.Do("show Error Popup").Contains("Scope of Practice")) s.Do("click Error Popup/Right Button", "wait 1");
+            if (s.Do("list").Contains("Tutorial Popup/No")) s.Do("click Tutorial Popup/No");
+            s.Do("wait 4", "click User Defined", "wait 1", "click User Scenarios/" + scenario, "click User Defined Window/Start", "wait 5");
+        }
+
         /// <summary>Runs each line as a user's action; returns what the last one printed.</summary>
         public static string Do(this Session s, params string[] lines)
         {

@@ -11,7 +11,7 @@ namespace TMPro
     public abstract class TMP_Text : MaskableGraphic
     {
         [SerializeField] protected string m_text = "";
-        public virtual string text { get => m_text; set => m_text = value ?? ""; }
+        public virtual string text { get => m_text; set => m_text = value; }
         public float alpha { get => color.a; set { Color c = color; c.a = value; color = c; } }
     }
 
@@ -36,15 +36,18 @@ namespace TMPro
         public bool isFocused { get; private set; }
         public int caretPosition { get; set; }
 
-        public string text { get => m_Text; set => SetText(value, true); }
-        void SetText(string value, bool sendCallback)
+        public string text
         {
-            value ??= "";
-            if (m_Text == value) return;
-            m_Text = value;
-            caretPosition = Mathf.Min(caretPosition, value.Length);
-            UpdateLabel();
-            if (sendCallback) onValueChanged.Invoke(value);
+            get => m_Text;
+            set
+            {
+                value ??= "";
+                if (m_Text == value) return;
+                m_Text = value;
+                caretPosition = Mathf.Min(caretPosition, value.Length);
+                UpdateLabel();
+                onValueChanged.Invoke(value);
+            }
         }
 
         void UpdateLabel()

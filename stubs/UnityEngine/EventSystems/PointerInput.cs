@@ -1,5 +1,5 @@
-// Stand-in only (Unity has no such class): the host's mouse pointer. It moves Input's mouse and delivers UI pointer
-// events as Unity's input module does: enter/exit along the hierarchy, down/up/click, drag and scroll.
+// Stand-in only (Unity has no such class): the host's mouse pointer. It moves Input's mouse position and buttons (not the
+// wheel) and delivers UI pointer events as Unity's input module does: enter/exit along the hierarchy, down/up/click, drag, scroll.
 using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
@@ -115,12 +115,14 @@ namespace UnityEngine.EventSystems
             Up();
         }
 
+        /// <summary>One drag step: moves the pressed pointer by delta (begin-drag, then drag). If the object is not pressed,
+        /// it is a whole gesture: press, move, release (end-drag).</summary>
         public static void Drag(GameObject go, Vector2 delta)
         {
-            Enter(go);
-            Down(go);
+            bool gesture = !pressed || data.rawPointerPress != go && data.pointerDrag == null;
+            if (gesture) Down(go);
             Move(delta);
-            Up();
+            if (gesture) Up();
         }
 
         public static void Scroll(GameObject go, float dy)
@@ -128,7 +130,6 @@ namespace UnityEngine.EventSystems
             if (go != Over) Enter(go);
             var d = Data();
             d.scrollDelta = new Vector2(0, dy);
-            Player.SetScroll(dy);
             ExecuteEvents.ExecuteHierarchy<IScrollHandler>(Over, h => h.OnScroll(d));
             d.scrollDelta = Vector2.zero;
         }
