@@ -358,6 +358,7 @@ namespace UnityEngine
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object waiting;
         float until;
+        int stepFrame = -1;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; root = routine; stack.Push(routine); }
@@ -381,7 +382,10 @@ namespace UnityEngine
         internal void Step(Phase phase)
         {
             if (done || !Ready(phase)) return;
+            // As in Unity, a coroutine that ran this frame resumes from `yield return null` in the next one.
+            if (phase == Phase.Update && stepFrame == Time.frameCount) return;
             if (phase != Phase.Start && owner == null) { Stop(); return; }
+            stepFrame = Time.frameCount;
             waiting = null;
             while (stack.Count > 0)
             {
