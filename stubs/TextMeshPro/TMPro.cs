@@ -1,5 +1,4 @@
-// Stand-in for TextMeshPro (namespace TMPro): text components hold their text and style; TMP_InputField edits text with
-// focus, value-changed, end-edit, select and deselect events. Nothing is drawn.
+// Stand-in for TextMeshPro (TMPro): texts hold their text; TMP_InputField edits text with focus, value-changed, end-edit, select and deselect events.
 using System;
 using UnityEngine;
 using UnityEngine.Events;

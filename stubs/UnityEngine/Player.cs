@@ -361,6 +361,7 @@ namespace UnityEngine
 
         static object Remap(object v, Dictionary<Object, Object> map)
         {
+            if (v is UnityEngine.Events.UnityEventBase e) return e.CopyFor(map);
             if (v is Object o) return map.TryGetValue(o, out var n) ? n : o;
             if (v is Array a)
             {

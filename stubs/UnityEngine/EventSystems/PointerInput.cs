@@ -1,6 +1,4 @@
-// Stand-in only (Unity has no such class): the host's mouse pointer. It moves Input's mouse position and buttons (not the
-// wheel) and delivers UI pointer events as Unity's input module does: enter/exit along the hierarchy, down/up/click, drag, scroll.
-using UnityEngine.UI;
+// Stand-in only (not a Unity class): the host's mouse; moves Input's pointer and buttons and delivers UI pointer events as Unity's input module does.
 
 namespace UnityEngine.EventSystems
 {
@@ -119,7 +117,7 @@ namespace UnityEngine.EventSystems
         /// it is a whole gesture: press, move, release (end-drag).</summary>
         public static void Drag(GameObject go, Vector2 delta)
         {
-            bool gesture = !pressed || data.rawPointerPress != go && data.pointerDrag == null;
+            bool gesture = !pressed;
             if (gesture) Down(go);
             Move(delta);
             if (gesture) Up();

@@ -1,5 +1,4 @@
-// Stand-in for Unity's UI module types in UnityEngine (Canvas, CanvasGroup, RenderMode, RectTransformUtility) and UnityEngine.UI.LayoutRebuilder:
-// they hold their values and compute the real geometry; there is no layout or rendering.
+// Stand-in for Unity's UI module (Canvas, CanvasGroup, RenderMode, RectTransformUtility, UI.LayoutRebuilder): values and real geometry, no layout or rendering.
 namespace UnityEngine
 {
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }

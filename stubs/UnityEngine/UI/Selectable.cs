@@ -76,22 +76,24 @@ namespace UnityEngine.UI
             if (sendCallback) m_OnValueChanged.Invoke(v);
         }
 
-        // The pointer's place across the slider's rect (left to right) sets the value.
-        void UpdateDrag(PointerEventData eventData)
+        // Pressing grabs the handle where it is; dragging moves it with the pointer across the slider's rect, left to right.
+        float grabOffset;
+        bool PointerAt(PointerEventData e, out float x)
         {
+            x = 0;
             var rt = transform as RectTransform;
-            if (rt == null || rt.rect.width <= 0) return;
-            if (RectTransformUtility.ScreenPointToLocalPointInRectangle(rt, eventData.position, PointerInput.EventCamera(gameObject), out var p))
-                normalizedValue = Mathf.Clamp01((p.x - rt.rect.x) / rt.rect.width);
+            if (!IsActive() || !IsInteractable() || e.button != PointerEventData.InputButton.Left || rt == null || rt.rect.width <= 0) return false;
+            if (!RectTransformUtility.ScreenPointToLocalPointInRectangle(rt, e.position, PointerInput.EventCamera(gameObject), out var p)) return false;
+            x = (p.x - rt.rect.x) / rt.rect.width;
+            return true;
         }
 
-        bool MayDrag(PointerEventData e) => IsActive() && IsInteractable() && e.button == PointerEventData.InputButton.Left;
         public override void OnPointerDown(PointerEventData eventData)
         {
             base.OnPointerDown(eventData);
-            if (MayDrag(eventData)) UpdateDrag(eventData);
+            if (PointerAt(eventData, out float x)) grabOffset = x - normalizedValue;
         }
-        public virtual void OnDrag(PointerEventData eventData) { if (MayDrag(eventData)) UpdateDrag(eventData); }
+        public virtual void OnDrag(PointerEventData eventData) { if (PointerAt(eventData, out float x)) normalizedValue = Mathf.Clamp01(x - grabOffset); }
     }
 
     public class Scrollbar : Selectable
