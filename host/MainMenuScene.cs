@@ -9,7 +9,7 @@ using static Host.Build;
 
 namespace Host
 {
-    static class MainMenuScene
+    public static class MainMenuScene
     {
         public static readonly string[] Scenarios =
         {
@@ -71,7 +71,7 @@ namespace Host
             ScopeWindow(menu.scopeWindow, menu.settingsWindow.GetComponent<SettingsWindow>());
             menu.classInfo = ClassWindows(t, menu);
             menu.joinClassWindow = LoginWindow(t, menu);
-            menu.licenseKeyPopup = LicenseWindow(t);
+            menu.licenseKeyPopup = LicenseWindow(t, menu.settingsWindow);
             menu.trialVersionPopup = Popup("Trial Version Popup", t);
             menu.trialVersionReminder = Popup("Trial Version Reminder", t);
 
@@ -217,7 +217,7 @@ namespace Host
             dd.titleText = label;
             dd.arrow = header.transform.GetChild(0).gameObject.AddComponent<ArrowScript>();
             foreach (var (l, pick) in items)
-                Button(l, content.transform, () => { pick(sw); dd.Selection(l); });
+                Button(l, content.transform, () => { dd.Selection(l); pick(sw); });
             return go.transform;
         }
 
@@ -249,6 +249,8 @@ namespace Host
             sw.musicText = Text("Music Volume Value", t);
             sw.forgetKeyButton = sw.forgetLicenseKey = Button("Forget License Key", t, sw.ForgetKeyButton);
             Button("Scope of Practice", t, sw.ChangeScopeOfPractice);
+            // Nothing in the code opens the licence key popup while the build is full; the settings window reaches it.
+            Button("Enter License Key", t, () => p.OpenNext(menu.licenseKeyPopup));
             Button("Back", t, sw.BackToMainMenu);
             return p;
         }
@@ -311,17 +313,17 @@ namespace Host
             FillArt(ci.assignedScenarioObject);
 
             ci.classIDPopup = Popup("Class ID Popup", parent);
-            ci.textField = Input("Class ID", ci.classIDPopup.transform, _ => ci.TextChanged());
+            ci.textField = Input("ID", ci.classIDPopup.transform, _ => ci.TextChanged());
             ci.confirmButton = Button("Confirm", ci.classIDPopup.transform, ci.ConfirmButton);
             ci.confirmButton.interactable = false;
             Button("Cancel", ci.classIDPopup.transform, ci.CancelButton);
             return ci;
         }
 
-        static PopUp LicenseWindow(Transform parent)
+        static PopUp LicenseWindow(Transform parent, PopUp settings)
         {
             var p = Popup("License Key Popup", parent);
-            var field = Input("License Key", p.transform);
+            var field = Input("Key", p.transform);
             field.text = "XXXX-XXXX-XXXX-XXXX";
             var key = field.gameObject.AddComponent<KeyField>();
             field.onSelect.AddListener(_ => key.Select());
@@ -329,6 +331,7 @@ namespace Host
             field.onValueChanged.AddListener(_ => key.ValidateText());
             key.validateButton = Button("Validate", p.transform, key.ValidateKey);
             key.validateButton.interactable = false;
+            Button("Back", p.transform, () => p.OpenNext(settings));
             return p;
         }
     }

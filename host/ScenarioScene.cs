@@ -87,6 +87,7 @@ namespace Host
 
             foreach (var c in patient.GetComponents<MonoBehaviour>()) Cameras(c);
             phys.stretcher = Go("Stretcher", null);
+            Go("User Reporting", null, typeof(FramerateMonitor));
             var built = new Built { phys = phys, patient = patient, model = model, canvas = canvas, newUi = newUi, dropdown = dropdown, monitor = monitor, camera = cam };
             MonitorDevices(built);
             PlayParts(built);
@@ -145,6 +146,7 @@ namespace Host
             {
                 var b = Button(tool, bar.transform);
                 b.gameObject.AddComponent<ButtonScript>().buttonString = tool;
+                if (tool == "albuterol" || tool == "salbutamol") b.gameObject.AddComponent<Americanizer>();
             }
         }
 

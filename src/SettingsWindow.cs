@@ -350,7 +350,7 @@ public class SettingsWindow : MonoBehaviour
         {
             Screen.SetResolution(Screen.width, Screen.height, FullScreenMode.ExclusiveFullScreen);
         }
-        else if(myDropdown.selection == "Maximized window")
+        else if(myDropdown.selection == "Maximized Window")
         {
             Screen.SetResolution(Screen.width, Screen.height, FullScreenMode.MaximizedWindow);
         }

@@ -5,7 +5,7 @@ using TMPro;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.Networking;
-public class VersionBar : MonoBehaviour
+public class VersionBar : MonoBehaviour, IPointerExitHandler
 {
     bool newVersion;
     Animator textBarAnimator;
