@@ -196,7 +196,8 @@ namespace Host
                 var b = Button(name, p.transform, () => tm.SelectItem(name));
                 var mark = Text("Checkmark", b.transform, "✓");
                 mark.enabled = false;
-                mark.gameObject.AddComponent<Checkmark>().stringPref = name;
+                // The first tutorial saves its completion as "TutorialMain".
+                mark.gameObject.AddComponent<Checkmark>().stringPref = name == "Tutorial" ? "TutorialMain" : name;
             }
             tm.startButton = Button("Start", p.transform, tm.StartButton, "Start Tutorial");
             tm.startButton.interactable = false;

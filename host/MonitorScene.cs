@@ -19,11 +19,17 @@ namespace Host
         {
             var monitor = Go("LifePak Monitor", null, typeof(Animator), typeof(AudioSource));
             monitor.transform.position = new Vector3(1.5f, 0, 1.5f);
+            monitor.tag = "RootObject";
             var lp = monitor.AddComponent<LifePakApplied>();
-            // Children 0-6: the cable plugs the ropes attach to (2 pulse oximeter, 6 defib cable with two ends).
-            for (int i = 0; i < 6; i++) Go("Plug " + i, monitor.transform, typeof(MeshRenderer));
-            var defib = Go("Defib Cable", monitor.transform, typeof(MeshRenderer));
-            Go("Pad Left", defib.transform); Go("Pad Right", defib.transform);
+            // Children 0-6: the cable plugs the ropes attach to (2 pulse oximeter, 6 defib cable with two ends), hidden until used.
+            for (int i = 0; i <= 6; i++)
+            {
+                var plug = Go(i < 6 ? "Plug " + i : "Defib Cable", monitor.transform, typeof(MeshRenderer));
+                plug.GetComponent<MeshRenderer>().enabled = false;
+                plug.transform.localScale = new Vector3(0.05f, 0.05f, 0.05f);
+            }
+            var defib = monitor.transform.GetChild(6);
+            Go("Pad Left", defib); Go("Pad Right", defib);
 
             var screen = Ui("Screen", monitor.transform, typeof(Canvas));
             var s = screen.transform;
@@ -34,7 +40,7 @@ namespace Host
             lp.nibpText = Text("NIBP", s); lp.nibpInfoText = Text("NIBP Info", s); lp.energyText = Text("Energy", s);
             lp.modeText = Text("Mode", s); lp.messageText = Text("Message", s);
             string[] boxes = { "ECG Box", "HR Box", "SpO2 Box", "EtCO2 Box", "NIBP Box" };
-            lp.homeBoxes = boxes.Select(b => Selectable(b, s, lp, "")).ToArray();
+            lp.homeBoxes = boxes.Select(b => Selectable(b, s, lp, b.Replace(" ", "").ToLower())).ToArray();
             lp.homeMenus = new GameObject[5];
             lp.homeMenus[1] = Menu("HR Menu", s, lp, "HR", "qrsvolume");
             lp.homeMenus[4] = Menu("NIBP Menu", s, lp, "NIBP", "nibpstart", "interval");
@@ -42,14 +48,14 @@ namespace Host
 
             var panel = Ui("Buttons", monitor.transform).transform;
             foreach (var b in MonitorButtons) Selectable(b, panel, lp, b).gameObject.AddComponent<Button>();
-            Ui("Speed Dial", panel, typeof(Image)).AddComponent<UIKnob>().lifepakScript = lp;
+            var dial = Ui("Speed Dial", panel, typeof(Image));
+            dial.AddComponent<UIKnob>().lifepakScript = lp;
+            // The rim a user grips to turn the dial, half a unit off its centre.
+            Ui("Grip", dial.transform, typeof(Image)).transform.localPosition = new Vector3(0.5f, 0, 0);
             Ui("Shock", panel, typeof(Image)).AddComponent<ShockButton>();
             Ui("Pause", panel, typeof(Image)).AddComponent<PauseButton>();
-
-            var paper = Ui("ECG Paper", null, typeof(UILineRenderer), typeof(Polyline));
-            paper.tag = "RootObject";
-            lp.printout = paper.AddComponent<TwelveLeadDraw>();
-            lp.printout.polyLine = paper.GetComponent<Polyline>();
+            // The case: the part of the monitor a click through the camera hits (small, so it hides no part of the patient).
+            Go("Case", monitor.transform, typeof(MeshRenderer)).transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
             lp.lifePakWindow = dropdown.itemWindows[11].GetComponent<LifePakWindow>();
             foreach (var b in monitor.GetComponentsInChildren<UISelectable>(true))
                 if (b.GetComponent<Button>() is Button button) button.onClick.AddListener(b.Pressed);

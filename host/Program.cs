@@ -63,8 +63,11 @@ namespace Host
                     case "click": Click(Resolve(rest)); return "";
                     case "drag":
                         {
-                            var a = rest.Split(' ');
-                            Drag(Resolve(string.Join(" ", a.Take(a.Length - 2))), float.Parse(a[^2], CultureInfo.InvariantCulture), float.Parse(a[^1], CultureInfo.InvariantCulture));
+                            // An optional last word picks the button: right (camera orbit) or middle; left by default.
+                            var a = rest.Split(' ').ToList();
+                            int button = a[^1] == "right" ? 1 : a[^1] == "middle" ? 2 : 0;
+                            if (button > 0) a.RemoveAt(a.Count - 1);
+                            Drag(Resolve(string.Join(" ", a.Take(a.Count - 2))), float.Parse(a[^2], CultureInfo.InvariantCulture), float.Parse(a[^1], CultureInfo.InvariantCulture), button);
                             return "";
                         }
                     case "key":
@@ -166,17 +169,19 @@ namespace Host
             Player.Frame();
         }
 
+        // As Unity's mouse events: to the collider's object, or to its rigidbody's object when it is part of one.
         static void Send3D(GameObject go, string message)
         {
-            if (go.GetComponent<Collider>() != null) go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+            var c = go.GetComponent<Collider>();
+            if (c != null) (c.attachedRigidbody != null ? c.attachedRigidbody.gameObject : go).SendMessage(message, SendMessageOptions.DontRequireReceiver);
         }
 
-        void Drag(GameObject go, float dx, float dy)
+        void Drag(GameObject go, float dx, float dy, int button = 0)
         {
             const int steps = 10;
             if (IsUi(go))
             {
-                PointerInput.Down(go);
+                PointerInput.Down(go, button);
                 for (int i = 0; i < steps; i++) { PointerInput.Drag(go, new Vector2(dx / steps, dy / steps)); Player.Frame(); }
                 PointerInput.Up();
                 Player.Frame();
@@ -187,16 +192,16 @@ namespace Host
             Vector3 start = cam.WorldToScreenPoint(go.transform.position);
             Player.SetMouse(start);
             Player.Frame();
-            Player.SetMouseButton(0, true);
-            Send3D(go, "OnMouseDown");
+            Player.SetMouseButton(button, true);
+            if (button == 0) Send3D(go, "OnMouseDown");
             for (int i = 1; i <= steps; i++)
             {
                 Player.SetMouse(start + new Vector3(dx * i / steps, dy * i / steps, 0));
-                Send3D(go, "OnMouseDrag");
+                if (button == 0) Send3D(go, "OnMouseDrag");
                 Player.Frame();
             }
-            Player.SetMouseButton(0, false);
-            Send3D(go, "OnMouseUp");
+            Player.SetMouseButton(button, false);
+            if (button == 0) Send3D(go, "OnMouseUp");
             Player.Frame();
         }
 

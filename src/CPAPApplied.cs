@@ -84,7 +84,7 @@ public class CPAPApplied : MonoBehaviour
 		phys.RemoveAppliedItem("cpap_machine");
 		Destroy(rope_line);
 		Destroy(rope_tube);
-		GameObject.Find("Continuous Positive Airway Pressure").gameObject.GetComponent<ButtonScript>().Reactivate();
+		phys.canvasButtons["cpap"].Reactivate();
 		phys.NewEvent("CPAP discontinued", "Discontinue CPAP", true);
 	}
 

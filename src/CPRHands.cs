@@ -145,5 +145,6 @@ public class CPRHands : MonoBehaviour
     public void SetType(string type)
     {
         cprType = type;
+        cprOngoing = true;
     }
 }

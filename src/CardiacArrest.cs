@@ -348,7 +348,6 @@ public class CardiacArrest : MonoBehaviour, IScenario
                 phys.patientData.Add("antiarrythmicsToROSC", 0);
                 phys.patientData.Add("epidosesToROSC", 0);
                 phys.patientData.Add("ShocksToROSC", Random.Range(1,3));
-                StartCoroutine(BLSTimer());
             }
             else
             {
@@ -360,6 +359,7 @@ public class CardiacArrest : MonoBehaviour, IScenario
             // text. 40–59 always gives "Sinus bradycardia".
             heartRate = Random.Range(40, 60);
             PEA();
+            if (PlayerPrefs.GetInt("scope_acls") == 0) StartCoroutine(BLSTimer());
         }
         else if (scenarioType == "VTach")
         {
@@ -1123,7 +1123,7 @@ public class CardiacArrest : MonoBehaviour, IScenario
 
         // The hypoxia term is the reserve deficit times spo2TachycardiaFactor. With max 120,
         // reserve 40 and factor 1, it adds 80.
-        if (oxygenReserve < 100)
+        if (phys.oxygenReserve < 100)
         {
             //Heart Rate increase with hypoxia
             maxChange = maxChange + ((phys.maxOxygenReserve - phys.oxygenReserve) * phys.patientData["spo2TachycardiaFactor"]);
@@ -1577,10 +1577,6 @@ public class CardiacArrest : MonoBehaviour, IScenario
             else if (drugToApply.drugName == "Succinylcholine" && drugToApply.currentDose >= 0.4f * weight)
             {
                 checkParalyzed = true;
-            }
-            else
-            {
-                checkParalyzed = false;
             }
         }
         // Breathing is switched only on a change in paralysis, so the coroutine is not restarted
@@ -2869,7 +2865,7 @@ public class CardiacArrest : MonoBehaviour, IScenario
                     phys.AddResult(recordedEvent.timeStamp, recordedEvent.message, "3 lead ECG monitoring is important for this patient", "Green", recordedEvent);
                 }
             }
-            else if (recordedEvent.eventName == "12 lead ECG electrodes applied")
+            else if (recordedEvent.eventName == "12lead")
             {
                 if (!CheckIfBefore(eventsList, "ROSC", recordedEvent.eventName))
                 {
@@ -3371,7 +3367,7 @@ public class CardiacArrest : MonoBehaviour, IScenario
                 phys.AddResult(recordedEvent.timeStamp, recordedEvent.message, "This is not an appropriate route to administer this medication", "Red", recordedEvent);
                 adverseEvent = true;
             }
-            else if(recordedEvent.eventName == "Albuterol")
+            else if(recordedEvent.eventName == "AlbuterolAdded")
             {
                 if (PlayerPrefs.GetInt("scope_albuterol_inhaled") == 0)
                 {
@@ -3711,7 +3707,7 @@ public class CardiacArrest : MonoBehaviour, IScenario
                     adverseEvent = true;
                 }
             }
-            else if(recordedEvent.eventName == "Atrovent")
+            else if(recordedEvent.eventName == "AtroventAdded")
             {
                 if (PlayerPrefs.GetInt("scope_atrovent_inhaled") == 0)
                 {
@@ -3923,7 +3919,7 @@ public class CardiacArrest : MonoBehaviour, IScenario
                 phys.AddResult(recordedEvent.timeStamp, recordedEvent.message, "This is not an appropriate route to administer this medication", "Red", recordedEvent);
                 adverseEvent = true;
             }
-            else if (recordedEvent.eventName == "Salbutamol")
+            else if (recordedEvent.eventName == "SalbutamolAdded")
             {
                 if (PlayerPrefs.GetInt("scope_salbutamol_inhaled") == 0)
                 {

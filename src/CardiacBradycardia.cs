@@ -1519,7 +1519,7 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
             }
         }
 
-        if (oxygenReserve < 100)
+        if (phys.oxygenReserve < 100)
         {
             hrModifier += (phys.maxOxygenReserve - phys.oxygenReserve) * phys.patientData["spo2TachycardiaFactor"];
         }
@@ -1924,10 +1924,6 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
             else if (drugGiven.drugName == "Succinylcholine" && drugGiven.currentDose >= 0.4f * weight)
             {
                 shouldParalyze = true;
-            }
-            else
-            {
-                shouldParalyze = false;
             }
         }
 

@@ -395,6 +395,7 @@ public class CardiacChestPain : MonoBehaviour, IScenario
         phys.patientData.Add("minTubeDepth", 21);
         // The svtLimit counter arrests the patient once it passes this value.
         phys.patientData.Add("svtLimit", 40);
+        phys.svtLimit = 0;
 
         //ETCO2
         phys.patientData.Add("initialPosition", 2);
@@ -1378,7 +1379,7 @@ public class CardiacChestPain : MonoBehaviour, IScenario
         }
 
         //Oxygenated blood from oxygen reserve
-        if (oxygenReserve < 100)
+        if (phys.oxygenReserve < 100)
         {
             // Tachycardia grows with the oxygen debt. With maxOxygenReserve 120, a reserve of 90
             // and a factor of 1, it adds 30 bpm.
@@ -1858,10 +1859,6 @@ public class CardiacChestPain : MonoBehaviour, IScenario
             else if (x.drugName == "Succinylcholine" && x.currentDose >= (0.4f * weight))
             {
                 newParalyzed = true;
-            }
-            else
-            {
-                newParalyzed = false;
             }
         }
 
@@ -3009,7 +3006,7 @@ public class CardiacChestPain : MonoBehaviour, IScenario
                 criticalError = true;
             }
 
-            else if (ev.eventName == "Albuterol")
+            else if (ev.eventName == "AlbuterolAdded")
             {
                 if (PlayerPrefs.GetInt("scope_albuterol_inhaled") == 0)
                 {
@@ -3329,7 +3326,7 @@ public class CardiacChestPain : MonoBehaviour, IScenario
                 }
             }
 
-            else if (ev.eventName == "Atrovent")
+            else if (ev.eventName == "AtroventAdded")
             {
                 if (PlayerPrefs.GetInt("scope_atrovent_inhaled") == 0)
                 {
@@ -3583,7 +3580,7 @@ public class CardiacChestPain : MonoBehaviour, IScenario
                 criticalError = true;
             }
 
-            else if (ev.eventName == "Salbutamol")
+            else if (ev.eventName == "SalbutamolAdded")
             {
                 if (PlayerPrefs.GetInt("scope_salbutamol_inhaled") == 0)
                 {

@@ -2112,7 +2112,7 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
             }
         }
 
-        if (oxygenReserve < 100)
+        if (phys.oxygenReserve < 100)
         {
             heartRateDelta = heartRateDelta + ((phys.maxOxygenReserve - phys.oxygenReserve) * phys.patientData["spo2TachycardiaFactor"]);
         }
@@ -2534,10 +2534,6 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
             else if (medication.drugName == "Succinylcholine" && medication.currentDose >= (0.4 * weight))
             {
                 paralyzed = true;
-            }
-            else
-            {
-                paralyzed = false;
             }
         }
 

@@ -1271,7 +1271,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
                 newParalyzed = true;
             }else if(med.drugName == "Succinylcholine" && med.currentDose >= weight * 0.4f){
                 newParalyzed = true;
-            }else{newParalyzed = false;}
+            }
         }
         if(newParalyzed != phys.paralyzed){
             if(!newParalyzed){

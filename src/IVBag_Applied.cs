@@ -140,14 +140,13 @@ public class IVBag_Applied : MonoBehaviour
             StopCoroutine("Drip");
             myEmissionModule.enabled = false;
             ivRunning = false;
-            // Start and stop both log the same action label.
             physiology.NewEvent(fluidType + " infusion stopped", "Stop IV Bag", true);
         }
         else
         {
             StartCoroutine("Drip");
             ivRunning = true;
-            physiology.NewEvent(fluidType + " infusion started", "Stop IV Bag", true);
+            physiology.NewEvent(fluidType + " infusion started", "Start IV Bag", true);
         }
     }
 

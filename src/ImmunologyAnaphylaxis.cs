@@ -1393,7 +1393,7 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
             }
         }
 
-        if (oxygenReserve < 100)
+        if (phys.oxygenReserve < 100)
         {
             // Each point the reserve is below its maximum adds spo2TachycardiaFactor beats (1 at
             // the start).
@@ -1813,10 +1813,6 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
             else if (drug.drugName == "Succinylcholine" && drug.currentDose >= (0.4f * weight))
             {
                 tempBool = true;
-            }
-            else
-            {
-                tempBool = false;
             }
         }
 
@@ -2617,7 +2613,7 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
             if (!infusionsList.Contains("Dimenhydrinate"))
             {
                 infusionsList.Add("Dimenhydrinate");
-                phys.NewStealthEvent("Dimenhydrinate Infusion Initiated", "DimenhyrdinateInfusion", dose, "mg");
+                phys.NewStealthEvent("Dimenhydrinate Infusion Initiated", "DimenhydrinateInfusion", dose, "mg");
             }
         }
     }
@@ -2645,7 +2641,6 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
     {
         if (medication == "Activated Charcoal")
         {
-            StartCoroutine(Adenosine(currentDose));
         }
         else if (medication == "Adenosine")
         {
@@ -4152,7 +4147,7 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
             {
                 phys.AddResult(obj.timeStamp, obj.message, "It is important to obtain a full set of vital signs from this patient", "Green", obj);
             }
-            else if (obj.eventName == "12 lead ECG electrodes applied")
+            else if (obj.eventName == "12lead")
             {
                 phys.AddResult(obj.timeStamp, obj.message, "", "Info", obj);
             }

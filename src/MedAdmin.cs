@@ -30,6 +30,8 @@ public class MedAdmin : MonoBehaviour
         medLabel.text = syringe.medLabel;
 
         syringeName = physiology.selectedObject;
+        // A syringe not from the active slot (a prefilled one) must not write into, or discontinue, that slot.
+        if (activeSlot != null && activeSlot.GetComponent<MedicationSlot>().buttonString != syringeName) activeSlot = null;
         physiology.selectedObject = "syringeApplied";
     }
 

@@ -83,7 +83,7 @@ public class NRBApplied : MonoBehaviour
         if (flowRateChanged)
         {
             // Logged once per window session, then the flag is cleared.
-            phys.NewEvent("Non-Rebreather flow rate set to " + flowRate.ToString() + " L/min", "Set NRB Flow Rate", flowRate, "L/min", "nrb", true);
+            phys.NewEvent("Non-Rebreather flow rate set to", "Set NRB Flow Rate", flowRate, "L/min", "nrb", true);
             flowRateChanged = false;
         }
     }

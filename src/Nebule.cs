@@ -61,7 +61,7 @@ public class Nebule : MonoBehaviour
         {
             // It snaps when over the applied nebuliser, or over the mouth while "nebulizer" is
             // applied, facing into the surface.
-            if (rendHit.renderer.name == "Nebulizer Applied" || (rendHit.renderer.name == "Mouth" && phys.appliedItems.ContainsKey("nebulizer")))
+            if (rendHit.renderer.name.StartsWith("Nebulizer Applied") || (rendHit.renderer.name == "Mouth" && phys.appliedItems.ContainsKey("nebulizer")))
             {
                 Vector3 desiredForward = -rendHit.normal;
                 float step = 5f * Time.deltaTime;

@@ -3105,7 +3105,6 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
 
         if (medication == "Activated Charcoal")
         {
-            StartCoroutine(Adenosine(currentDose));
         }
         if (medication == "Adenosine")
         {
@@ -4711,7 +4710,7 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
                 phys.AddResult(actionTaken.timeStamp, actionTaken.message, "It is important to assess this patient for signs of head trauma", "Green", actionTaken);
                 headInspect = true;
             }
-            else if (actionTaken.eventName == "Deep Suction")
+            else if (actionTaken.eventName == "deepsuction")
             {
                 // Green only if a Vomit event came before this suction.
                 if (CheckIfAfter(eventsList, "Vomit", actionTaken))

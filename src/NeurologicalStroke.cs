@@ -1565,10 +1565,6 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
             {
                 newParlayzedStatus = true;
             }
-            else
-            {
-                newParlayzedStatus = false;
-            }
         }
         if (newParlayzedStatus != phys.paralyzed)
         {
@@ -2266,7 +2262,6 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
     {
         if (medication == "Activated Charcoal")
         {
-            StartCoroutine(Adenosine(currentDose));
         }
         else if (medication == "Adenosine")
         {

@@ -124,6 +124,7 @@ public partial class Physiology : MonoBehaviour
     //Changes the level of consciousness and animates it
     public void ChangeLOC(string newLOC)
     { 
+        string oldLOC = LOC;
         // Only a change into Alert starts blinking, so an extra call while already Alert does not
         // start a second Blink loop.
         if (newLOC == "Alert" && LOC != "Alert")
@@ -144,12 +145,12 @@ public partial class Physiology : MonoBehaviour
             anim.SetBool("unconscious", true);
         }
 
-        if (newLOC != "Unresponsive" && newLOC != LOC && respRate == 0)       //If we haven't been breathing...
+        if (newLOC != "Unresponsive" && newLOC != oldLOC && respRate == 0)       //If we haven't been breathing...
         {
             respRate = patientData["respRate"];   //...then resume breathing
         }
 
-        if (newLOC != LOC)
+        if (newLOC != oldLOC)
         {
             NewStealthEvent("Patient LOC Change: " + newLOC, "LOCChange");
         }

@@ -730,12 +730,12 @@ public partial class Physiology : MonoBehaviour
 
             // An arm is offered only when it has neither a cuff nor an upper tourniquet on that
             // side.
-            if (!appliedItems.ContainsKey("bpcuff_left") && !appliedItems.ContainsKey("tourniquet_upper_left"))
+            if (!appliedItems.ContainsKey("bpcuff_left") && !appliedItems.ContainsKey("tourniquet_arm_upper_left"))
             {
                 StartHighlightPart("male_arm_upper_left");
             }
 
-            if (!appliedItems.ContainsKey("bpcuff_right") && !appliedItems.ContainsKey("tourniquet_upper_right"))
+            if (!appliedItems.ContainsKey("bpcuff_right") && !appliedItems.ContainsKey("tourniquet_arm_upper_right"))
             {
                 StartHighlightPart("male_arm_upper_right");
             }

@@ -228,7 +228,7 @@ public partial class Physiology : MonoBehaviour
                 // different tints, so their order must match the prefab.
                 appliedItems[item].transform.GetChild(1).GetComponent<Renderer>().materials[1].color = new Color(0.8679245f, 0.8679245f, 0.8679245f, 0.4627451f); //0.4627451f is 118/255
                 appliedItems[item].transform.GetChild(1).GetComponent<Renderer>().materials[0].color = new Color(0.5683072f, 0.9142559f, 0.9339623f, 0.4627451f);
-                appliedItems[item].transform.GetChild(2).GetChild(0).GetComponentInChildren<Renderer>().material.color = new Color(0.08410466f, 0.3163374f, 0.8490566f, 1);
+                appliedItems[item].transform.GetChild(2).GetChild(0).GetComponentInChildren<Renderer>(true).material.color = new Color(0.08410466f, 0.3163374f, 0.8490566f, 1);
                 appliedItems[item].transform.GetChild(2).GetChild(1).GetComponent<Renderer>().material.color = new Color(1,1,1,1);
                 appliedItems[item].transform.GetChild(2).GetChild(2).GetComponent<Renderer>().material.color = new Color(1,1,1,1);
                 appliedItems[item].transform.GetChild(3).GetComponent<Renderer>().material.color = new Color(0, 0, 0, 0);

@@ -116,7 +116,7 @@ public void ObjectClicked(GameObject objectClicked)
                     OpenGenericWindow("Capnography", "Remove Capnography", appliedItems["capnography"]);
                 }
                 //BVM
-                else if (objectClicked.name.Length == 3)
+                else if (objectClicked.name.StartsWith("BVM"))
                 {
                     if (objectClicked.name.Substring(0, 3) == "BVM")
                     {
@@ -450,14 +450,7 @@ public void ObjectClicked(GameObject objectClicked)
                     activeObject.GetComponent<ASA>().UseObject();
                     aud.PlayOneShot(clip_Swallow);
                     NewEvent("Sublingual Medication Administration: Lorazepam Tablet", "Lorazepam", 0.5f, "mg", "Oral", false);
-                    if (medicationsIM.ContainsKey("Lorazepam"))
-                    {
-                        medicationsIM["Lorazepam"] = medicationsIM["Lorazepam"] + 0.5f;
-                    }
-                    else
-                    {
-                        medicationsIM.Add("Lorazepam", 0.5f);
-                    }
+                    AddMedication("Lorazepam", 0.5f);
                     Deselect("lorazepam");
                 }
             }
@@ -504,13 +497,13 @@ public void ObjectClicked(GameObject objectClicked)
                 {
                     if (scenarioScript.DeepSuction())
                     {
-                        NewEvent("Deep Tracheal Suctioning: Procedure completed", "Deep Suction", false);
+                        NewEvent("Deep Tracheal Suctioning: Procedure completed", "deepsuction", false);
                         activeObject.GetComponent<DeepSuction>().UseObject();
                     }
 
                     else
                     {
-                        NewEvent("Deep Tracheal Suctioning: Procedure completed", "Deep Suction", true);
+                        NewEvent("Deep Tracheal Suctioning: Procedure completed", "deepsuction", true);
                     }
 
                 }
@@ -1024,7 +1017,7 @@ public void ObjectClicked(GameObject objectClicked)
                     if (LOC == "Alert" || LOC == "Verbal")
                     {
                         aud.PlayOneShot(clip_Chew);
-                        AddMedicationIM("Dextrose", 4f);
+                        AddMedication("Dextrose", 4f);
                         NewEvent("Oral Medication Administration: Dextrose Tablet", "Dextrose", 4, "g", "Oral", false);
                     }
                     else
@@ -2178,7 +2171,7 @@ public void ObjectClicked(GameObject objectClicked)
                         else
                         {
                             activeObject.GetComponent<IVCathlon>().UseObject();
-                            NewEvent("IV Failed: Left Foot", "IVFailed", "Left Lower Arm", true);
+                            NewEvent("IV Failed: Left Foot", "IVFailed", "Left Foot", true);
                         }
 
                     }
@@ -2300,7 +2293,7 @@ public void ObjectClicked(GameObject objectClicked)
                     AddAppliedItem("bag_xj", tempBag);
 
 
-                    NewEvent(bagName + " added to external jugular saline lock", selectedObject, "forearm_left", true);
+                    NewEvent(bagName + " added to external jugular saline lock", selectedObject, "neck", true);
                     Deselect(selectedObject);
                 }
                 if (objectClicked.name == "Saline Lock Left Arm" && !appliedItems.ContainsKey("bag_forearm_left") && pumpLocation != "forearm_left")
@@ -2839,7 +2832,7 @@ public void ObjectClicked(GameObject objectClicked)
                     GameObject ropeTemp = Instantiate(ropeBPLine, obiSolver.transform);
                     ropeTemp.GetComponent<RopeScript>().TwelveLeadLine(appliedItems["lifepak"].transform, appliedItems["3leadchest"].transform.GetChild(2).GetChild(0));
                     script.AddAttachment(ropeTemp);
-                    NewEvent("3 lead ECG electrodes applied", selectedObject, true);
+                    NewEvent("3 lead ECG electrodes applied", "3lead", true);
                 }
 
             }
@@ -2975,7 +2968,7 @@ public void ObjectClicked(GameObject objectClicked)
                     Deselect("needle_d");
                     selectedObject = null;
                     activeObject.GetComponent<DecompressionNeedle>().UseObject();
-                    NewEvent("Needle Decompression: Left Anterior Chest", selectedObject, objectClicked.name, true);
+                    NewEvent("Needle Decompression: Left Anterior Chest", "needle_d", objectClicked.name, true);
                 }
                 if (objectClicked.name == "landmark_right" && !appliedItems.ContainsKey("needle_d_right"))
                 {
@@ -3001,7 +2994,7 @@ public void ObjectClicked(GameObject objectClicked)
                     Deselect("needle_d");
                     selectedObject = null;
                     activeObject.GetComponent<DecompressionNeedle>().UseObject();
-                    NewEvent("Needle Decompression: Right Anterior Chest", selectedObject, objectClicked.name, true);
+                    NewEvent("Needle Decompression: Right Anterior Chest", "needle_d", objectClicked.name, true);
                 }
                 if (objectClicked.name == "landmark_lower_left" && !appliedItems.ContainsKey("needle_d_lower_left"))
                 {
@@ -3029,7 +3022,7 @@ public void ObjectClicked(GameObject objectClicked)
                     Deselect("needle_d");
                     selectedObject = null;
                     activeObject.GetComponent<DecompressionNeedle>().UseObject();
-                    NewEvent("Needle Decompression: Left Mid-Axillary", selectedObject, objectClicked.name, true);
+                    NewEvent("Needle Decompression: Left Mid-Axillary", "needle_d", objectClicked.name, true);
                 }
                 if (objectClicked.name == "landmark_lower_right" && !appliedItems.ContainsKey("needle_d_lower_right"))
                 {
@@ -3057,7 +3050,7 @@ public void ObjectClicked(GameObject objectClicked)
                     Deselect("needle_d");
                     selectedObject = null;
                     activeObject.GetComponent<DecompressionNeedle>().UseObject();
-                    NewEvent("Needle Decompression: Right Mid-Axillary", selectedObject, objectClicked.name, true);
+                    NewEvent("Needle Decompression: Right Mid-Axillary", "needle_d", objectClicked.name, true);
                 }
             }
             else if (selectedObject == "pelvicbinder")

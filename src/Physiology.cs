@@ -960,13 +960,13 @@ public partial class Physiology : MonoBehaviour {
 	{
 		// Visible vomit appears only when no mask or airway device is applied. Keys are matched
 		// case-sensitively.
-		if(!appliedItems.ContainsKey("BVM") && !appliedItems.ContainsKey("cpap") && !appliedItems.ContainsKey("nebulizer") && !appliedItems.ContainsKey("nrb") && !appliedItems.ContainsKey("cric") && !appliedItems.ContainsKey("ett") && !appliedItems.ContainsKey("igel"))
+		if(!appliedItems.ContainsKey("bvm") && !appliedItems.ContainsKey("cpap") && !appliedItems.ContainsKey("nebulizer") && !appliedItems.ContainsKey("nrb") && !appliedItems.ContainsKey("cric") && !appliedItems.ContainsKey("ett") && !appliedItems.ContainsKey("igel"))
 		{
 			vomitEmitter.Play();
 		}
 
 		// With a tube in place, the event is logged as a gag instead of vomiting.
-		if(appliedItems.ContainsKey("ett") || appliedItems.ContainsKey("iGel"))
+		if(appliedItems.ContainsKey("ett") || appliedItems.ContainsKey("igel"))
 		{
 			NewEvent("Patient: Gags", "Gag", false);
 		}

@@ -171,12 +171,9 @@ public class PulseCheck : MonoBehaviour
                         else if (phys.appliedItems.ContainsKey("cpr_continuous") && phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause == false
                                || (phys.appliedItems.ContainsKey("cpr_thirtytotwo") && phys.appliedItems["cpr_thirtytotwo"].GetComponent<CPRHands>().cprPause == false))
                         {
-                            // The CPR-case message starts "Pulse Left Femoral", which lacks "Pulse
-                            // Check Left Femoral", so this test does not match the event logged
-                            // just above and repeats each step.
                             if (!phys.eventList[phys.eventList.Count - 1].message.Contains("Pulse Check Left Femoral"))
                             {
-                                phys.NewEvent("Pulse Left Femoral: CPR in progress", "Pulse Check", hit.renderer.name, true);
+                                phys.NewEvent("Pulse Check Left Femoral: CPR in progress", "Pulse Check", hit.renderer.name, true);
                             }
                         }
                         else
@@ -205,7 +202,7 @@ public class PulseCheck : MonoBehaviour
                         {
                             if (!phys.eventList[phys.eventList.Count - 1].message.Contains("Pulse Check Right Femoral"))
                             {
-                                phys.NewEvent("Pulse Right Femoral: CPR in progress", "Pulse Check", hit.renderer.name, true);
+                                phys.NewEvent("Pulse Check Right Femoral: CPR in progress", "Pulse Check", hit.renderer.name, true);
                             }
                         }
                         else

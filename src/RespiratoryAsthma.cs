@@ -1006,7 +1006,7 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
                 if (salbutamolGiven >= salbutamolThreshold && atroventGiven >= atroventThreshold) {
                     voice_WhatHappened = "I can't catch my breath";
                     voice_Symptoms = "I|cant|breathe";
-                    voice_SymptomsStart = "I|don't nkow";
+                    voice_SymptomsStart = "I|don't know";
                     voice_Medications = "I take|ventolin";
                     voice_MedicalConditions = "I|have|asthma";
                     voice_Location = sceneScript.VoiceLocation(true);
@@ -1104,7 +1104,7 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
                 phys.lungSounds["upper_right_expiration"] = "normal_expiration";
                 voice_WhatHappened = "I can't catch my breath";
                 voice_Symptoms = "I|cant|breathe";
-                voice_SymptomsStart = "I|don't nkow";
+                voice_SymptomsStart = "I|don't know";
                 voice_Medications = "I take|ventolin";
                 voice_MedicalConditions = "I|have|asthma";
                 voice_Location = sceneScript.VoiceLocation(true);
@@ -1332,7 +1332,7 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
                 }
             }
         }
-        if (oxygenReserve < 100) {
+        if (phys.oxygenReserve < 100) {
             newHeartRate += (phys.maxOxygenReserve-phys.oxygenReserve)*phys.patientData["spo2TachycardiaFactor"];
         }
         newHeartRate -= phys.patientData["vagalPulseDrop"];
@@ -1674,9 +1674,6 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
             }
             else if (med.drugName == "Succinylcholine" && med.currentDose >= (0.4f)*weight) {
                 newParalyzed = true;
-            }
-            else {
-                newParalyzed = false;
             }
         }
         // Acts only on a transition, so breathing is stopped or restarted once per change rather
@@ -2291,7 +2288,6 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
     /// </summary>
     public void MedicationGiven (string medication, string route, float currentDose, float metabolized) {
         if (medication == "Activated Charcoal") {
-            StartCoroutine(Adenosine(currentDose));
         }
         else if (medication == "Adenosine") {
             // Adenosine is judged by the metabolized amount, not by currentDose.

@@ -63,6 +63,9 @@ public class ScenarioAttacher : MonoBehaviour
         } else if (ScenarioVariables.scenarioName == "TutorialMedications") {
             this.transform.gameObject.AddComponent<TutorialMedications>();
             ScenarioVariables.scenarioFullName = "Medications Tutorial";
+        } else if (ScenarioVariables.scenarioName == "Tutorial") {
+            this.transform.gameObject.AddComponent<Tutorial>();
+            ScenarioVariables.scenarioFullName = "Tutorial";
         } else if (ScenarioVariables.scenarioName == "TutorialAirwayBreathing") {
             this.transform.gameObject.AddComponent<TutorialAirwayBreathing>();
             ScenarioVariables.scenarioFullName = "Airway and Breathing Tutorial";

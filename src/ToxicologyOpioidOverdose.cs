@@ -1567,10 +1567,6 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
             {
                 retVal = true;
             }
-            else
-            {
-                retVal = false;
-            }
         }
 
         // Assign the values
@@ -2347,7 +2343,6 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
         // Activated Charcoal
         if (medication == "Activated Charcoal")
         {
-            StartCoroutine(Adenosine(currentDose));
         }
         // Adenosine
         else if (medication == "Adenosine")

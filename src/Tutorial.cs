@@ -2009,7 +2009,7 @@ public class Tutorial : MonoBehaviour, IScenario
 					criticalError = true;
 				}
 			}
-			else if (vitalCopy.eventName == "Cardiovert")
+			else if (vitalCopy.eventName == "Cardioversion")
 			{
 				if(vitalCopy.vitalSign.ECGRhythm == "SVT")
 				{

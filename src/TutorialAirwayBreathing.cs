@@ -1638,6 +1638,7 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
     }
     public void Pacing(bool isPacing)
     {
+        lifepak = phys.appliedItems["lifepak"].GetComponent<LifePakApplied>();
         if (isPacing && lifepak.calculatedHR >= 60)
         {
             if (voice_PainStart == "I have|no|pain")
@@ -2161,7 +2162,7 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
             {
                 phys.AddResult(currentEvent.timeStamp, currentEvent.message, "This action was performed correctly", "Green", currentEvent);
             }
-            else if (currentEvent.eventName == "Deep Suction")
+            else if (currentEvent.eventName == "deepsuction")
             {
                 phys.AddResult(currentEvent.timeStamp, currentEvent.message, "This action was performed correctly", "Green", currentEvent);
             }

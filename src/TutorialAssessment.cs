@@ -1397,6 +1397,7 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
     }
 
     public void Pacing(bool isPacing) {
+        lifepak = phys.appliedItems["lifepak"].GetComponent<LifePakApplied>();
         if (isPacing && lifepak.calculatedHR >= 60) {
             // The pain answers change only on the first captured pacing, because after it
             // voice_PainStart no longer matches. The baseline pain is then set to 8.

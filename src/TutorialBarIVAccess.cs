@@ -671,10 +671,10 @@ public class TutorialBarIVAccess : MonoBehaviour
                 {
 
                     Correct();
-                    // Every applied item with "Needle" in its key becomes mandatory, so removing
+                    // Every applied IO ("io_" key) becomes mandatory, so removing
                     // the new IO needle also triggers a restart.
                     foreach(KeyValuePair<string, GameObject> item in phys.appliedItems){
-                        if(item.Key.Contains("Needle")){
+                        if(item.Key.StartsWith("io_")){
                             mandatoryItems.Add(item.Key);
                         }
                     }

@@ -666,7 +666,7 @@ public class TutorialBarMedications : MonoBehaviour
                     Incorrect();
                 }
 
-                else if (syringeApplied.fluidVolume < 0.1f)
+                else if (syringeApplied != null && syringeApplied.fluidVolume < 0.1f)
                 {
                     Correct();
                 }
@@ -869,7 +869,7 @@ public class TutorialBarMedications : MonoBehaviour
                     Incorrect();
                 }
 
-                else if (syringeApplied.fluidVolume < 0.1f)
+                else if (syringeApplied != null && syringeApplied.fluidVolume < 0.1f)
                 {
                     Correct();
                 }
@@ -1923,7 +1923,7 @@ public class TutorialBarMedications : MonoBehaviour
                     CriticalError();
                 }
 
-                else if (syringeApplied.fluidVolume < 3.1f)
+                else if (syringeApplied != null && syringeApplied.fluidVolume < 3.1f)
                 {
                     Correct();
                 }
@@ -1950,7 +1950,7 @@ public class TutorialBarMedications : MonoBehaviour
                 {
                     Correct();
                 }
-                else if (dropDown.currentWindow.name == "Medication Administration")
+                else if (currentError == 0 && dropDown.currentWindow.name == "Medication Administration")
                 {
                     currentError = 1;
 

@@ -682,9 +682,6 @@ public class TutorialBasics : MonoBehaviour, IScenario
         }
         else if (theQuestion == "Allergies")
         {
-            // Only the voice path calls Allergies() on the Tutorial Bar's TutorialBarMain
-            // component; Question does not. It throws if the object or the component is missing.
-            GameObject.Find("Tutorial Bar").GetComponent<TutorialBarMain>().Allergies();
             return voice_Allergies;
         }
         else if (theQuestion == "Medications")

@@ -1368,7 +1368,7 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
   /// </summary>
   public void NSR() 
   {
-    phys.AddAppliedItem("opa", null);
+    if (!phys.appliedItems.ContainsKey("opa")) phys.AddAppliedItem("opa", null);
         
     bpSystolic = UnityEngine.Random.Range(60, 80) ;
     pulsePressure = Mathf.RoundToInt(bpSystolic / UnityEngine.Random.Range(3f,4f));

@@ -560,9 +560,6 @@ public class TutorialPump : MonoBehaviour, IScenario
 
         if (theQuestion == "Allergies")
         {
-            // A spoken allergy question also notifies the TutorialBarMain component on "Tutorial
-            // Bar", found by name on every call.
-            GameObject.Find("Tutorial Bar").GetComponent<TutorialBarMain>().Allergies();
             return voice_Allergies;
         }
 
@@ -2073,7 +2070,7 @@ public class TutorialPump : MonoBehaviour, IScenario
                 }
             }
             // Cardiovert - cardiovert	ID and critical mistake
-            else if (rec.eventName == "Cardiovert")
+            else if (rec.eventName == "Cardioversion")
             {
                 if (rec.vitalSign.ECGRhythm == "SVT")
                 {
