@@ -193,7 +193,7 @@ namespace Tests
         }
 
         [Fact]
-        public void BugReportingIsConfiguredOnceAndTheMonitorStaysQuietAtFullFrameRate()
+        public void BugReportingIsConfiguredOnceAndTheMonitorReportsSlowFrames()
         {
             Play.Start();
             var client = UnityUserReporting.CurrentClient;
@@ -202,6 +202,12 @@ namespace Tests
             Assert.Same(client, UnityUserReporting.CurrentClient);
             s.Do("wait 12");
             Assert.Equal(0, Find<FramerateMonitor>().TriggerCount);
+
+            // Fast forward in a scenario runs ten times the game time per frame: 5 frames a second, so a report.
+            Play.StartScenario(s, "CardiacChestPain");
+            s.Do("click Dispatch/Start Button", "wait 1", "click Fast Forward", "wait 30");
+            Assert.True(Find<FramerateMonitor>().TriggerCount >= 1);
+            Assert.NotEmpty(client.Reports);
         }
     }
 }
