@@ -68,6 +68,19 @@ namespace Host
             return go.AddComponent<PopUp>();
         }
 
+        /// <summary>The reusable confirmation pop-up: title, body, left and right buttons with their labels.</summary>
+        public static ErrorPopup ErrorPopup(Transform parent)
+        {
+            var e = Popup("Error Popup", parent).gameObject.AddComponent<ErrorPopup>();
+            e.titleText = Text("Title", e.transform);
+            e.bodyText = Text("Body", e.transform);
+            e.leftButton = Button("Left Button", e.transform);
+            e.rightButton = Button("Right Button", e.transform);
+            e.leftbuttonText = e.leftButton.GetComponentInChildren<TextMeshProUGUI>();
+            e.rightbuttonText = e.rightButton.GetComponentInChildren<TextMeshProUGUI>();
+            return e;
+        }
+
         public static CanvasGroup Group(string name, Transform parent, float alpha)
         {
             var g = Ui(name, parent).AddComponent<CanvasGroup>();

@@ -93,19 +93,6 @@ namespace Host
             bar.flippedArrow = Button("Flipped Arrow Button", go.transform, bar.ArrowButton, "^").gameObject;
         }
 
-        static ErrorPopup ErrorPopup(Transform parent)
-        {
-            var p = Popup("Error Popup", parent);
-            var e = p.gameObject.AddComponent<ErrorPopup>();
-            e.titleText = Text("Title", p.transform);
-            e.bodyText = Text("Body", p.transform);
-            e.leftButton = Button("Left Button", p.transform);
-            e.rightButton = Button("Right Button", p.transform);
-            e.leftbuttonText = e.leftButton.GetComponentInChildren<TextMeshProUGUI>();
-            e.rightbuttonText = e.rightButton.GetComponentInChildren<TextMeshProUGUI>();
-            return e;
-        }
-
         static PopUp TutorialPopup(Transform parent, MainMenu menu)
         {
             var p = Popup("Tutorial Popup", parent);

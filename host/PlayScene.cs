@@ -64,7 +64,7 @@ namespace Host
             Button("Cancel", endPopup.transform, endPopup.Cancel);
             phys.endScenarioPopUp = endPopup.transform;
 
-            var errorPopup = PlayErrorPopup(canvas);
+            var errorPopup = ErrorPopup(canvas);
             var end = Ui("End Scenario Screen", canvas).AddComponent<EndScenarioScreen>();
             end.resultsText = Text("Results", end.transform, "PASSED");
             end.detailsText = Text("Details", end.transform);
@@ -132,18 +132,6 @@ namespace Host
                 go.AddComponent<StethoscopeLandmarks>();
                 FillArt(go);
             });
-        }
-
-        static ErrorPopup PlayErrorPopup(Transform parent)
-        {
-            var e = Popup("Error Popup", parent).gameObject.AddComponent<ErrorPopup>();
-            e.titleText = Text("Title", e.transform);
-            e.bodyText = Text("Body", e.transform);
-            e.leftButton = Button("Left Button", e.transform);
-            e.rightButton = Button("Right Button", e.transform);
-            e.leftbuttonText = e.leftButton.GetComponentInChildren<TextMeshProUGUI>();
-            e.rightbuttonText = e.rightButton.GetComponentInChildren<TextMeshProUGUI>();
-            return e;
         }
 
         /// <summary>The in-game menu: its background group, the menu pop-up first among its children, and the in-game settings window.</summary>

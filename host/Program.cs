@@ -78,9 +78,18 @@ namespace Host
                         }
                     case "type":
                         {
-                            var a = rest.Split(' ', 2);
-                            Type(Resolve(a[0]), a.Length > 1 ? a[1] : "");
-                            return "";
+                            // The path is the longest run of leading words that names an input field; the rest is the text.
+                            var a = rest.Split(' ');
+                            for (int k = a.Length; k > 0; k--)
+                            {
+                                GameObject field;
+                                try { field = Resolve(string.Join(" ", a.Take(k))); }
+                                catch (ArgumentException) { continue; }
+                                if (field.GetComponentInChildren<TMP_InputField>() == null) continue;
+                                Type(field, string.Join(" ", a.Skip(k)));
+                                return "";
+                            }
+                            throw new ArgumentException("no input field in: " + rest);
                         }
                     case "scroll":
                         {

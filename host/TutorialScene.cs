@@ -37,7 +37,22 @@ namespace Host
                 w.localScale = page == "Assessment" ? Vector3.one : Vector3.zero;
                 Button(page, options, () => d.OptionClick(w));
             }
+            // The stopwatch dialog's X (step 16 of the basics closes it).
+            var sw = b.canvas.GetComponentInChildren<InGameStopwatch>();
+            Button("Close", sw.transform, sw.Close, "X");
+            // The names the tutorials compare, as the art has them: the syringe-at-site window (9) is "Medication
+            // Administration", the bench (10) the "Medication Manager"; the vials' prefabs ("Normal Saline(Clone)").
+            b.dropdown.itemWindows[9].name = "Medication Administration";
+            b.dropdown.itemWindows[10].name = "Medication Manager";
+            // The pump window's settings panel is its second child, after the window's header.
+            var pump = b.dropdown.itemWindows[8];
+            if (pump.childCount > 1 && pump.GetChild(1).name != "Pump Settings") Ui("Header", pump).transform.SetAsFirstSibling();
+            var med = b.dropdown.itemWindows[10].GetComponent<MedAdminWindow>();
+            if (med.normalsaline != null) { med.normalsaline.name = "Normal Saline"; med.magsulfate.name = "Magnesium Sulfate Vial"; }
             FillArt(bar.gameObject);
+            // The bar's checks run before other scripts' Update, as in a frame where the click was taken first: a
+            // Reset of the running stopwatch reads 0 before the stopwatch counts on.
+            Player.ExecutionOrder[typeof(TutorialBarBasics)] = -1;
         }
     }
 }

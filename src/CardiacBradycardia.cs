@@ -3513,6 +3513,7 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
 
             else if (action.eventName == "PacingStarted")
             {
+                pacing = true;
                 // Pacing is expected for unstable patients and is a critical error for stable
                 // ones.
                 if (PlayerPrefs.GetInt("scope_pacing") == 0)
@@ -4565,8 +4566,9 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
             }
             else if (action.eventName == "Pulse Check")
             {
-                if (CheckIfBefore(eventsList, action.eventName, "ElectricalCapture"))
+                if (CheckIfBefore(eventsList, "ElectricalCapture", action.eventName))
                 {
+                    mechanicalCapture = true;
                     phys.AddResult(action.timeStamp, action.message, "Mechanical capture of pacing was correctly confirmed", "Green", action);
                     continue;
                 }

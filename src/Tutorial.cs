@@ -1944,7 +1944,7 @@ public class Tutorial : MonoBehaviour, IScenario
 			{
 				phys.AddResult(vitalCopy.timeStamp, vitalCopy.message, "This action was performed correctly", "Green", vitalCopy);
 			}
-			else if (vitalCopy.eventName == "responsiveness")
+			else if (vitalCopy.eventName == "CheckResponsiveness")
 			{
 				phys.AddResult(vitalCopy.timeStamp, vitalCopy.message, "This action was performed correctly", "Green", vitalCopy);
 				responseCheck = true;

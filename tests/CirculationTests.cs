@@ -35,12 +35,7 @@ namespace Tests
             Assert.False(p.activeObject.GetComponent<IVCathlon>().used);
             var sites = new[] { ("male_foot_left", "iv_foot_left"), ("male_arm_lower_left", "iv_forearm_left"), ("male_arm_lower_right", "iv_forearm_right"),
                 ("male_foot_right", "iv_foot_right"), ("male_neck", "iv_xj") };
-            foreach (var (part, key) in sites)
-                for (int i = 0; i < 6 && !p.appliedItems.ContainsKey(key); i++)
-                {
-                    Select(s, p, "iv_cathlon");
-                    s.Do("click " + part, "wait 0.2");
-                }
+            foreach (var (part, key) in sites) Iv(s, p, part, key);
             // A failed attempt is logged against the site tried; the scenario decides each attempt.
             Assert.True(Logged(p, "IVFailed", "Left Foot"));
             Assert.Equal(5, p.eventList.Count(e => e.eventName == "IV"));
@@ -234,6 +229,10 @@ namespace Tests
             Assert.True(hands.cprPause && !hands.gameObject.activeSelf);
             s.Do("click Patient Monitor/Stand Clear", "click Close Item", "wait 0.5");
             Assert.True(Logged(p, "StandClear") && !hands.cprPause && hands.gameObject.activeSelf);
+
+            // A femoral pulse check during compressions is logged once, not on every step.
+            s.Do("click Toolbar/pulse", "click male_leg_upper_left", "wait 1", "click Toolbar/pulse");
+            Assert.Single(p.eventList, e => e.message == "Pulse Check Left Femoral: CPR in progress");
 
             s.Do("click CPR Hands Applied(Clone)", "wait 0.5", "click CPR/Pause", "wait 1");
             int paused = p.compressionCount;

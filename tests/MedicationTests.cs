@@ -10,6 +10,8 @@ namespace Tests
     {
         static (Host.Session, Physiology) Scenario(string name)
         {
+            // The player's window: the bench gestures below are measured in its 1920x1080 pixels (an earlier run may have changed it).
+            Screen.SetResolution(1920, 1080, true);
             var s = Play.Start(seed: 3);
             Play.StartScenario(s, name);
             s.Do("click Dispatch/Start Button", "wait 2");
@@ -72,7 +74,9 @@ namespace Tests
             // Prefilled adenosine through a saline lock, then glucagon IM: the prepared slot is left alone.
             s.Do("click Toolbar/iv_cathlon", "click male_arm_lower_left", "wait 0.5");
             var lockPath = Host.Session.PathOf(p.appliedItems["iv_forearm_left"]);
-            s.Do("click Toolbar/adenosine6mg", "wait 0.2", "click " + lockPath, "wait 0.5", "drag Plunger 600 0", "wait 0.5", "click Close Item", "wait 0.5");
+            s.Do("click Toolbar/adenosine6mg", "wait 0.2", "click " + lockPath, "wait 0.5");
+            Assert.True(p.selectionLocked);
+            s.Do("drag Plunger 600 0", "wait 0.5", "click Close Item", "wait 0.5");
             Assert.Contains(p.eventList, e => e.eventName == "IVAdenosine" && e.eventDose > 5.9f);
             Assert.Equal(0f, slot.fluidVolume, 2);
             s.Do("click Toolbar/glucagon", "wait 0.2", "click male_leg_upper_left", "wait 0.5", "drag Plunger 600 0", "wait 0.5", "click Medication/Discontinue", "wait 6");

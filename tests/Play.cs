@@ -20,6 +20,7 @@ namespace Tests
             }
             PlayerPrefs.Reload();
             Time.timeScale = 1;
+            Screen.SetResolution(1920, 1080, FullScreenMode.FullScreenWindow);
             return new Session(seed, scene);
         }
 

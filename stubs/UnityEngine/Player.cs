@@ -357,7 +357,7 @@ namespace UnityEngine
             t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType || typeof(Object).IsAssignableFrom(t) ||
             (t.IsArray && Serializable(t.GetElementType())) ||
             (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0])) ||
-            t.IsDefined(typeof(SerializableAttribute), false);
+            t.IsDefined(typeof(SerializableAttribute), false) && t.Namespace?.StartsWith("System") != true;   // .NET's own [Serializable] (Dictionary...) is not Unity's
 
         static object Remap(object v, Dictionary<Object, Object> map)
         {
