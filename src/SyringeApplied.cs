@@ -408,21 +408,12 @@ public class SyringeApplied : MonoBehaviour
 
                     if (airVolume <= 0) {
                         airVolume = 0;
-                        // The push exceeds the remaining fluid, so it is capped to what is left
-                        // and the whole fluid volume is emptied.
-                        if (Mathf.Abs(displacedVolume) > fluidVolume) {
-
+                        // A push beyond the remaining fluid is capped to what is left, then given
+                        // as any push (equal values send every tracked medication out in full).
+                        if (Mathf.Abs(displacedVolume) > fluidVolume)
                             displacedVolume = fluidVolume;
 
-                            if (currentRoute == "Bag")
-                                currentIVBag.volumeRemaining += fluidVolume;
-
-                            // Passing equal values sends every tracked medication out in full
-                            // (ratio of 1).
-                            UpdateConcentrations(displacedVolume, fluidVolume);
-                            fluidVolume = 0;
-
-                        } else if (fluidVolume <= 0) {
+                        if (fluidVolume <= 0) {
                             fluidVolume=0;
                         } else {
 
@@ -435,7 +426,7 @@ public class SyringeApplied : MonoBehaviour
                             if (currentRoute == "Bag")
                                 currentIVBag.volumeRemaining += displacedVolume;
 
-                            if (currentRoute == "Luer Lock" || currentRoute=="Saline Lock") {
+                            if (currentRoute == "Luer Lock" || currentRoute=="Saline Lock" || currentRoute == "IO Saline Lock") {
                                 phys.ivFluid += displacedVolume;
                                 administeredFluid += displacedVolume;
                             }

@@ -84,5 +84,40 @@ namespace Tests
             Assert.True(Given(p, "Glucagon", "IM").currentDose > 0);
             Assert.False(slot == null);
         }
+
+        [Fact]
+        public void SyringesGoThroughIoLuerLockAndIntoABag()
+        {
+            var (s, p) = Scenario("CardiacChestPain");
+            s.Do("click Toolbar/io_drill", "wait 0.2", "click male_shoulder_left", "wait 0.2", "click Toolbar/iv_cathlon", "click male_arm_lower_left", "wait 0.5");
+            s.Do("click Toolbar/iv_saline", "wait 0.2", "click Saline Lock Left Arm", "wait 0.5");
+            var bag = p.appliedItems["bag_forearm_left"].GetComponent<IVBag_Applied>();
+
+            // Prefilled calcium chloride into the IO needle: pulling back draws nothing in, the push gives it.
+            s.Do("click Toolbar/calciumchloride", "wait 0.2", "click IO Needle Left Shoulder", "wait 0.5", "drag Plunger -300 0", "wait 1");
+            Assert.Equal(10f, Object.FindObjectOfType<SyringeApplied>().fluidVolume, 2);
+            Assert.Null(Given(p, "Calcium Chloride", "IV"));
+            float fluid = p.ivFluid;
+            s.Do("drag Plunger 800 0", "wait 0.5", "click Close Item", "wait 0.5");
+            Assert.Contains(p.eventList, e => e.eventName == "IVCalcium Chloride" && e.eventDose > 999);
+            Assert.NotNull(Given(p, "Calcium Chloride", "IV"));
+            Assert.InRange(p.ivFluid, fluid + 10, fluid + 10.3f);
+
+            // Prefilled adenosine at the saline lock under the bag goes through the bag's luer lock (pushed by a vertical drag).
+            s.Do("click Toolbar/adenosine6mg", "wait 0.2", "click Saline Lock Left Arm", "wait 0.5", "drag Plunger 0 -600", "wait 0.5", "click Close Item", "wait 0.5");
+            Assert.Contains(p.eventList, e => e.eventName == "IVAdenosine" && e.eventDose > 5.9f);
+            Assert.InRange(p.ivFluid, fluid + 12, fluid + 12.5f);
+
+            // A prepared morphine syringe pushed into the bag: the bag holds it and drips it in.
+            s.Do("click Toolbar/medicationmanager", "wait 0.5", "click 3mL", "click Add Syringe", "click morphine", "click Add Medication", "wait 0.2");
+            s.Do("click Lid", "drag Barrel 0 300", "wait 0.5", "drag Plunger 0 -80", "wait 1", "drag Barrel 0 -200", "wait 0.5");
+            s.Do("click Add Label", "wait 0.1", "type LabelField Morphine 10 mg", "click Label Popup/OK", "drag Barrel -740 0", "wait 0.5", "click Close Item", "wait 0.5");
+            s.Do("click Prepared Slot(Clone)", "wait 0.2", "click Bag Left Arm", "wait 0.5", "drag Plunger 0 600", "wait 0.5", "click Close Item", "wait 0.5");
+            Assert.Contains(p.eventList, e => e.eventName == "BagMorphine" && e.eventDose > 9.9f);
+            Assert.InRange(bag.medicationContents["Morphine"], 9.8f, 10);
+            Assert.Equal(0f, Object.FindObjectsOfType<MedicationSlot>().Single(m => m.mainMenu).fluidVolume, 2);
+            s.Do("wait 3");
+            Assert.True(Given(p, "Morphine", "IV").totalDose > 0);
+        }
     }
 }
