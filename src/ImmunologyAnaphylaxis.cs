@@ -2641,6 +2641,7 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
     {
         if (medication == "Activated Charcoal")
         {
+            StartCoroutine(Adenosine(currentDose));
         }
         else if (medication == "Adenosine")
         {

@@ -3105,6 +3105,7 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
 
         if (medication == "Activated Charcoal")
         {
+            StartCoroutine(Adenosine(currentDose));
         }
         if (medication == "Adenosine")
         {

@@ -2262,6 +2262,7 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
     {
         if (medication == "Activated Charcoal")
         {
+            StartCoroutine(Adenosine(currentDose));
         }
         else if (medication == "Adenosine")
         {

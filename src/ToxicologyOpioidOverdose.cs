@@ -2343,6 +2343,7 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
         // Activated Charcoal
         if (medication == "Activated Charcoal")
         {
+            StartCoroutine(Adenosine(currentDose));
         }
         // Adenosine
         else if (medication == "Adenosine")

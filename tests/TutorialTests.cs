@@ -9,9 +9,9 @@ namespace Tests
     public class TutorialTests
     {
         /// <summary>Main menu → Tutorials → the tutorial → Start, then the dispatch's Start.</summary>
-        static Session StartTutorial(string name, bool keepPrefs = false)
+        static Session StartTutorial(string name)
         {
-            var s = Play.Start(keepPrefs: keepPrefs);
+            var s = Play.Start();
             s.Do("click Tutorials", "wait 3", "click Tutorial Window/" + name, "click Tutorial Window/Start", "wait 5", "click Dispatch/Start Button", "wait 2");
             return s;
         }
@@ -138,6 +138,71 @@ namespace Tests
             Assert.Contains(Object.FindObjectOfType<Physiology>().eventList, e => e.eventName == "PumpStart");
             s.Do("click endscenario", "wait 1", "click End Scenario Popup/Confirm", "wait 3", "click Return To Main Menu", "wait 5", "click Tutorials", "wait 3");
             Assert.Equal(1, PlayerPrefs.GetInt("TutorialPump"));
+        }
+
+        const string Mon = "Patient Model/Lifepak Monitor/Lifepak Monitor[8]/Lifepak Monitor";
+        static readonly string[] Controls = { "home", "nibp", "print", "12lead", "energyup", "energydown", "charge", "sync", "pacer", "rate", "current", "dial", "shock", "pause" };
+        static string B(string c) => "click " + Mon + "[" + System.Array.IndexOf(Controls, c) + "]";
+        static string[] Times(int n, string line) => System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Repeat(line, n));
+
+        /// <summary>Turns the speed dial a detent at a time, dragging the pointer 70° around the dial's centre, until the value
+        /// shown reaches the target (a user watching the screen).</summary>
+        static void TurnTo(Session s, System.Func<int> value, int target)
+        {
+            var cam = Camera.main;
+            var knob = Session.Resolve(Mon + "[11]/Lifepak Monitor");
+            var dial = knob.transform.parent;
+            Vector3 c = cam.WorldToScreenPoint(dial.position), rim = cam.WorldToScreenPoint(dial.GetChild(0).position) - c;
+            for (int i = 0; i < 30 && value() != target; i++)
+            {
+                int before = value();
+                Vector3 m = Input.mousePosition; m.z = c.z;
+                // A press starts where the pointer is while it is over the grip (out to the rim first, if it is at the centre), else on the rim.
+                Vector3 v = UnityEngine.EventSystems.PointerInput.Over == knob ? m - c : rim;
+                if (v.magnitude < rim.magnitude / 2)
+                {
+                    s.Do(System.FormattableString.Invariant($"drag {Mon}[11]/Lifepak Monitor {rim.x - v.x:0.0} {rim.y - v.y:0.0}"));
+                    v = rim;
+                }
+                float a = (before < target ? -70 : 70) * Mathf.Deg2Rad;   // clockwise on the screen counts up
+                s.Do(System.FormattableString.Invariant($"drag {Mon}[11]/Lifepak Monitor {v.x * Mathf.Cos(a) - v.y * Mathf.Sin(a) - v.x:0.0} {v.x * Mathf.Sin(a) + v.y * Mathf.Cos(a) - v.y:0.0}"), "wait 0.3");
+            }
+        }
+
+        [Fact]
+        public void PatientMonitorRunsToTheEndScreenAndSetsTheKey()
+        {
+            var s = StartTutorial("TutorialPatientMonitor");
+            s.Do("click pulse_oximeter", "wait 1", "click male_hand_left", "wait 2", "click traumashears", "wait 1", "click male_shirt", "wait 2", "click traumashears",
+                "click bpcuff", "wait 1", "click male_arm_upper_left", "wait 2", "click 12lead", "wait 1", "click male_chest", "wait 2", "click capnography", "wait 1",
+                "click male_nose", "wait 2", "click Patient Model/Lifepak Monitor", "wait 2", B("nibp"), "wait 22");
+            var lp = Object.FindObjectOfType<LifePakApplied>();
+            TurnTo(s, () => lp.knobValue, 1);
+            s.Do("wait 3", B("dial"), "wait 2", B("home"), "wait 2");
+            TurnTo(s, () => lp.knobValue, 4);
+            s.Do("wait 2", B("dial"), "wait 2", "click interval", "wait 2", "click interval_3", "wait 2", "click nibpstart", "wait 2", B("print"), "wait 8",
+                "click Printouts/ECG Slot(Clone)", "wait 2", "click 12 Lead Popup/Close", "wait 2", B("12lead"), "wait 2", B("dial"), "wait 2", B("dial"), "wait 16",
+                "click Printouts/ECG Slot(Clone)[1]", "wait 2", "click 12 Lead Popup/Close", "wait 2", "click Close Item", "wait 2", "click Menu Options/Circulation", "wait 2",
+                "click defibpads", "wait 1", "click male_chest", "wait 2", "click Patient Model/Lifepak Monitor", "wait 2", B("pacer"), "wait 2", B("rate"), "wait 1");
+            TurnTo(s, () => lp.pacingRate, 70);
+            s.Do("wait 2", B("current"), "wait 1");
+            var phys = Object.FindObjectOfType<Physiology>();
+            TurnTo(s, () => System.Math.Min(lp.pacingCurrent, phys.pacingThreshold + 10), phys.pacingThreshold + 10);
+            s.Do("wait 10");
+            Assert.Contains("Hold down the <color=#E06538>PAUSE</color> button now", Bar(s));
+            // Pause held, pacing off, then synchronized cardioversion at 100 J and defibrillation at 360 J.
+            s.Do("drag " + Mon + "[13] 0 0", "wait 2", B("pacer"), "wait 2", B("sync"), "wait 2");
+            s.Do(Times(4, B("energydown")));
+            s.Do("wait 2", B("charge"), "wait 4", "click Patient Monitor/Stand Clear", "wait 2");
+            // A synchronized shock waits for a QRS while the button is held: held again until it is delivered.
+            for (int i = 0; i < 8 && !phys.eventList.Exists(e => e.eventName == "Cardioversion"); i++) s.Do("drag " + Mon + "[12] 0 0");
+            s.Do("wait 3");
+            s.Do(Times(10, B("energyup")));
+            s.Do("wait 2", B("charge"), "wait 10", "click Patient Monitor/Stand Clear", "wait 2", "drag " + Mon + "[12] 0 0", "wait 3");
+            Assert.Contains("You may now close the <color=#E06538>Patient Monitor</color> window", Bar(s));
+            Assert.Contains(phys.eventList, e => e.eventName == "Cardioversion");
+            s.Do("click Close Item", "wait 2", "click endscenario", "wait 1", "click End Scenario Popup/Confirm", "wait 3", "click Return To Main Menu", "wait 5", "click Tutorials", "wait 3");
+            Assert.Equal(1, PlayerPrefs.GetInt("TutorialPatientMonitor"));
         }
 
         [Fact]
