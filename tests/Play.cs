@@ -15,12 +15,13 @@ namespace Tests
         {
             if (!keepPrefs)
             {
+                // A fresh run on a fresh machine: the default screen too; a restart keeps what the last run set.
+                Screen.SetResolution(1920, 1080, FullScreenMode.FullScreenWindow);
                 string file = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".json");
                 System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", file);
             }
             PlayerPrefs.Reload();
             Time.timeScale = 1;
-            Screen.SetResolution(1920, 1080, FullScreenMode.FullScreenWindow);
             return new Session(seed, scene);
         }
 
