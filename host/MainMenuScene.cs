@@ -226,6 +226,18 @@ namespace Host
             sw.screenResolutionDropdown = Dropdown("Screen Resolution", t, sw);
             sw.temperatureDropdown = Dropdown("Temperature Units", t, sw, ("°C", s => s.SetTemperatureUnits("celcius")), ("°F", s => s.SetTemperatureUnits("farenheit")));
             sw.glucoseDropdown = Dropdown("Glucose Units", t, sw, ("mmol/L", s => s.SetGlucoseUnits("canadian")), ("mg/dL", s => s.SetGlucoseUnits("american")));
+            Sliders(sw, t);
+            sw.forgetKeyButton = sw.forgetLicenseKey = Button("Forget License Key", t, sw.ForgetKeyButton);
+            Button("Scope of Practice", t, sw.ChangeScopeOfPractice);
+            // Nothing in the code opens the licence key popup while the build is full; the settings window reaches it.
+            Button("Enter License Key", t, () => p.OpenNext(menu.licenseKeyPopup));
+            Button("Back", t, sw.BackToMainMenu);
+            return p;
+        }
+
+        /// <summary>The dropdown item prefab and the four sliders, the same in the main menu's and the game's settings windows.</summary>
+        public static void Sliders(SettingsWindow sw, Transform t)
+        {
             sw.dropdownItem = Player.Prefab("Dropdown Item", go => { go.AddComponent<RectTransform>(); go.AddComponent<Image>(); go.AddComponent<Button>(); Text("Text", go.transform); });
             sw.defaultDefibEnergySlider = Slider("Default Defib Energy", t, 0, 24, sw.SetDefaultDefibEnergy);
             sw.defaultDefibEnergyText = Text("Default Defib Energy Value", t);
@@ -235,12 +247,6 @@ namespace Host
             sw.soundEffectsText = Text("Sound Effects Volume Value", t);
             sw.musicVolumeSlider = Slider("Music Volume", t, 0, 100, sw.SetMusicVolume);
             sw.musicText = Text("Music Volume Value", t);
-            sw.forgetKeyButton = sw.forgetLicenseKey = Button("Forget License Key", t, sw.ForgetKeyButton);
-            Button("Scope of Practice", t, sw.ChangeScopeOfPractice);
-            // Nothing in the code opens the licence key popup while the build is full; the settings window reaches it.
-            Button("Enter License Key", t, () => p.OpenNext(menu.licenseKeyPopup));
-            Button("Back", t, sw.BackToMainMenu);
-            return p;
         }
 
         static void ScopeWindow(PopUp p, SettingsWindow sw)

@@ -178,15 +178,7 @@ namespace Host
             }
             sw.windowModeDropdown = Dropdown("Window Mode", "Fullscreen", "Exclusive Fullscreen", "Maximized Window", "Windowed");
             sw.screenResolutionDropdown = Dropdown("Screen Resolution");
-            sw.dropdownItem = Player.Prefab("Dropdown Item", go => { go.AddComponent<RectTransform>(); go.AddComponent<Image>(); go.AddComponent<Button>(); Text("Text", go.transform); });
-            sw.defaultDefibEnergySlider = Slider("Default Defib Energy", t, 0, 24, sw.SetDefaultDefibEnergy);
-            sw.defaultDefibEnergyText = Text("Default Defib Energy Value", t);
-            sw.defaultQRSVolumeSlider = Slider("Default QRS Volume", t, 0, 100, sw.SetDefaultQRSVolume);
-            sw.defaultQRSVolumeText = Text("Default QRS Volume Value", t);
-            sw.soundEffectsVolumeSlider = Slider("Sound Effects Volume", t, 0, 100, sw.SetSoundEffectVolume);
-            sw.soundEffectsText = Text("Sound Effects Volume Value", t);
-            sw.musicVolumeSlider = Slider("Music Volume", t, 0, 100, sw.SetMusicVolume);
-            sw.musicText = Text("Music Volume Value", t);
+            MainMenuScene.Sliders(sw, t);
             Button("Back", t, sw.BackToMainMenu);
             FillArt(p.gameObject);
             p.gameObject.SetActive(true);

@@ -103,7 +103,9 @@ namespace Host
         /// <summary>The bones and the clickable body parts, laid out apart so each box can be clicked alone.</summary>
         static void Skeleton(GameObject patient, PatientParts parts)
         {
+            // The bones stand a few millimetres apart along the middle gap, so what hangs off two bones (two IV bags) can be told apart.
             var bone = Bones.ToDictionary(n => n, n => Go(n, patient.transform));
+            for (int i = 0; i < Bones.Length; i++) bone[Bones[i]].transform.localPosition = new Vector3((i % 2 == 0 ? 1 : -1) * ((i + 1) / 2) * 0.004f, 0, 0);
             var mesh = Go("Body", patient.transform);
             for (int i = 0; i < BodyParts.Length; i++)
             {

@@ -268,7 +268,10 @@ namespace Tests
                 "click Close Item", "wait 2", "click io_drill", "wait 2", "click male_leg_lower_right", "wait 2", "click iv_ringers", "wait 1", "click Shin.R/IO Needle Right Leg", "wait 2");
             Assert.Contains("Click on the <color=#E06538>IV Bag</color> that is attached to the patient's <color=#E06538>IO</color>", Bar(s));
             Assert.True(phys.appliedItems["bag_leg_right"].GetComponent<IVBag_Applied>().gttPerMin > 0);
-            // Every bag hangs at the same spot (the host's bones sit at the patient's root), so the IO bag can't be clicked apart: end here.
+            s.Do("click Bag Right Leg", "wait 2");
+            Assert.Contains("The options available for this <color=#E06538>Fluid Infusion</color>", Bar(s));
+            s.Do("click Close Item", "wait 2");
+            Assert.Contains("This concludes the Vascular Access Tutorial", Bar(s));
             s.Do("click endscenario", "wait 1", "click End Scenario Popup/Confirm", "wait 3", "click Return To Main Menu", "wait 5", "click Tutorials", "wait 3");
             Assert.Equal(1, PlayerPrefs.GetInt("TutorialIVAccess"));
         }
