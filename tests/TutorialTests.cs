@@ -124,7 +124,9 @@ namespace Tests
         public void PumpRunsToTheEndScreenAndSetsTheKey()
         {
             var s = StartTutorial("TutorialPump");
-            s.Do("click traumashears", "wait 1", "click male_shirt", "wait 1", "click traumashears", "click iv_cathlon", "wait 1", "click male_arm_lower_left", "wait 2",
+            s.Do("click traumashears", "wait 1", "click male_shirt", "wait 1", "click traumashears", "click glucometer", "wait 2");
+            Assert.Contains("You have selected an incorrect item or action", Bar(s));
+            s.Do("click iv_cathlon", "wait 2", "click male_arm_lower_left", "wait 2",
                 "click iv_cathlon", "wait 1", "click male_arm_lower_left", "wait 2", "click iv_pump", "wait 1", "click Saline Lock Left Arm", "wait 2",
                 "click iv_saline_100", "wait 1", "click IV Pump(Clone)", "wait 2", "click Menu Options/Medications", "wait 1", "click medicationmanager", "wait 2");
             // Magnesium: 4 mL drawn (4 mL of air pushed in first), out of the vial, kept, given into the pump's bag.
@@ -173,7 +175,9 @@ namespace Tests
         public void PatientMonitorRunsToTheEndScreenAndSetsTheKey()
         {
             var s = StartTutorial("TutorialPatientMonitor");
-            s.Do("click pulse_oximeter", "wait 1", "click male_hand_left", "wait 2", "click traumashears", "wait 1", "click male_shirt", "wait 2", "click traumashears",
+            s.Do("click pulse_oximeter", "wait 1", "click male_hand_left", "wait 2", "click Menu Options/Airway", "wait 2");
+            Assert.Contains("You have selected an incorrect menu", Bar(s));
+            s.Do("click Menu Options/Assessment", "wait 2", "click traumashears", "wait 1", "click male_shirt", "wait 2", "click traumashears",
                 "click bpcuff", "wait 1", "click male_arm_upper_left", "wait 2", "click 12lead", "wait 1", "click male_chest", "wait 2", "click capnography", "wait 1",
                 "click male_nose", "wait 2", "click Patient Model/Lifepak Monitor", "wait 2", B("nibp"), "wait 22");
             var lp = Object.FindObjectOfType<LifePakApplied>();
