@@ -79,6 +79,8 @@ public class LifePakApplied : MonoBehaviour
     const float PrintTime = 3f;
     const float AcquireTime = 10f;
     const float AtrialRate = 75f;
+    // Samples between the independent P waves of third degree block.
+    static readonly int atrialPeriod = Mathf.RoundToInt(60f / AtrialRate / SampleTime);
     const float MessageTime = 5f;
 
     // Energy steps of the ENERGY SELECT buttons, the same table as the settings window.
@@ -172,7 +174,7 @@ public class LifePakApplied : MonoBehaviour
         }
         lastPhysRhythm = phys.currentRhythm;
         intrinsicCountdown = 0;
-        pWaveCountdown = Mathf.RoundToInt(60f / AtrialRate / SampleTime);
+        pWaveCountdown = atrialPeriod;
 
         // Lookup by type, which the renaming does not affect.
         buttons.Clear();
@@ -269,7 +271,7 @@ public class LifePakApplied : MonoBehaviour
                 {
                     Merge(ecgOverlay, pWave.samples, 0, true);
                 }
-                pWaveCountdown = Mathf.RoundToInt(60f / AtrialRate / SampleTime);
+                pWaveCountdown = atrialPeriod;
             }
         }
 
@@ -425,8 +427,7 @@ public class LifePakApplied : MonoBehaviour
         }
         if (qrsSamples.Count >= 2)
         {
-            float average = (qrsSamples[qrsSamples.Count - 1] - qrsSamples[0]) / (float)(qrsSamples.Count - 1);
-            calculatedHR = Mathf.RoundToInt(60f / (average * SampleTime));
+            calculatedHR = Mathf.RoundToInt(60f / (MeanInterval() * SampleTime));
         }
 
         // Demand pacing: a sensed beat of the patient's own resets the pacer.
@@ -457,12 +458,15 @@ public class LifePakApplied : MonoBehaviour
     /// </summary>
     float QRSTimeout()
     {
-        float interval = 0f;
-        if (qrsSamples.Count >= 2)
-        {
-            interval = (qrsSamples[qrsSamples.Count - 1] - qrsSamples[0]) / (float)(qrsSamples.Count - 1);
-        }
-        return Mathf.Max(3f / SampleTime, interval * 1.5f);
+        return Mathf.Max(3f / SampleTime, MeanInterval() * 1.5f);
+    }
+
+    /// <summary>
+    /// The mean R-R interval of the QRS complexes kept, in samples (0 with fewer than two).
+    /// </summary>
+    float MeanInterval()
+    {
+        return qrsSamples.Count >= 2 ? (qrsSamples[qrsSamples.Count - 1] - qrsSamples[0]) / (float)(qrsSamples.Count - 1) : 0f;
     }
 
     int LastQRS()
@@ -568,7 +572,7 @@ public class LifePakApplied : MonoBehaviour
             nibpInfoText.text = "";
         }
 
-        if (mode == "charging" || mode == "synccharging")
+        if (ChargeMode())
         {
             energyText.text = charged ? energyLevel + "J AVAILABLE" : "CHARGING " + energyLevel + "J";
         }
@@ -750,7 +754,7 @@ public class LifePakApplied : MonoBehaviour
         {
             case "home":
                 CloseMenu();
-                if (mode == "charging" || mode == "synccharging")
+                if (ChargeMode())
                 {
                     Disarm();
                 }
@@ -792,7 +796,7 @@ public class LifePakApplied : MonoBehaviour
                 }
                 break;
             case "12lead":
-                if (obtainTwelveLead || mode == "charging" || mode == "synccharging")
+                if (obtainTwelveLead || ChargeMode())
                 {
                     break;
                 }
@@ -1093,7 +1097,6 @@ public class LifePakApplied : MonoBehaviour
     List<float> LeadSeries(EcgTemplate template, EcgTemplate pWave, int period)
     {
         List<float> series = new List<float>();
-        int pPeriod = Mathf.RoundToInt(60f / AtrialRate / SampleTime);
         for (int n = 0; n < StripSamples; n++)
         {
             float value = 0f;
@@ -1105,7 +1108,7 @@ public class LifePakApplied : MonoBehaviour
             }
             if (pWave != null)
             {
-                int offset = n % pPeriod;
+                int offset = n % atrialPeriod;
                 if (offset < pWave.samples.Count)
                 {
                     value += pWave.samples[offset];
@@ -1164,7 +1167,7 @@ public class LifePakApplied : MonoBehaviour
         }
         energyLevel = energySteps[Mathf.Clamp(index + direction, 0, energySteps.Length - 1)];
         // A charge is for the energy it was made at; a new energy removes it.
-        if (mode == "charging" || mode == "synccharging")
+        if (ChargeMode())
         {
             Disarm();
             mode = null;
@@ -1192,6 +1195,12 @@ public class LifePakApplied : MonoBehaviour
         charged = true;
         chargeRoutine = null;
         ShowMessage("PUSH SHOCK");
+    }
+
+    // A charge is under way or held, in either mode.
+    bool ChargeMode()
+    {
+        return mode == "charging" || mode == "synccharging";
     }
 
     void Disarm()
@@ -1222,7 +1231,7 @@ public class LifePakApplied : MonoBehaviour
         }
         if (!charged)
         {
-            ShowMessage(mode == "charging" || mode == "synccharging" ? "CHARGING" : "PRESS CHARGE");
+            ShowMessage(ChargeMode() ? "CHARGING" : "PRESS CHARGE");
             return;
         }
         if (sync)
