@@ -12,6 +12,9 @@ namespace Host
 {
     static partial class ScenarioScene
     {
+        // The needle decompression sites on the chest: second intercostal spaces, then the lower mid-axillary ones.
+        static readonly Vector3[] Landmarks = { new Vector3(-0.09f, 0.08f, 0.11f), new Vector3(0.09f, 0.08f, 0.11f), new Vector3(-0.14f, 0.08f, 0), new Vector3(0.14f, 0.08f, 0) };
+
         static partial void AirwayTools(Built b)
         {
             var p = b.phys;
@@ -20,19 +23,22 @@ namespace Host
                 foreach (var t in types) go.AddComponent(t);
                 FillArt(go);
             });
-            // Applied devices sit on the patient's bones in the free strip between the body parts' columns, each at its own
-            // spot and height, so a click through the camera reaches it past the others.
-            GameObject Device(string name, float z, Action<GameObject> fill = null, params Type[] types) => Player.Prefab(name, go =>
+            // An applied device: where it sits on its bone when the game does not place it, and its mesh, a flat box of its size: on
+            // its root for the tubes and sensors (2 cm, the scale the game gives a sensor), or as its last child for the masks (8 cm)
+            // and the bag (4 cm), whose scale the game sets to one.
+            GameObject Device(string name, Vector3 at, float size, Action<GameObject> fill = null, params Type[] types) => Player.Prefab(name, go =>
             {
                 go.tag = "RootObject";
-                go.transform.localPosition = new Vector3(0, z + 0.7f, z);
-                go.transform.localScale = Vector3.one * 0.05f;
-                go.AddComponent<MeshRenderer>();
+                go.transform.localPosition = at;
+                bool onRoot = size <= 0.02f;
+                if (onRoot) { go.transform.localScale = new Vector3(size, 0.01f, size); go.AddComponent<MeshRenderer>(); }
                 go.AddComponent<Highlighter>();
                 foreach (var t in types) go.AddComponent(t);
                 fill?.Invoke(go);
+                if (!onRoot) Go("Mesh", go.transform, typeof(MeshRenderer)).transform.localScale = new Vector3(size, 0.01f, size);
                 FillArt(go);
             });
+            void Small(string name, Transform parent) => Go(name, parent, typeof(MeshRenderer)).transform.localScale = Vector3.one * 0.01f;
             void Anchors(GameObject go, int n) { for (int i = go.transform.childCount; i < n; i++) Go("Anchor " + i, go.transform); }
             GameObject Rope(string name) => Player.Prefab(name, go => { go.AddComponent<ObiRope>(); go.AddComponent<ObiRopeCursor>(); go.AddComponent<RopeScript>(); });
             var oxygenLine = Rope("Oxygen Tubing");
@@ -59,11 +65,12 @@ namespace Host
             p.needle_d = Held("Decompression Needle", typeof(DecompressionNeedle));
             p.nebule = Player.Prefab("Nebule", go => { Go("Vial", go.transform, typeof(MeshRenderer)); go.AddComponent<Nebule>(); FillArt(go); });
 
-            p.opa_applied = Device("OPA Applied", -0.6f, null, typeof(GenericScript));
-            p.npa_applied = Device("NPA Applied", -0.5f, null, typeof(GenericScript));
-            p.igel_applied = Device("iGel Applied", -0.4f, null, typeof(GenericScript));
-            p.thomasTube = Device("Thomas Tube Restraint", -0.3f, go => Anchors(go, 2));
-            p.endotrachealTube = Device("ET Tube", -0.2f, go => go.AddComponent<ETTApplied>().tubeSize = 8f);
+            // Off the head bone at the crown, to either side of the masks and the bag, which the game places towards the crown.
+            p.opa_applied = Device("OPA Applied", new Vector3(0.06f, 0.02f, 0.02f), 0.02f, null, typeof(GenericScript));
+            p.npa_applied = Device("NPA Applied", new Vector3(-0.06f, 0.02f, 0.02f), 0.02f, null, typeof(GenericScript));
+            p.igel_applied = Device("iGel Applied", new Vector3(0.06f, 0.02f, 0.06f), 0.02f, null, typeof(GenericScript));
+            p.thomasTube = Device("Thomas Tube Restraint", new Vector3(0.09f, 0.02f, -0.02f), 0.02f, go => Anchors(go, 2));
+            p.endotrachealTube = Device("ET Tube", new Vector3(-0.06f, 0.02f, 0.06f), 0.02f, go => go.AddComponent<ETTApplied>().tubeSize = 8f);
             p.oxygen_cylinder = Player.Prefab("Oxygen Cylinder", go =>
             {
                 go.transform.localScale = Vector3.one * 0.05f;
@@ -71,21 +78,21 @@ namespace Host
                 go.AddComponent<Highlighter>();
                 Anchors(go, 2);
             });
-            p.nrb_applied = Device("NRB Applied", 0, go =>
+            p.nrb_applied = Device("NRB Applied", Vector3.zero, 0.08f, go =>
             {
                 Anchors(go, 2);
                 go.AddComponent<NRBApplied>().ropeObject = oxygenLine;
             }, typeof(AudioSource), typeof(Animator));
-            p.nasal_cannula_applied = Device("Nasal Cannula Applied", 0.3f, go =>
+            p.nasal_cannula_applied = Device("Nasal Cannula Applied", new Vector3(-0.09f, 0.02f, -0.02f), 0.02f, go =>
             {
                 Anchors(go, 2);
                 go.AddComponent<NasalCannulaApplied>().ropeObject = oxygenLine;
             }, typeof(AudioSource));
-            p.nebulizer_applied = Device("Nebulizer Applied", 0, go =>
+            p.nebulizer_applied = Device("Nebulizer Applied", Vector3.zero, 0.08f, go =>
             {
                 Anchors(go, 2);
-                Go("Medication Port", go.transform, typeof(MeshRenderer));
-                Go("Medication Cup", go.transform, typeof(MeshRenderer));
+                Small("Medication Port", go.transform);
+                Small("Medication Cup", go.transform);
                 Anchors(go, 6);
                 Go("Mist", go.transform, typeof(ParticleSystem));
                 go.AddComponent<NebulizerApplied>().ropeObject = oxygenLine;
@@ -99,7 +106,7 @@ namespace Host
             });
             p.cpap_rope = cpapLine;
             p.cpap_tube = cpapTube;
-            p.cpap_applied = Device("CPAP Mask Applied", 0, go =>
+            p.cpap_applied = Device("CPAP Mask Applied", Vector3.zero, 0.08f, go =>
             {
                 Anchors(go, 6);
                 Go("Mist", go.transform, typeof(ParticleSystem));
@@ -107,16 +114,16 @@ namespace Host
                 c.cpap_line = cpapLine;
                 c.cpap_tube = cpapTube;
             }, typeof(AudioSource));
-            p.bvm_applied = Device("BVM Applied", 0, go =>
+            p.bvm_applied = Device("BVM Applied", Vector3.zero, 0.04f, go =>
             {
                 Anchors(go, 2);
-                Go("Mask Top", go.transform, typeof(MeshRenderer));
+                Small("Mask Top", go.transform);
                 go.AddComponent<BVMApplied>().ropeObject = oxygenLine;
             }, typeof(Animator), typeof(AudioSource));
             // The capnography sensors' child 0 is the port the sampling line plugs into (its children 0 and 1).
             Action<GameObject> port = go => Anchors(Go("Port", go.transform), 2);
-            p.nasal_capnography_applied = Device("Nasal Capnography Applied", 0.4f, port, typeof(GenericScript), typeof(CapnographyApplied));
-            p.mainstream_capnography_applied = Device("Mainstream Capnography Applied", -0.12f, port, typeof(GenericScript), typeof(CapnographyApplied));
+            p.nasal_capnography_applied = Device("Nasal Capnography Applied", new Vector3(-0.09f, 0.02f, 0.1f), 0.02f, port, typeof(GenericScript), typeof(CapnographyApplied));
+            p.mainstream_capnography_applied = Device("Mainstream Capnography Applied", new Vector3(0.09f, 0.02f, 0.1f), 0.02f, port, typeof(GenericScript), typeof(CapnographyApplied));
             p.capnography_connector = Player.Prefab("ETCO2 Connection", go => Anchors(go, 2));
             p.needle_d_applied = Player.Prefab("Needle Decompression Applied", go => go.AddComponent<Animator>());
             p.decompression_landmarks = Player.Prefab("Decompression Landmarks", go =>
@@ -127,8 +134,8 @@ namespace Host
                 {
                     var l = Go(sites[i], go.transform, typeof(MeshRenderer));
                     l.tag = "RootObject";
-                    l.transform.localPosition = new Vector3(0, 1.2f + 0.1f * i, 0.5f + 0.1f * i);
-                    l.transform.localScale = Vector3.one * 0.05f;
+                    l.transform.localPosition = Landmarks[i];
+                    l.transform.localScale = Vector3.one * 0.02f;
                     l.SetActive(false);
                 }
                 FillArt(go);

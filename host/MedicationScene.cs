@@ -45,7 +45,7 @@ namespace Host
             phys.adenosine6mg = MedSyringe("Adenosine 6mg", 3, "Adenosine", 6, 2, iv: true);
             phys.adenosine12mg = MedSyringe("Adenosine 12mg", 12, "Adenosine", 12, 4, iv: true);
             phys.calciumChloride = MedSyringe("Calcium Chloride", 12, "Calcium Chloride", 1000, 10, iv: true);
-            phys.epiIV = MedSyringe("Epinephrine Push Dose", 12, "Epinephrine", 0.1f, 10, iv: true);
+            phys.epiIV = MedSyringe("Epinephrine Push Dose", 12, "Epinephrine", 1, 10, iv: true);
             phys.dextrose50 = MedSyringe("Dextrose 50%", 20, "Dextrose", 25, 20, iv: true);
             phys.sodiumBicarb = MedSyringe("Sodium Bicarbonate", 20, "Sodium Bicarbonate", 50, 20, iv: true);
             phys.glucagon = MedSyringe("Glucagon", 1, "Glucagon", 1, 1, im: true);

@@ -1,7 +1,7 @@
 // The monitoring devices in the scenario scenes: the held tools and applied prefabs for the 3-lead, 12-lead, defib pads,
 // pulse oximeter and BP cuff, the cables to the monitor, and the printer's ECG paper.
-// Applied parts hang off the patient's bones, which sit in the gap at the middle of the body-part grid: their clickable
-// boxes are kept small and apart there, so they hide no body part and none hides another.
+// Applied parts hang off the patient's bones beside the body parts: their clickable boxes are small and apart, so they hide
+// no body part and none hides another.
 using HighlightingSystem;
 using Obi;
 using Shapes;
@@ -48,7 +48,7 @@ namespace Host
                 var cable = Go("Cable", go.transform);
                 Go("Cable Left", cable.transform); Go("Cable Right", cable.transform);
             });
-            // The probe is scaled by half on the finger; the cuff by 85 on the arm, its box offset towards the patient's feet.
+            // The probe is scaled by half on the finger, the cuff by 85 on the arm: a 1 cm probe and a 2 cm cuff.
             p.pulse_oximeter_applied = MonApplied("Pulse Oximeter Applied", go =>
             {
                 go.tag = "RootObject";
@@ -59,7 +59,7 @@ namespace Host
             {
                 go.tag = "RootObject";
                 MonRopes(go.transform);
-                MonBox(go.transform, 0.0001f).transform.localPosition = new Vector3(0, 0.0022f, -0.0006f);
+                MonBox(go.transform, 0.0002f);
             });
             p.ropeBPLine = MonRope("Monitor Cable");
             p.ropePulseOx = MonRope("Pulse Oximeter Cable");
@@ -67,7 +67,7 @@ namespace Host
             // The printer's paper: a click tears it off and opens the monitor view.
             var paper = Go("ECG Paper", b.model.transform, typeof(MeshRenderer));
             paper.tag = "RootObject";
-            paper.transform.localPosition = new Vector3(0.3f, 0, 0.3f);
+            paper.transform.localPosition = new Vector3(-0.5f, 0, 0);
             paper.transform.localScale = new Vector3(0.1f, 0.01f, 0.1f);
             var trace = Ui("Trace", paper.transform, typeof(UILineRenderer), typeof(Polyline));
             var lp = b.monitor.GetComponent<LifePakApplied>();

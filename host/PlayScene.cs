@@ -34,9 +34,11 @@ namespace Host
 
             var vomit = Go("Vomit Emitter", b.patient.transform, typeof(ParticleSystem));
             phys.vomitEmitter = vomit.GetComponent<ParticleSystem>();
+            phys.foam = Player.Prefab("Foam", go => go.AddComponent<ParticleSystem>());
 
-            // Transport: the pop-up the "transferpatient" tool shows, and the ambulance it drives.
-            var transport = Ui("Transport Popup", canvas).AddComponent<TransportPopUp>();
+            // Transport: the pop-up the "transferpatient" tool shows, and the ambulance it drives. It, the arrival timer and the
+            // end pop-up are parts of the play screen ("New UI"), which the end of the scenario hides.
+            var transport = Ui("Transport Popup", b.newUi.transform).AddComponent<TransportPopUp>();
             transport.transform.localScale = Vector3.zero;
             Button("Routine", transport.transform, transport.Routine);
             Button("Emergent", transport.transform, transport.Emergent);
@@ -45,7 +47,7 @@ namespace Host
 
             var ambulance = Object.FindObjectOfType<Ambulance>();
             phys.ambulance = ambulance.gameObject;
-            var timer = Ui("Arrival Timer", canvas);
+            var timer = Ui("Arrival Timer", b.newUi.transform);
             Text("Label", timer.transform, "Arrival");
             Text("Countdown", timer.transform, "0:00");
             timer.transform.localScale = Vector3.zero;
@@ -57,7 +59,7 @@ namespace Host
             Go("Scenery", null, typeof(Animator));
 
             // End of the scenario: the confirming pop-up (its cancel closes it as the transport pop-up's does) and the results screen.
-            var endPopup = Ui("End Scenario Popup", canvas).AddComponent<TransportPopUp>();
+            var endPopup = Ui("End Scenario Popup", b.newUi.transform).AddComponent<TransportPopUp>();
             endPopup.transform.localScale = Vector3.zero;
             Text("Body", endPopup.transform, "Are you sure you want to end this scenario?");
             Button("Confirm", endPopup.transform, phys.FinalizeScenario, "End Scenario");

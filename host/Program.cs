@@ -147,6 +147,12 @@ namespace Host
             return true;
         }
 
+        /// <summary>What a user cannot see cannot be pointed at: the action is refused.</summary>
+        static void Shown(GameObject go)
+        {
+            if (!Visible(go)) throw new ArgumentException("not visible: " + PathOf(go));
+        }
+
         static bool IsUi(GameObject go) => go.transform is RectTransform;
 
         static bool Clickable(GameObject go)
@@ -159,6 +165,7 @@ namespace Host
 
         void Click(GameObject go)
         {
+            Shown(go);
             if (IsUi(go))
             {
                 PointerInput.Click(go);
@@ -188,6 +195,7 @@ namespace Host
         void Drag(GameObject go, float dx, float dy, int button = 0)
         {
             const int steps = 10;
+            Shown(go);
             if (IsUi(go))
             {
                 PointerInput.Down(go, button);

@@ -26,20 +26,36 @@ namespace Host
             "iv_cathlon", "iv_saline", "iv_ringers", "iv_d5w", "iv_dopamine", "iv_saline_100", "iv_d5w_250", "medicationmanager", "supine", "sitting"
         };
 
-        static readonly string[] BodyParts =
+        // The patient lies on his back along z, head towards +z, his left towards +x (metres, in the patient's space). Each body part
+        // is a small box at its place (x, z, size), level with the others, so a click on it reaches it alone.
+        static readonly (string name, float x, float z, float size)[] BodyParts =
         {
-            "male_head", "male_ear_left", "male_ear_right", "male_nose", "male_mouth", "male_neck", "male_chest", "male_spine", "male_back",
-            "male_pelvis", "male_shoulder_left", "male_shoulder_right", "male_arm_upper_left", "male_arm_upper_right", "male_arm_lower_left",
-            "male_arm_lower_right", "male_wrist_left", "male_wrist_right", "male_hand_left", "male_hand_right", "male_leg_upper_left",
-            "male_leg_upper_right", "male_leg_mid_left", "male_leg_mid_right", "male_leg_lower_left", "male_leg_lower_right", "male_foot_left",
-            "male_foot_right", "male_shirt", "male_pants", "male_shoes"
+            ("male_head", 0, 0.93f, 0.06f), ("male_ear_left", 0.08f, 0.86f, 0.03f), ("male_ear_right", -0.08f, 0.86f, 0.03f),
+            ("male_nose", 0, 0.86f, 0.03f), ("male_mouth", 0, 0.8f, 0.03f), ("male_neck", 0, 0.71f, 0.04f), ("male_chest", 0, 0.36f, 0.05f),
+            ("male_spine", -0.12f, 0.2f, 0.03f), ("male_back", 0.12f, 0.2f, 0.03f), ("male_pelvis", 0, 0.02f, 0.05f),
+            ("male_shoulder_left", 0.2f, 0.6f, 0.04f), ("male_shoulder_right", -0.2f, 0.6f, 0.04f),
+            ("male_arm_upper_left", 0.24f, 0.42f, 0.04f), ("male_arm_upper_right", -0.24f, 0.42f, 0.04f),
+            ("male_arm_lower_left", 0.26f, 0.22f, 0.04f), ("male_arm_lower_right", -0.26f, 0.22f, 0.04f),
+            ("male_wrist_left", 0.27f, 0.1f, 0.03f), ("male_wrist_right", -0.27f, 0.1f, 0.03f),
+            ("male_hand_left", 0.28f, 0.03f, 0.03f), ("male_hand_right", -0.28f, 0.03f, 0.03f),
+            ("male_leg_upper_left", 0.1f, -0.15f, 0.05f), ("male_leg_upper_right", -0.1f, -0.15f, 0.05f),
+            ("male_leg_mid_left", 0.1f, -0.3f, 0.04f), ("male_leg_mid_right", -0.1f, -0.3f, 0.04f),
+            ("male_leg_lower_left", 0.1f, -0.55f, 0.04f), ("male_leg_lower_right", -0.1f, -0.55f, 0.04f),
+            ("male_foot_left", 0.1f, -0.84f, 0.04f), ("male_foot_right", -0.1f, -0.84f, 0.04f),
+            ("male_shirt", 0, 0.25f, 0.04f), ("male_pants", 0, -0.15f, 0.04f), ("male_shoes", 0, -0.84f, 0.03f)
         };
 
-        static readonly string[] Bones =
+        // The bones (x, z), 10 cm above the parts, each beside the part it moves, where what the game hangs on it (offsets of a few
+        // centimetres; the masks and sensors up to 18 cm towards the crown off the head) covers no part and no other item.
+        static readonly (string name, float x, float z)[] Bones =
         {
-            "Root", "hips", "Spine", "Spine1", "Spine2", "Chest", "Neck", "Head", "Head_end", "Clavicle.L", "Clavicle.R", "Shoulder.L", "Shoulder.R",
-            "Bicep.L", "Bicep.R", "Forearm.L", "Forearm.R", "Hand.L", "Hand.R", "Index.3.L_end", "Index.3.R_end", "Thigh.L", "Thigh.R",
-            "Shin.L", "Shin.R", "Foot.L", "Foot.R", "Ear.L", "Ear.R", "Nose"
+            ("Root", 0, 0.1f), ("hips", 0, 0.1f), ("Spine", 0, 0.16f), ("Spine1", 0, 0.22f), ("Spine2", 0, 0.3f), ("Chest", 0, 0.46f),
+            ("Neck", -0.13f, 0.72f), ("Head", 0, 0.98f), ("Head_end", 0, 1.06f), ("Clavicle.L", 0.12f, 0.64f), ("Clavicle.R", -0.12f, 0.64f),
+            ("Shoulder.L", 0.2f, 0.64f), ("Shoulder.R", -0.2f, 0.64f), ("Bicep.L", 0.24f, 0.52f), ("Bicep.R", -0.24f, 0.52f),
+            ("Forearm.L", 0.26f, 0.32f), ("Forearm.R", -0.26f, 0.32f), ("Hand.L", 0.27f, 0.12f), ("Hand.R", -0.27f, 0.12f),
+            ("Index.3.L_end", 0.28f, 0), ("Index.3.R_end", -0.28f, 0), ("Thigh.L", 0.1f, -0.05f), ("Thigh.R", -0.1f, -0.05f),
+            ("Shin.L", 0.1f, -0.42f), ("Shin.R", -0.1f, -0.42f), ("Foot.L", 0.1f, -0.74f), ("Foot.R", -0.1f, -0.74f),
+            ("Ear.L", 0.08f, 0.86f), ("Ear.R", -0.08f, 0.86f), ("Nose", 0, 0.86f)
         };
 
         /// <summary>What the builder made, handed to the parts each area adds.</summary>
@@ -60,11 +76,8 @@ namespace Host
 
         public static void Create<TScene>() where TScene : MonoBehaviour, IScene
         {
-            // The main camera looks down on the scene from above, so every part's box can be clicked through it.
             var cam = Go("Main Camera", null, typeof(Camera), typeof(AudioSource));
             cam.tag = "MainCamera";
-            cam.transform.position = new Vector3(0, 10, 0);
-            cam.transform.eulerAngles = new Vector3(90, 0, 0);
             cam.AddComponent<RayCastPrototype>();
             Go("EventSystem", null, typeof(EventSystem));
             var solver = Go("Obi Solver", null, typeof(ObiSolver));
@@ -77,6 +90,11 @@ namespace Host
             patient.AddComponent<ScenarioAttacher>();
             var parts = Go("Patient Parts", null).AddComponent<PatientParts>();
             Skeleton(patient, parts);
+            // The main camera looks down on the patient from above wherever the scene puts him, as the virtual cameras that
+            // follow him would have it, so a click reaches the part or item under the pointer.
+            cam.transform.SetParent(model.transform, false);
+            cam.transform.localPosition = new Vector3(0, 3, 0.1f);
+            cam.transform.localEulerAngles = new Vector3(90, 0, 0);
 
             var canvas = Ui("Canvas", null, typeof(Canvas), typeof(AudioSource));
             var newUi = Ui("New UI", canvas.transform);
@@ -100,23 +118,22 @@ namespace Host
             FillArt(monitor);
         }
 
-        /// <summary>The bones and the clickable body parts, laid out apart so each box can be clicked alone.</summary>
+        /// <summary>The bones and the clickable body parts at their places on the patient.</summary>
         static void Skeleton(GameObject patient, PatientParts parts)
         {
-            // The bones stand a few millimetres apart along the middle gap, so what hangs off two bones (two IV bags) can be told apart.
-            var bone = Bones.ToDictionary(n => n, n => Go(n, patient.transform));
-            for (int i = 0; i < Bones.Length; i++) bone[Bones[i]].transform.localPosition = new Vector3((i % 2 == 0 ? 1 : -1) * ((i + 1) / 2) * 0.004f, 0, 0);
+            var bone = Bones.ToDictionary(b => b.name, b => Go(b.name, patient.transform));
+            foreach (var b in Bones) bone[b.name].transform.localPosition = new Vector3(b.x, 0.1f, b.z);
             var mesh = Go("Body", patient.transform);
-            for (int i = 0; i < BodyParts.Length; i++)
+            foreach (var (name, x, z, size) in BodyParts)
             {
-                var part = Go(BodyParts[i], mesh.transform, typeof(MeshRenderer));
+                var part = Go(name, mesh.transform, typeof(MeshRenderer));
                 part.tag = "RootObject";
-                part.transform.localPosition = new Vector3((i % 6) * 0.3f - 0.75f, 0, (i / 6) * 0.3f - 0.75f);
-                part.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+                part.transform.localPosition = new Vector3(x, 0, z);
+                part.transform.localScale = new Vector3(size, size, size);
             }
             var mouth = Go("Mouth", patient.transform, typeof(BoxCollider));
             mouth.transform.localPosition = mesh.transform.Find("male_mouth").localPosition;
-            mouth.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+            mouth.transform.localScale = mesh.transform.Find("male_mouth").localScale;
             parts.patientOverallReference = patient.transform.parent.gameObject;
             parts.patientReference = patient;
             parts.mouthReference = mouth;

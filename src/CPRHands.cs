@@ -108,6 +108,9 @@ public class CPRHands : MonoBehaviour
             phys.compressionCount = 0;
         }
         phys.StartCoroutine(cprType);
+        // Compressions restart, so a pause before the switch is over.
+        cprPause = false;
+        cprOngoing = true;
     }
 
     public void Discontinue()

@@ -3010,7 +3010,7 @@ public class CardiacArrest : MonoBehaviour, IScenario
                     phys.AddResult(recordedEvent.timeStamp, recordedEvent.message, "IO access is outside of your defined scope of practice", "Red", recordedEvent);
                     adverseEvent = true;
                 }
-                else if (!CheckIfBefore(eventsList, "cpr_continuous", "IV") && !CheckIfBefore(eventsList, "cpr_thirtytotwo", "IV"))
+                else if (!CheckIfBefore(eventsList, "cpr_continuous", "IO") && !CheckIfBefore(eventsList, "cpr_thirtytotwo", "IO"))
                 {
                     phys.AddResult(recordedEvent.timeStamp, recordedEvent.message, "IV access should not be prioritized over CPR during cardiac arrest", "Red", recordedEvent);
                     adverseEvent = true;

@@ -2970,13 +2970,15 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
     {
         if (vagalEffective)
         {
+            // NSR stops every coroutine, so the rhythm converts before the massage starts.
+            NSR();
             StartCoroutine(CarotidMassage());
             vagalEffective = false;
         }
     }
 
     /// <summary>
-    /// Converts to sinus at once, whatever the starting rhythm. It then applies a short drop in
+    /// Follows the conversion to sinus that Vagal makes, whatever the starting rhythm, with a short drop in
     /// pressure and pulse: a ramp up over about 30 seconds, a hold of 20 to 34 seconds, and a ramp
     /// down over about 30.
     /// </summary>
@@ -2988,7 +2990,6 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
         float bpDrop = 0;
         float pulseDrop = 0;
 
-        NSR();
         rhythmConverted = true;
 
         voice_Symptoms = "I feel|better";

@@ -115,6 +115,8 @@ public class ClassInfo : MonoBehaviour
 		}
 		ScenarioVariables.user_email = null;
 		ScenarioVariables.class_id = null;
+		PlayerPrefs.DeleteKey("class_id");
+		RemoveScenarios();
 		assignments.Contract();
 		StartCoroutine(mainMenu.BackToMainMenu(errorPopup.myPopup));
 		mainMenu.joinClassButton.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = "Join Class";

@@ -102,6 +102,7 @@ public class IVInfusions : MonoBehaviour
         // same pair.
         targetIV.transform.GetChild(6).gameObject.SetActive(false);
         targetIV.transform.GetChild(7).gameObject.SetActive(false);
+        ivScript.medLabel = "";
         medLabel.text = "None";
         addLabelButton.interactable = true;
         removeLabelButton.interactable = false;

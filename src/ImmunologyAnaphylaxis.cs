@@ -645,6 +645,7 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
         // The divisor is rolled from 3 to 4: systolic 84 over 3.5 gives 24, so diastolic becomes
         // 60.
         pulsePressure = Mathf.RoundToInt(bpSystolic / Random.Range(3f, 4f));
+        bpDiastolic = bpSystolic - pulsePressure;
         // Rounds to one decimal: 36.23 becomes 362.3, then 362, then 36.2.
         temperature = (Mathf.Round(Random.Range(35.9f, 36.5f) * 10f) / 10f);
         // Same rounding. Glucose from 4.0 to 7.0 stays above 3.5, so the patient starts Alert.

@@ -1015,9 +1015,10 @@ public class LifePakApplied : MonoBehaviour
         List<float> pleth = new List<float>(plethHistory);
         List<float> co2Strip = new List<float>(co2History);
         Dictionary<string, string> data = ReportData();
-        data["spo2"] = spo2Text.text;
-        data["etco2"] = etco2Text.text;
-        data["respRate"] = rrText.text;
+        // A missing reading ("---" on the screen) is left out, so the slot marks it "--".
+        if (spo2Text.text != "---") data["spo2"] = spo2Text.text;
+        if (etco2Text.text != "---") data["etco2"] = etco2Text.text;
+        if (rrText.text != "---") data["respRate"] = rrText.text;
         data["Age"] = "";
         data["Sex"] = "";
         data["Count"] = "";

@@ -607,6 +607,7 @@ public class MainMenu : MonoBehaviour
                 {
                     PlayerPrefs.DeleteKey("login_email");
                     PlayerPrefs.DeleteKey("login_password");
+                    PlayerPrefs.DeleteKey("class_id");
                     mainMenu.Contract();
                     ShowError(mainMenu, "Login Unsuccessful", "The saved username or password was not valid.", "Okay");
                     errorPopup.rightButton.onClick.AddListener(() => errorPopup.myPopup.OpenNext(joinClassWindow));

@@ -69,14 +69,16 @@ public class MedAdmin : MonoBehaviour
         {
             if(med.Value > 0f)
             {
+                // The dose is logged at the hundredths its message shows, so a summed 6.0000005 counts as 6.
+                float dose = Mathf.Round(med.Value * 100f) / 100f;
                 if(syringe.currentRoute == "Bag")
                 {
-                    physiology.NewStealthEvent(med.Key + " " + med.Value.ToString("F2") + " mg added to IV Bag", newAction + med.Key, med.Value, "mg");
+                    physiology.NewStealthEvent(med.Key + " " + med.Value.ToString("F2") + " mg added to IV Bag", newAction + med.Key, dose, "mg");
                     physiology.AddToTopBarOnly("Medication added to IV Bag");
                 }
                 else
                 {
-                    physiology.NewStealthEvent(newAction + " medication administration: " + med.Key + " " + med.Value.ToString("F2") + " mg", newAction + med.Key, med.Value, "mg");
+                    physiology.NewStealthEvent(newAction + " medication administration: " + med.Key + " " + med.Value.ToString("F2") + " mg", newAction + med.Key, dose, "mg");
                     physiology.AddToTopBarOnly(newAction + " medication administration");
                 }
             }

@@ -129,6 +129,9 @@ public class NebulizerApplied : MonoBehaviour
     {
         fluidVolume = 0;
         medicationContents.Clear();
+        // Ends the flow, so a new nebule fills the device and starts it again.
+        flowing = false;
+        StopCoroutine("Flow");
         phys.NewEvent("Nebulizer contents emptied", "Empty Nebulizer Contents", false);
     }
 

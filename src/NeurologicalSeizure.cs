@@ -1018,6 +1018,7 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
 
             // Both the scenario field and phys are set. CalculateLOC reads the field through
             // GetLOC() and keeps the patient unresponsive from then on.
+            hadSeizure = true;
             LOC = "Unresponsive";
             phys.ChangeLOC("Unresponsive");
 

@@ -122,7 +122,7 @@ public void ObjectClicked(GameObject objectClicked)
                     {
                         dropDown.OpenItemWindow(1, objectClicked);
                         appliedItems["bvm"].GetComponent<Highlighter>().TweenStart();
-                        appliedItems["oxygen_cylinder"].GetComponent<Highlighter>().TweenStart();
+                        if (appliedItems.ContainsKey("oxygen_cylinder")) appliedItems["oxygen_cylinder"].GetComponent<Highlighter>().TweenStart();
                     }
                 }
                 else if (objectClicked.name == "Lifepak Monitor")
@@ -148,7 +148,7 @@ public void ObjectClicked(GameObject objectClicked)
                 {
                     dropDown.OpenItemWindow(2, objectClicked);
                     appliedItems["nrb"].GetComponent<Highlighter>().TweenStart();
-                    appliedItems["oxygen_cylinder"].GetComponent<Highlighter>().TweenStart();
+                    if (appliedItems.ContainsKey("oxygen_cylinder")) appliedItems["oxygen_cylinder"].GetComponent<Highlighter>().TweenStart();
                 }
                 else if (objectClicked.name == "Oxygen Cylinder(Clone)")
                 {
@@ -222,13 +222,13 @@ public void ObjectClicked(GameObject objectClicked)
                 {
                     dropDown.OpenItemWindow(4, objectClicked);
                     appliedItems["nebulizer"].GetComponent<Highlighter>().TweenStart();
-                    appliedItems["oxygen_cylinder"].GetComponent<Highlighter>().TweenStart();
+                    if (appliedItems.ContainsKey("oxygen_cylinder")) appliedItems["oxygen_cylinder"].GetComponent<Highlighter>().TweenStart();
                 }
                 else if (objectClicked.name == "CPAP Mask Applied(Clone)" || objectClicked.name == "CPAP Machine(Clone)")
                 {
                     dropDown.OpenItemWindow(5, objectClicked);
                     appliedItems["cpap"].GetComponent<Highlighter>().TweenStart();
-                    appliedItems["oxygen_cylinder"].GetComponent<Highlighter>().TweenStart();
+                    if (appliedItems.ContainsKey("oxygen_cylinder")) appliedItems["oxygen_cylinder"].GetComponent<Highlighter>().TweenStart();
                     appliedItems["cpap_machine"].GetComponent<Highlighter>().TweenStart();
                 }
                 else if (objectClicked.name == "IV Pump(Clone)")
@@ -1252,6 +1252,7 @@ public void ObjectClicked(GameObject objectClicked)
                     {
                         GameObject temp = Instantiate(mainstream_capnography_applied, patientParts["Head"]);
                         AddAppliedItem("capnography", temp);
+                        temp.GetComponent<GenericScript>().Initialize("capnography", "Capnography measurement");
                         Deselect("capnography");
                         selectedObject = null;
                         appliedItems["lifepak"].GetComponent<LifePakApplied>().AttachCapnography();
@@ -1272,6 +1273,7 @@ public void ObjectClicked(GameObject objectClicked)
                         temp.transform.localScale = new Vector3(0.02f, 0.01f, 0.02f);
 
                         AddAppliedItem("capnography", temp);
+                        temp.GetComponent<GenericScript>().Initialize("capnography", "Capnography measurement");
                         Deselect("capnography");
                         selectedObject = null;
                         appliedItems["lifepak"].GetComponent<LifePakApplied>().AttachCapnography();
@@ -1290,6 +1292,7 @@ public void ObjectClicked(GameObject objectClicked)
                         temp.transform.localPosition = new Vector3(0.00453f, 0.02898f, 0.17931f);
 
                         AddAppliedItem("capnography", temp);
+                        temp.GetComponent<GenericScript>().Initialize("capnography", "Capnography measurement");
                         Deselect("capnography");
                         selectedObject = null;
                         appliedItems["lifepak"].GetComponent<LifePakApplied>().AttachCapnography();
@@ -3114,6 +3117,7 @@ public void ObjectClicked(GameObject objectClicked)
             }
             else if (selectedObject == "spineboard")
             {
+                canvasButtons["spineboard"].Deactivate();
                 eventSystem.GetComponent<EventSystem>().SetSelectedGameObject(null);
                 anim.Play("Supine", -1, 0f);
                 // An unrolled patient plays immobilization from its start; a rolled patient jumps

@@ -605,6 +605,7 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
         // Integer systolic divided by a float: 110/3.5 ≈ 31.4, which rounds to 31.
         // CalculateBloodPressure derives the displayed diastolic from this on every tick.
         pulsePressure = Mathf.RoundToInt(bpSystolic / Random.Range(3f, 4f));
+        bpDiastolic = bpSystolic - pulsePressure;
         // Rounds to one decimal, so 36.27 becomes 36.3.
         temperature = Mathf.Round(Random.Range(35.9f, 36.5f) * 10) / 10;
         glucose = Mathf.Round(Random.Range(4f, 7f) * 10) / 10;        

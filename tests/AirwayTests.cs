@@ -63,6 +63,10 @@ namespace Tests
             s.Do("click Toolbar/scalpel", "click male_neck", "wait 1");
             Assert.True(p.appliedItems["cric"].GetComponent<ETTApplied>().isCric);
             Assert.Equal("Surgical Airway: Successful", Last(p, "cric").message);
+            // The tube in the neck opens its window, without the depth row.
+            s.Do("click ET Tube(Clone)", "wait 1");
+            Assert.Equal("Endotracheal Tube", s.Do("show Dropdown/Title").Trim());
+            Assert.Equal("8.0\nDiscontinue\n", s.Do("show Endotracheal Tube"));
         }
 
         [Fact]
@@ -128,6 +132,14 @@ namespace Tests
             var neb = p.appliedItems["nebulizer"].GetComponent<NebulizerApplied>();
             Assert.InRange(neb.fluidVolume, 4.8f, 4.95f);
             Assert.Contains(p.drugsList, d => d.drugName == "Salbutamol");
+            // Emptied, it takes the next nebule as a full one.
+            s.Do("click Nebulizer Applied(Clone)", "wait 1", "click Nebulizer/Empty Contents", "click Dropdown/Close Item", "wait 1");
+            s.Do("click Toolbar/salbutamol", "click Nebulizer Applied(Clone)", "wait 1");
+            Assert.InRange(neb.fluidVolume, 2.4f, 2.5f);
+            // With the mask on, a syringe at the thigh opens its window.
+            s.Do("click Toolbar/glucagon", "wait 0.2", "click male_leg_upper_left", "wait 0.5");
+            Assert.Equal("Medication", s.Do("show Dropdown/Title").Trim());
+            s.Do("click Medication/Discontinue", "wait 0.5");
 
             s.Do("click Toolbar/cpap", "click male_mouth", "wait 1");
             Assert.False(p.appliedItems.ContainsKey("cpap"));
@@ -143,9 +155,9 @@ namespace Tests
         public void BagVentilatesAtTheWindowsRate()
         {
             var p = Scenario(out var s, "CardiacArrest");
-            s.Do("click Toolbar/bvm", "click male_mouth", "click Toolbar/capnography", "click Head/BVM1", "wait 1");
+            s.Do("click Toolbar/bvm", "click male_mouth", "click Toolbar/capnography", "click Head/BVM", "wait 1");
             Assert.Equal("Capnography measurement applied", Last(p, "Capnography").message);
-            s.Do("click Head/BVM1", "wait 1", "drag Manual Resuscitator/Ventilation Rate 100 0", "drag Manual Resuscitator/PEEP 50 0", "click Dropdown/Close Item");
+            s.Do("click Head/BVM", "wait 1", "drag Manual Resuscitator/Ventilation Rate 100 0", "drag Manual Resuscitator/PEEP 50 0", "click Dropdown/Close Item");
             var bvm = p.appliedItems["bvm"].GetComponent<BVMApplied>();
             Assert.Equal(20, bvm.ventRate);
             Assert.Equal(20, Last(p, "Set BVM Rate").eventDose);
@@ -153,8 +165,14 @@ namespace Tests
             float last = p.lastBreath;
             s.Do("wait 3.5");
             Assert.True(p.lastBreath > last);
-            s.Do("click Head/BVM1", "wait 1", "click Manual Resuscitator/Discontinue", "wait 1");
+            s.Do("click Head/BVM", "wait 1", "click Manual Resuscitator/Discontinue", "wait 1");
             Assert.False(p.appliedItems.ContainsKey("bvm") || p.appliedItems.ContainsKey("capnography"));
+
+            // The bag's sensor again, then a surgical airway: the sensor goes to the tube in the neck, and the bag off the mouth.
+            s.Do("click Toolbar/bvm", "click male_mouth", "click Toolbar/capnography", "click Head/BVM", "wait 1", "click Toolbar/scalpel", "click male_neck", "wait 1");
+            Assert.Equal("Surgical Airway: Successful", Last(p, "cric").message);
+            Assert.Equal("Capnography attached to endotracheal tube", Last(p, "Capnography").message);
+            Assert.False(p.appliedItems.ContainsKey("bvm"));
         }
 
         [Fact]
@@ -182,7 +200,8 @@ namespace Tests
             var events = p.eventList.Where(e => e.eventName == "needle_d").ToList();
             Assert.Equal(sites, events.Select(e => e.eventTarget));
             Assert.Equal(4, p.appliedItems.Keys.Count(k => k.StartsWith("needle_d_")));
-            Assert.DoesNotContain(sites, x => s.Do("list").Contains(x));
+            // The needle picked up again offers no site already used.
+            Assert.All(sites, x => Assert.StartsWith("no active object", s.Do("click " + x)));
         }
     }
 }

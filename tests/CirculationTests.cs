@@ -47,6 +47,12 @@ namespace Tests
             }
             Assert.All(new[] { "io_shoulder_left", "io_shoulder_right", "io_leg_left", "io_leg_right" }, k => Assert.True(p.appliedItems.ContainsKey(k)));
             Assert.Equal(4, p.eventList.Count(e => e.eventName == "IO"));
+
+            // The drill put down, each is clicked where it is (seed 5 plays in the alley): the left forearm's lock and the left
+            // shoulder's IO come off alone.
+            s.Do("click Toolbar/io_drill", "wait 0.2", "click Saline Lock Left Arm", "wait 0.5", "click Buttons/Discontinue", "wait 0.5", "click IO Needle Left Shoulder", "wait 0.5", "click Buttons/Discontinue", "wait 0.5");
+            Assert.False(p.appliedItems.ContainsKey("iv_forearm_left") || p.appliedItems.ContainsKey("io_shoulder_left"));
+            Assert.Equal(7, p.appliedItems.Keys.Count(k => k.StartsWith("iv_") || k.StartsWith("io_")));
         }
 
         /// <summary>Starts an IV at the site, trying again after a failed attempt.</summary>
@@ -92,6 +98,9 @@ namespace Tests
             s.Do("click Add Label", "wait 0.1", "type MedicationLabel Heparin", "click Label Popup/OK");
             Assert.Equal("Heparin", bag.medLabel);
             Assert.Contains("Heparin", s.Do("show Fluid Infusions"));
+            // A removed label stays removed when the window opens again.
+            s.Do("click Remove Label", "click Close Item", "wait 0.5", "click Bag Left Arm", "wait 0.5");
+            Assert.DoesNotContain("Heparin", s.Do("show Fluid Infusions"));
             s.Do("click Fluid Infusions/Discontinue", "wait 0.5");
             Assert.True(Logged(p, "Discontinue IV Bag"));
             Assert.False(p.appliedItems.ContainsKey("bag_forearm_left") || p.appliedItems.ContainsKey("luerlock_forearm_left"));
@@ -174,6 +183,7 @@ namespace Tests
             s.Do("click male_chest", "wait 0.2");
             Assert.True(Logged(p, "cervical_collar") && Logged(p, "pelvicbinder", "male_leg_upper_right") && Logged(p, "spineboard"));
             Assert.Equal(3, p.appliedItems["spineboard"].transform.childCount);
+            Assert.DoesNotContain("Toolbar/spineboard", s.Do("list Toolbar"));   // one board
             Select(s, p, "bandage");
             Assert.NotNull(p.activeObject.GetComponent<Bandage>());
             s.Do("click Toolbar/bandage", "click Toolbar/rollpatient", "wait 0.5");
@@ -238,10 +248,16 @@ namespace Tests
             int paused = p.compressionCount;
             s.Do("wait 2");
             Assert.Equal(paused, p.compressionCount);
-            s.Do("click CPR/Pause", "click CPR/Switch Mode", "wait 1");
+            // Resumed, paused again, then switched: the switch restarts compressions, so the next press pauses them.
+            s.Do("click CPR/Pause", "click CPR/Pause", "click CPR/Switch Mode", "wait 1");
             Assert.True(Logged(p, "CPR Pause") && Logged(p, "CPR Resume") && Logged(p, "change_cpr_thirtytotwo"));
             Assert.Equal("Switch to Continuous CPR", s.Do("show CPR/Switch Mode").Trim());
             Assert.True(p.appliedItems.ContainsKey("cpr_thirtytotwo"));
+            s.Do("click CPR/Pause", "wait 1");
+            Assert.Equal("CPR Pause", p.eventList.Last(e => e.eventName.StartsWith("CPR ")).eventName);
+            paused = p.compressionCount;
+            s.Do("wait 2");
+            Assert.Equal(paused, p.compressionCount);
 
             s.Do("click CPR/Discontinue", "wait 1");
             Assert.True(Logged(p, "Discontinue 30:2 CPR"));

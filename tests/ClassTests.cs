@@ -63,7 +63,7 @@ namespace Tests
             s = Play.Start(keepPrefs: true);
             s.Do("click Join Class");
             Assert.Contains("The saved username or password was not valid.", Until(s, "Error Popup", "Login Unsuccessful"));
-            Assert.False(PlayerPrefs.HasKey("login_email") || PlayerPrefs.HasKey("login_password"));
+            Assert.False(PlayerPrefs.HasKey("login_email") || PlayerPrefs.HasKey("login_password") || PlayerPrefs.HasKey("class_id"));
             s.Do("click Error Popup/Right Button", "wait 2");
             Assert.Contains("Join Class Window/Email", s.Do("list"));
         }
@@ -111,14 +111,19 @@ namespace Tests
             s.Do("click Error Popup/Left Button");
             Until(s, "Assignments", "Paramedic Skills Spring");
             s.Do("click Assignments/Logout", "wait 5");
-            Assert.False(PlayerPrefs.HasKey("login_email") || PlayerPrefs.HasKey("login_password"));
+            Assert.False(PlayerPrefs.HasKey("login_email") || PlayerPrefs.HasKey("login_password") || PlayerPrefs.HasKey("class_id"));
             Assert.Contains("Join Class", s.Do("show Join Class"));
             Assert.Contains("Canvas/Main Menu/New Scenario", s.Do("list"));
 
-            s.Do("click Join Class", "wait 4", "type Email " + Jordan, "type Password stretcher42", "click Join Class Window/Login");
+            // Another user, in no class, is asked for one; the class he joins lists none of the last user's assignments.
+            s.Do("click Join Class", "wait 4", "type Email " + Sam, "type Password defibrillate7", "click Join Class Window/Login");
             Until(s, "Error Popup", "Login Successful");
-            s.Do("click Error Popup/Left Button");
-            Until(s, "Assignments", "Paramedic Skills Spring");
+            s.Do("click Error Popup/Left Button", "wait 2");
+            Assert.Contains("Class ID Popup/", s.Do("list"));
+            s.Do("type ID 13579", "click Class ID Popup/Confirm");
+            string shown = Until(s, "Assignments", "Evening Refresher");
+            Assert.Contains("There are no assignments in this class.", shown);
+            Assert.DoesNotContain("Cardiac Arrest", shown);
             s.Do("click Leave Class", "wait 2", "click Error Popup/Left Button", "wait 2", "click Leave Class", "wait 2", "click Error Popup/Right Button");
             Assert.Contains("successfully withdrawn", Until(s, "Error Popup", "Leave Class"));
             Assert.False(PlayerPrefs.HasKey("class_id") || PlayerPrefs.HasKey("login_email"));

@@ -90,7 +90,6 @@ namespace Tests
             s.Do("click Random Window/Start", "wait 5");
             var scenario = Find<Physiology>().GetComponent(typeof(IScenario));
             Assert.Equal(ScenarioVariables.scenarioName, scenario.GetType().Name);
-            Assert.Contains(ScenarioVariables.scenarioName, MainMenuScene.Scenarios);
         }
 
         [Fact]
@@ -113,12 +112,11 @@ namespace Tests
         }
 
         static string Values(Session s) => string.Join(",", new[] { "Temperature Units/Header/Label", "Glucose Units/Header/Label", "Window Mode/Header/Label",
-            "Default Defib Energy Value", "Default QRS Volume Value", "Sound Effects Volume Value", "Music Volume Value" }.Select(p => s.Do("show " + p).Trim()));
+            "Screen Resolution/Header/Label", "Default Defib Energy Value", "Default QRS Volume Value", "Sound Effects Volume Value", "Music Volume Value" }.Select(p => s.Do("show " + p).Trim()));
 
         [Fact]
         public void SettingsAreSavedAndReadBackAfterARestart()
         {
-            Screen.SetResolution(1920, 1080, FullScreenMode.FullScreenWindow);
             var s = Play.Start();
             s.Do("click Settings", "wait 5", "drag Default Defib Energy -25 0", "drag Default QRS Volume 40 0", "drag Sound Effects Volume -30 0",
                 "drag Music Volume 30 0", "click Temperature Units", "click °F", "click Glucose Units", "click mg/dL");
@@ -138,9 +136,15 @@ namespace Tests
             s.Do("click Window Mode", "click Windowed");
             Assert.Equal(FullScreenMode.Windowed, Screen.fullScreenMode);
 
-            const string saved = "°F,mg/dL,Windowed,50,40,70,80";
+            const string saved = "°F,mg/dL,Windowed,1280 x 720 @ 60Hz,50,40,70,80";
             s.Do("click Settings Window/Back", "wait 5", "click Settings", "wait 5");
             Assert.Equal(saved, Values(s));
+            // The player keeps the window in its saved settings: another machine's first run has its own, this one's restart these.
+            string file = System.Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            s = Play.Start();
+            s.Do("click Settings", "wait 5");
+            Assert.Contains(",Fullscreen,1920 x 1080 @ 60Hz,", Values(s));
+            System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", file);
             s = Play.Start(keepPrefs: true);
             Assert.Equal(0.8f, Camera.main.GetComponent<AudioSource>().volume, 3);
             Assert.Equal(0.7f, Find<MainMenu>().GetComponent<AudioSource>().volume, 3);

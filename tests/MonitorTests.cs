@@ -32,15 +32,8 @@ namespace Tests
         void OpenMonitor() => s.Do("click Patient Model/Lifepak Monitor", "wait 0.5");
         int Count(string eventName) => phys.eventList.Count(e => e.eventName == eventName);
 
-        /// <summary>Turns the speed dial one detent (clockwise moves on), dragging its rim around its centre.</summary>
-        void Turn(bool clockwise)
-        {
-            var cam = Camera.main;
-            var dial = Session.Resolve(B("dial")).transform;
-            Vector3 v = cam.WorldToScreenPoint(dial.GetChild(0).position) - cam.WorldToScreenPoint(dial.position);
-            var t = (clockwise ? new Vector2(v.y, -v.x) : new Vector2(-v.y, v.x)) * 1.2f;
-            s.Do(FormattableString.Invariant($"drag {B("dial")}/Lifepak Monitor {t.x:0.0} {t.y:0.0}"));
-        }
+        /// <summary>Turns the speed dial one detent (clockwise moves on) by dragging its grip, the same in every scene.</summary>
+        void Turn(bool clockwise) => s.Do("drag " + B("dial") + "/Lifepak Monitor " + (clockwise ? "-130 -20" : "70 110"));
 
         [Fact]
         public void MonitorViewShowsThePatientsVitals()
@@ -125,6 +118,10 @@ namespace Tests
             Assert.Equal(1, Count("Obtain 3 Lead"));
             Assert.StartsWith("Rhythm Strip", s.Do("show Printouts").Trim());
             Assert.NotEmpty(lp.printout.lineList);
+            // No oximeter and no capnography: the strip says so.
+            s.Do("click Printouts/ECG Slot(Clone)", "wait 0.2");
+            Assert.Contains("\nSpO2 Check Sensor\nCO2FilterLineOff\n", s.Do("show 12 Lead Popup"));
+            s.Do("click 12 Lead Popup/Close", "wait 0.2");
             s.Do("click ECG Paper");   // torn off
             Assert.Empty(lp.printout.lineList);
             s.Do("click " + B("12lead"));   // no 12-lead cable yet
@@ -153,10 +150,16 @@ namespace Tests
         [Fact]
         public void DefibrillatesAtTheSelectedEnergy()
         {
-            Begin("CardiacArrest", 3);
+            Begin("CardiacArrest", 3);   // in the alley
             Apply("traumashears", "male_shirt");
             Apply("defibpads", "male_chest");
+            Apply("bpcuff", "male_arm_upper_left");
+            s.Do("click Blood Pressure Cuff Left", "wait 0.5");
+            Assert.Contains("Remove BP Cuff", s.Do("show Blood Pressure Cuff"));
+            s.Do("click Close Item", "wait 0.2");
             OpenMonitor();
+            Turn(clockwise: false);   // from the ECG box round to NIBP
+            Assert.Equal(4, lp.knobValue);
             s.Do("click " + B("shock"));   // not charged
             Assert.Equal("PRESS CHARGE", lp.messageText.text);
             s.Do("click " + B("energydown"), "click " + B("charge"), "wait 5", "click " + B("shock"), "wait 1");

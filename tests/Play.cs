@@ -15,8 +15,7 @@ namespace Tests
         {
             if (!keepPrefs)
             {
-                // A fresh run on a fresh machine: the default screen too; a restart keeps what the last run set.
-                Screen.SetResolution(1920, 1080, FullScreenMode.FullScreenWindow);
+                // A fresh run on a fresh machine; a restart keeps what the last run saved.
                 string file = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".json");
                 System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", file);
             }

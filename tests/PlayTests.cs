@@ -98,13 +98,22 @@ namespace Tests
             Assert.Equal(new[] { "Supine", "Sitting" }, Phys.eventList.Where(e => e.eventName == "Supine" || e.eventName == "Sitting").Select(e => e.eventName));
             Assert.Equal(0, Phys.rolled);
 
-            s.Do("click Toolbar/transferpatient", "wait 1", "click Transport Popup/Emergent", "wait 2");
+            // The end pop-up is closed: a click where its button would be reaches nothing.
+            Assert.StartsWith("not visible", s.Do("click End Scenario Popup/Confirm"));
+            s.Do("click Toolbar/nrb", "click male_mouth", "wait 1", "click Toolbar/transferpatient", "wait 1", "click Transport Popup/Emergent", "wait 2");
             Assert.True(Phys.inAmbulance);
+            // The mask on the ambulance's oxygen opens its window.
+            s.Do("click NRB Applied(Clone)", "wait 1");
+            Assert.Equal("Non-Rebreather Mask", s.Do("show Dropdown/Title").Trim());
+            s.Do("click Dropdown/Close Item", "wait 0.5");
             Assert.Contains(Phys.eventList, e => e.eventName == "TransferEmergent");
             Assert.Matches(@"^Arrival\n[2-4]:\d\d\n$", s.Do("show Arrival Timer"));
             s.Do("click Toolbar/endscenario", "wait 1", "click End Scenario Popup/Cancel", "wait 1", "click Toolbar/endscenario", "wait 1");
             Assert.DoesNotContain(Phys.eventList, e => e.eventName == "ScenarioEnd");
             s.Do("click End Scenario Popup/Confirm", "wait 1");
+            // The results alone: the play screen with the pop-up and the arrival countdown is gone.
+            Assert.DoesNotContain("End Scenario Popup", s.Do("list"));
+            Assert.StartsWith("no active object", s.Do("show Arrival Timer"));
             var rows = Object.FindObjectsOfType<ResultsBar>();
             Assert.True(rows.Length > 3);
             Assert.Contains("FAILED", s.Do("show End Scenario Screen/Results"));
@@ -137,11 +146,14 @@ namespace Tests
             s.Do("click Toolbar/stopwatch", "click Stopwatch/Play Pause", "click Toolbar/transferpatient", "wait 1", "click Transport Popup/Routine", "wait 1");
             Assert.True(stopwatch.expanded);
             float start = Time.time, real = Time.unscaledTime;
-            s.Do("click Fast Forward", "wait 1");
+            // A second press while it runs lands nowhere, the cursor being locked: the next run is not cut short by it.
+            s.Do("click Fast Forward", "wait 1", "click Fast Forward");
             Assert.Equal(10, Time.timeScale);
             s.Do("wait 29.3");
             Assert.Equal(1, Time.timeScale);
             Assert.True(Time.time - start >= 30 && Time.unscaledTime - real < 6);
+            s.Do("click Fast Forward", "wait 2");
+            Assert.Equal(10, Time.timeScale);
             for (int i = 0; i < 10 && Phys.endScenarioPopUp.localScale.x == 0; i++) s.Do("click Fast Forward", "wait 30.3");
             Assert.Equal(Vector3.one, Phys.endScenarioPopUp.localScale);
             Assert.Contains(Phys.eventList, e => e.eventName == "TransferRoutine");

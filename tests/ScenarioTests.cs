@@ -44,10 +44,10 @@ namespace Tests
 
         void Use(string tool, string part, float wait = 0.3f) => s.Do("click Toolbar/" + tool, "wait 0.2", "click " + part, "wait " + wait);
 
-        /// <summary>End Scenario, confirmed; the rows on the end screen as (text, colour).</summary>
+        /// <summary>Transport, then End Scenario, confirmed; the rows on the end screen as (text, colour).</summary>
         List<(string text, string colour)> End()
         {
-            s.Do("click Toolbar/endscenario", "wait 1", "click End Scenario Popup/Confirm", "wait 1");
+            s.Do("click Toolbar/transferpatient", "wait 1", "click Transport Popup/Emergent", "wait 1", "click Toolbar/endscenario", "wait 1", "click End Scenario Popup/Confirm", "wait 1");
             var rows = new List<(string, string)>();
             foreach (Transform t in Phys.endScenarioScreen.resultsContent)
             {
@@ -85,6 +85,13 @@ namespace Tests
             s.Do("click " + Session.PathOf(slot.gameObject), "wait 0.2", "click " + site, "wait 0.5", "drag Plunger 400 0", "wait 0.5", "click Close Item", "wait 0.5");
         }
         void Console(string field, int value) => s.Do("key BackQuote", "type " + field + " " + value, "click Development Console/Apply");
+        string DiastolicInConsole()
+        {
+            s.Do("key BackQuote");
+            string shown = s.Do("show Development Console/BPDiastolic").Trim();
+            s.Do("key BackQuote");
+            return shown;
+        }
 
         bool Failed => s.Do("show End Scenario Screen/Results").Contains("FAILED");
 
@@ -97,6 +104,7 @@ namespace Tests
             Use("traumashears", "male_shirt");
             Use("12lead", "male_chest");
             Use("cpr_continuous", "male_chest", 1);
+            Use("io_drill", "male_shoulder_left");
             Use("igel", "male_mouth");
             Use("bvm", "iGel Applied(Clone)");
             Use("defibpads", "male_chest");
@@ -114,6 +122,7 @@ namespace Tests
             var rows = End();
             Assert.Equal("Yellow", Colour(rows, "12 lead ECG electrodes applied"));
             Assert.Equal("Green", Colour(rows, "Defibrillation shock delivered"));
+            Assert.Equal("Green", Colour(rows, "IO Needle Insertion"));   // after CPR
             Assert.Equal("Red", Colour(rows, "Blood Pressure"));
             Assert.True(Failed);
         }
@@ -192,9 +201,21 @@ namespace Tests
 
             var rows = End();
             Assert.Equal("Green", Colour(rows, "Vagal manoeuvres"));
+            Assert.Equal("Green", Colour(rows, "Adenosine 6.00"));   // the full 6 mg push is the right first dose
             Assert.Equal("Green", Colour(rows, "Adenosine 12.00"));
             Assert.Equal("Red", Colour(rows, "12 Lead ECG"));   // not taken: the mistake
             Assert.True(Failed);
+        }
+
+        [Fact]
+        public void CardiacTachycardiaVagalManoeuvreConvertsThenLowersPulseAndPressure()
+        {
+            Begin("CardiacTachycardia", 2);   // a patient the manoeuvre works on
+            Assert.Equal("VTach", Phys.currentRhythm);
+            int hr = Phys.heartRate, sbp = Phys.bpSystolic;
+            Use("vagal", "male_neck", 31);
+            Assert.Equal("NSR", Phys.currentRhythm);
+            Assert.True(Phys.heartRate <= hr - 10 && Phys.bpSystolic <= sbp - 20, hr + "/" + sbp + " -> " + Phys.heartRate + "/" + Phys.bpSystolic);
         }
 
         [Fact]
@@ -222,6 +243,7 @@ namespace Tests
         public void ImmunologyAnaphylaxisImEpinephrineLiftsThePressure()
         {
             Begin("ImmunologyAnaphylaxis", 6);
+            Assert.NotEqual("0", DiastolicInConsole());
             s.Do("wait 5");
             Assert.Equal("Severe", F("scenarioType"));
             int sbp = Phys.bpSystolic;
@@ -242,7 +264,11 @@ namespace Tests
         {
             Begin("NeurologicalSeizure", 6);
             Assert.True(Phys.anim.GetBool("isSeizing"));
+            Assert.InRange(Phys.heartRate, 120, 140);   // the seizing presentation's vitals
+            Assert.True(Phys.spo2 > 0 && Phys.bpSystolic > 0);
             Use("yaunkauer", "male_mouth");
+            Use("inspect", "male_head");
+            Assert.StartsWith("Inspect Head: Unremarkable", Phys.eventList.Last(e => e.eventName == "Inspect").message);   // the foam suctioned
             Draw("1mL", 180, "midazolam");
             Push("male_leg_upper_left");
             for (int i = 0; i < 12 && Phys.anim.GetBool("isSeizing"); i++) s.Do("wait 5");
@@ -253,6 +279,21 @@ namespace Tests
             Assert.Equal("Green", Colour(rows, "Midazolam"));
             Assert.Equal("Red", Colour(rows, "Blood Glucometry"));   // not checked: the mistake
             Assert.True(Failed);
+        }
+
+        [Fact]
+        public void NeurologicalSeizureStartsLaterEndsByItselfAndIsGradedUntreated()
+        {
+            Begin("NeurologicalSeizure", 2);
+            Assert.Equal("conscious", F("scenarioType"));
+            for (int i = 0; i < 3 && !Phys.anim.GetBool("isSeizing"); i++) s.Do("click Fast Forward", "wait 30");
+            Assert.True(Phys.anim.GetBool("isSeizing"));
+            Assert.Equal("Unresponsive", Phys.LOC);
+            for (int i = 0; i < 8 && Phys.anim.GetBool("isSeizing"); i++) s.Do("click Fast Forward", "wait 30");
+            Assert.True(Logged("SeizureEnded"));
+
+            var rows = End();
+            Assert.Equal("Red", Colour(rows, "Anticonvulsant Medication"));
         }
 
         [Fact]
@@ -280,6 +321,7 @@ namespace Tests
         public void RespiratoryAsthmaEpinephrineAndNebulesRaiseTheSaturation()
         {
             Begin("RespiratoryAsthma", 6);
+            Assert.NotEqual("0", DiastolicInConsole());
             s.Do("wait 5");
             Assert.Equal("Severe", F("scenarioType"));
             float spo2 = Phys.spo2;

@@ -1,5 +1,6 @@
 // The tutorials (issue 13): picked in the main menu's tutorial window, started in the Tutorial scene, followed
 // step by step through their bar's text.
+using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -115,7 +116,11 @@ namespace Tests
             s.Do("click Prepared Slot(Clone)", "wait 2", "click Bag Left Arm", "wait 2", "drag Plunger 0 600", "wait 2", "click Close Item", "wait 3",
                 "click Prepared Slot(Clone)", "wait 2");
             Assert.Contains("This concludes the Medications tutorial", Bar(s));
-            s.Do("click endscenario", "wait 1", "click End Scenario Popup/Confirm", "wait 3", "click Return To Main Menu", "wait 5", "click Tutorials", "wait 3");
+            s.Do("click endscenario", "wait 1", "click End Scenario Popup/Confirm", "wait 3");
+            // The instructed push of epinephrine 1:10,000 is the right dose.
+            var epi = Object.FindObjectsOfType<ResultsBar>().First(r => r.titleText.text.Contains("Epinephrine"));
+            Assert.Equal(epi.spriteCheck, epi.indicator.sprite);
+            s.Do("click Return To Main Menu", "wait 5", "click Tutorials", "wait 3");
             Assert.Equal(1, PlayerPrefs.GetInt("TutorialMedications"));
             Assert.Equal("✓", s.Do("show Tutorial Window/TutorialMedications/Checkmark").Trim());
         }

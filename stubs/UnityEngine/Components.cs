@@ -165,7 +165,8 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             bodies.RemoveAll(b => b.destroyed);
-            if (bodies.Count == 0 && touching.Count == 0) return;
+            // A prefab's body is not in the scene: with no body in it, nothing moves or touches.
+            if (!bodies.Any(b => b.gameObject.activeInHierarchy) && touching.Count == 0) return;
             foreach (var b in bodies) if (b.gameObject.activeInHierarchy) b.Integrate(dt);
             var colliders = Player.AllComponents(false).OfType<Collider>().Where(c => c.enabled).ToList();
             var now = new HashSet<(Collider, Collider)>();

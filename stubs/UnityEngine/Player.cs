@@ -71,6 +71,10 @@ namespace UnityEngine
             pendingScene = null; pendingLoad = null;
             foreach (var r in roots.Where(r => r.sceneName != DontDestroyScene).ToArray()) DestroyNow(r);
             timers.RemoveAll(t => t.owner == null || t.owner.destroyed);
+            // The last scene's prefabs leave the frame loop, as Unity unloads the assets no scene uses.
+            behaviours.RemoveAll(b => b.gameObject.isAsset);
+            Physics.bodies.RemoveAll(r => r.gameObject.isAsset);
+            Camera.all.RemoveAll(c => c.gameObject.isAsset);
             ActiveSceneName = name;
             building = true;
             try { scenes[SceneIndex(name)].build(); }

@@ -11,10 +11,11 @@ namespace UnityEngine.EventSystems
         public static GameObject Over { get; private set; }
         public static Vector2 Position { get; private set; }
 
-        /// <summary>True if a raycast could hit the object: active, its canvases enabled, and every CanvasGroup above it blocking raycasts.</summary>
+        /// <summary>True if a raycast could hit the object: active, its canvases enabled, and every CanvasGroup above it blocking raycasts.
+        /// While the cursor is locked the input module puts the pointer off screen, so nothing is hit.</summary>
         public static bool Hittable(GameObject go)
         {
-            if (go == null || !go.activeInHierarchy) return false;
+            if (go == null || !go.activeInHierarchy || Cursor.lockState == CursorLockMode.Locked) return false;
             bool groups = true;
             for (Transform t = go.transform; t != null; t = t.parent)
             {
@@ -44,7 +45,7 @@ namespace UnityEngine.EventSystems
         public static void Down(GameObject go, int button = 0)
         {
             if (pressed) Up();
-            if (go != Over || go == null) Enter(go);
+            if (go != Over || !Hittable(go)) Enter(go);
             go = Over;
             var d = Data();
             d.button = (PointerEventData.InputButton)button;
@@ -125,7 +126,7 @@ namespace UnityEngine.EventSystems
 
         public static void Scroll(GameObject go, float dy)
         {
-            if (go != Over) Enter(go);
+            if (go != Over || !Hittable(go)) Enter(go);
             var d = Data();
             d.scrollDelta = new Vector2(0, dy);
             ExecuteEvents.ExecuteHierarchy<IScrollHandler>(Over, h => h.OnScroll(d));
