@@ -249,7 +249,7 @@ namespace Tests
             s.Do("wait 2");
             Assert.Equal(paused, p.compressionCount);
             // Resumed, paused again, then switched: the switch restarts compressions, so the next press pauses them.
-            s.Do("click CPR/Pause", "click CPR/Pause", "click CPR/Switch Mode", "wait 1");
+            s.Do("click CPR/Pause", "wait 0.5", "click CPR/Pause", "wait 0.5", "click CPR/Switch Mode", "wait 1");
             Assert.True(Logged(p, "CPR Pause") && Logged(p, "CPR Resume") && Logged(p, "change_cpr_thirtytotwo"));
             Assert.Equal("Switch to Continuous CPR", s.Do("show CPR/Switch Mode").Trim());
             Assert.True(p.appliedItems.ContainsKey("cpr_thirtytotwo"));

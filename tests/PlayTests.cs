@@ -102,9 +102,13 @@ namespace Tests
             Assert.StartsWith("not visible", s.Do("click End Scenario Popup/Confirm"));
             s.Do("click Toolbar/nrb", "click male_mouth", "wait 1", "click Toolbar/transferpatient", "wait 1", "click Transport Popup/Emergent", "wait 2");
             Assert.True(Phys.inAmbulance);
-            // The mask on the ambulance's oxygen opens its window.
-            s.Do("click NRB Applied(Clone)", "wait 1");
+            // The mask on the ambulance's oxygen opens its window, with no error.
+            var errors = new System.IO.StringWriter();
+            var console = System.Console.Error;
+            System.Console.SetError(errors);
+            try { s.Do("click NRB Applied(Clone)", "wait 1"); } finally { System.Console.SetError(console); }
             Assert.Equal("Non-Rebreather Mask", s.Do("show Dropdown/Title").Trim());
+            Assert.DoesNotContain("KeyNotFoundException", errors.ToString());
             s.Do("click Dropdown/Close Item", "wait 0.5");
             Assert.Contains(Phys.eventList, e => e.eventName == "TransferEmergent");
             Assert.Matches(@"^Arrival\n[2-4]:\d\d\n$", s.Do("show Arrival Timer"));

@@ -66,8 +66,13 @@ namespace Tests
         }
         string Lock => Session.PathOf(Phys.appliedItems["iv_forearm_left"]);
 
-        /// <summary>A prefilled syringe from the toolbar pushed in full at the site.</summary>
-        void Prefilled(string tool, string site) => s.Do("click Toolbar/" + tool, "wait 0.2", "click " + site, "wait 0.5", "drag Plunger 600 0", "wait 0.5", "click Close Item", "wait 0.5");
+        /// <summary>A prefilled syringe from the toolbar pushed in full at the site, in one stroke or in the strokes given (pixels).</summary>
+        void Prefilled(string tool, string site, params int[] strokes)
+        {
+            s.Do("click Toolbar/" + tool, "wait 0.2", "click " + site, "wait 0.5");
+            foreach (int px in strokes.Length > 0 ? strokes : new[] { 600 }) s.Do("drag Plunger " + px + " 0");
+            s.Do("wait 0.5", "click Close Item", "wait 0.5");
+        }
 
         /// <summary>On the bench: a syringe, the plunger pulled from each vial in turn, labelled and laid on the prepared area.</summary>
         void Draw(string syringe, int pull, params string[] vials)
@@ -189,7 +194,7 @@ namespace Tests
             Use("traumashears", "male_shirt"); Use("3lead", "male_chest");
             Use("vagal", "male_neck", 2);
             Iv();
-            Prefilled("adenosine6mg", Lock);
+            Prefilled("adenosine6mg", Lock, 50, 50, 600);   // in three strokes, which sum to the full 6 mg
             s.Do("wait 6");
             Assert.Equal("SVT", Phys.currentRhythm);   // 6 mg is under this patient's threshold
             Prefilled("adenosine12mg", Lock);
