@@ -1158,7 +1158,7 @@ public void ObjectClicked(GameObject objectClicked)
             }
             else if (selectedObject == "nasal_cannula")
             {
-                if (objectClicked.name == "male_nose" && !appliedItems.ContainsKey("nrb") && !appliedItems.ContainsKey("cric") && !appliedItems.ContainsKey("nebulizer") && !appliedItems.ContainsKey("cpap") && !appliedItems.ContainsKey("nasal_cannula"))
+                if (objectClicked.name == "male_nose" && !appliedItems.ContainsKey("npa") && !appliedItems.ContainsKey("bvm") && !appliedItems.ContainsKey("nrb") && !appliedItems.ContainsKey("cric") && !appliedItems.ContainsKey("nebulizer") && !appliedItems.ContainsKey("cpap") && !appliedItems.ContainsKey("nasal_cannula"))
                 {
                     GameObject temp;
                     if (!appliedItems.ContainsKey("oxygen_cylinder"))

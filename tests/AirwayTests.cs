@@ -36,6 +36,8 @@ namespace Tests
             Assert.True(p.appliedItems.ContainsKey("opa") && p.appliedItems.ContainsKey("npa"));
             Assert.Equal("Nasal Airway Insertion: Successful", Last(p, "NPA").message);
             Assert.False(Usable(p, "opa"));
+            s.Do("click Toolbar/nasal_cannula", "click male_nose", "wait 1");   // refused over the nasal airway, as over the bag
+            Assert.False(p.appliedItems.ContainsKey("nasal_cannula"));
         }
 
         [Fact]
@@ -157,7 +159,9 @@ namespace Tests
             var p = Scenario(out var s, "CardiacArrest");
             s.Do("click Toolbar/bvm", "click male_mouth", "click Toolbar/capnography", "click Head/BVM", "wait 1");
             Assert.Equal("Capnography measurement applied", Last(p, "Capnography").message);
-            s.Do("click Head/BVM", "wait 1", "drag Manual Resuscitator/Ventilation Rate 100 0", "drag Manual Resuscitator/PEEP 50 0", "click Dropdown/Close Item");
+            s.Do("click Toolbar/nasal_cannula", "click male_nose", "wait 1");
+            Assert.False(p.appliedItems.ContainsKey("nasal_cannula"));
+            s.Do("click Toolbar/nasal_cannula", "click Head/BVM", "wait 1", "drag Manual Resuscitator/Ventilation Rate 100 0", "drag Manual Resuscitator/PEEP 50 0", "click Dropdown/Close Item");
             var bvm = p.appliedItems["bvm"].GetComponent<BVMApplied>();
             Assert.Equal(20, bvm.ventRate);
             Assert.Equal(20, Last(p, "Set BVM Rate").eventDose);

@@ -152,28 +152,10 @@ namespace Tests
         static string B(string c) => "click " + Mon + "[" + System.Array.IndexOf(Controls, c) + "]";
         static string[] Times(int n, string line) => System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Repeat(line, n));
 
-        /// <summary>Turns the speed dial a detent at a time, dragging the pointer 70° around the dial's centre, until the value
-        /// shown reaches the target (a user watching the screen).</summary>
-        static void TurnTo(Session s, System.Func<int> value, int target)
+        /// <summary>Turns the speed dial n detents by dragging its grip with README's tutorial drags: on (clockwise) for a positive n, back for a negative one.</summary>
+        static void Turn(Session s, int n)
         {
-            var cam = Camera.main;
-            var knob = Session.Resolve(Mon + "[11]/Lifepak Monitor");
-            var dial = knob.transform.parent;
-            Vector3 c = cam.WorldToScreenPoint(dial.position), rim = cam.WorldToScreenPoint(dial.GetChild(0).position) - c;
-            for (int i = 0; i < 30 && value() != target; i++)
-            {
-                int before = value();
-                Vector3 m = Input.mousePosition; m.z = c.z;
-                // A press starts where the pointer is while it is over the grip (out to the rim first, if it is at the centre), else on the rim.
-                Vector3 v = UnityEngine.EventSystems.PointerInput.Over == knob ? m - c : rim;
-                if (v.magnitude < rim.magnitude / 2)
-                {
-                    s.Do(System.FormattableString.Invariant($"drag {Mon}[11]/Lifepak Monitor {rim.x - v.x:0.0} {rim.y - v.y:0.0}"));
-                    v = rim;
-                }
-                float a = (before < target ? -70 : 70) * Mathf.Deg2Rad;   // clockwise on the screen counts up
-                s.Do(System.FormattableString.Invariant($"drag {Mon}[11]/Lifepak Monitor {v.x * Mathf.Cos(a) - v.y * Mathf.Sin(a) - v.x:0.0} {v.x * Mathf.Sin(a) + v.y * Mathf.Cos(a) - v.y:0.0}"), "wait 0.3");
-            }
+            for (int i = 0; i < System.Math.Abs(n); i++) s.Do("drag " + Mon + "[11]/Lifepak Monitor " + (n > 0 ? "-130 -20" : "-100 60"), "wait 0.3");
         }
 
         [Fact]
@@ -186,17 +168,21 @@ namespace Tests
                 "click bpcuff", "wait 1", "click male_arm_upper_left", "wait 2", "click 12lead", "wait 1", "click male_chest", "wait 2", "click capnography", "wait 1",
                 "click male_nose", "wait 2", "click Patient Model/Lifepak Monitor", "wait 2", B("nibp"), "wait 22");
             var lp = Object.FindObjectOfType<LifePakApplied>();
-            TurnTo(s, () => lp.knobValue, 1);
+            Turn(s, 2);   // spun, then back to the HR box
+            Turn(s, -1);
             s.Do("wait 3", B("dial"), "wait 2", B("home"), "wait 2");
-            TurnTo(s, () => lp.knobValue, 4);
+            Turn(s, 3);
             s.Do("wait 2", B("dial"), "wait 2", "click interval", "wait 2", "click interval_3", "wait 2", "click nibpstart", "wait 2", B("print"), "wait 8",
-                "click Printouts/ECG Slot(Clone)", "wait 2", "click 12 Lead Popup/Close", "wait 2", B("12lead"), "wait 2", B("dial"), "wait 2", B("dial"), "wait 16",
+                "click Printouts/ECG Slot(Clone)", "wait 2", "click 12 Lead Popup/Close", "wait 2", B("12lead"), "wait 2");
+            Turn(s, -4);
+            Assert.Equal("AGE: 36", lp.messageText.text);
+            s.Do("wait 1", B("dial"), "wait 2", B("dial"), "wait 16",
                 "click Printouts/ECG Slot(Clone)[1]", "wait 2", "click 12 Lead Popup/Close", "wait 2", "click Close Item", "wait 2", "click Menu Options/Circulation", "wait 2",
                 "click defibpads", "wait 1", "click male_chest", "wait 2", "click Patient Model/Lifepak Monitor", "wait 2", B("pacer"), "wait 2", B("rate"), "wait 1");
-            TurnTo(s, () => lp.pacingRate, 70);
+            Assert.Equal(70, lp.pacingRate);
             s.Do("wait 2", B("current"), "wait 1");
             var phys = Object.FindObjectOfType<Physiology>();
-            TurnTo(s, () => System.Math.Min(lp.pacingCurrent, phys.pacingThreshold + 10), phys.pacingThreshold + 10);
+            Turn(s, (phys.pacingThreshold + 19 - lp.pacingCurrent) / 10);
             s.Do("wait 10");
             Assert.Contains("Hold down the <color=#E06538>PAUSE</color> button now", Bar(s));
             // Pause held, pacing off, then synchronized cardioversion at 100 J and defibrillation at 360 J.
