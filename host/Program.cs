@@ -198,7 +198,6 @@ namespace Host
             Shown(go);
             if (IsUi(go))
             {
-                PointerInput.Enter(go);   // a drag presses the object itself, wherever the last drag left the pointer
                 PointerInput.Down(go, button);
                 for (int i = 0; i < steps; i++) { PointerInput.Drag(go, new Vector2(dx / steps, dy / steps)); Player.Frame(); }
                 PointerInput.Up();

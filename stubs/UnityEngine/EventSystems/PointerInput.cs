@@ -45,7 +45,7 @@ namespace UnityEngine.EventSystems
         public static void Down(GameObject go, int button = 0)
         {
             if (pressed) Up();
-            if (go != Over || !Hittable(go)) Enter(go);
+            Enter(go);   // a press lands on the object itself, wherever the last drag left the pointer
             go = Over;
             var d = Data();
             d.button = (PointerEventData.InputButton)button;
@@ -109,7 +109,6 @@ namespace UnityEngine.EventSystems
 
         public static void Click(GameObject go, int button = 0)
         {
-            Enter(go);
             Down(go, button);
             Up();
         }
