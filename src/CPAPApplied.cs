@@ -35,8 +35,8 @@ public class CPAPApplied : MonoBehaviour
 		rope_tube = Instantiate(cpap_tube, obiSolver.transform);
 		rope_tube.GetComponent<RopeScript>().CPAPTube(machine.transform, transform);
 		aud = GetComponent<AudioSource>();
-		// Volume here scales by 0.066 per level, while UpdateFlowRate uses 0.05.
-		aud.volume = peepLevel * 0.066f;
+		// Volume here scales by 0.05 per level, the same as UpdateFlowRate.
+		aud.volume = peepLevel * 0.05f;
 		mist = transform.GetChild(6).GetComponent<ParticleSystem>();
 		// prevPeep starts equal to the initial level, so Close logs only a changed value.
 		prevPeep = peepLevel;
