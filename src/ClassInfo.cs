@@ -97,6 +97,8 @@ public class ClassInfo : MonoBehaviour
 	private void RemoveScenarios()
 	{
 		noAssignments.SetActive(false);
+		assignedScenario = null;
+		startButton.interactable = false;
 		foreach(AssignedScenario assigned in scenarioContent.GetComponentsInChildren<AssignedScenario>())
 		{
 			Destroy(assigned.gameObject);

@@ -110,7 +110,7 @@ namespace Tests
             Until(s, "Error Popup", "Login Successful");
             s.Do("click Error Popup/Left Button");
             Until(s, "Assignments", "Paramedic Skills Spring");
-            s.Do("click Assignments/Logout", "wait 5");
+            s.Do("click Assigned Scenario(Clone)[1]", "click Assignments/Logout", "wait 5");
             Assert.False(PlayerPrefs.HasKey("login_email") || PlayerPrefs.HasKey("login_password") || PlayerPrefs.HasKey("class_id"));
             Assert.Contains("Join Class", s.Do("show Join Class"));
             Assert.Contains("Canvas/Main Menu/New Scenario", s.Do("list"));
@@ -124,6 +124,7 @@ namespace Tests
             string shown = Until(s, "Assignments", "Evening Refresher");
             Assert.Contains("There are no assignments in this class.", shown);
             Assert.DoesNotContain("Cardiac Arrest", shown);
+            Assert.DoesNotContain("Assignments/Start", s.Do("list"));   // the last user's choice is gone
             s.Do("click Leave Class", "wait 2", "click Error Popup/Left Button", "wait 2", "click Leave Class", "wait 2", "click Error Popup/Right Button");
             Assert.Contains("successfully withdrawn", Until(s, "Error Popup", "Leave Class"));
             Assert.False(PlayerPrefs.HasKey("class_id") || PlayerPrefs.HasKey("login_email"));
