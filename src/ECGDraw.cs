@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
@@ -51,7 +52,7 @@ public class ECGDraw : MonoBehaviour
                     }
                     // X is divided by 250 and Y is taken relative to the first point, then divided
                     // by 100. The first point therefore always gets y = 0.
-                    output += (vector.x / 250) + "," + ((vector.y - lineRenderer.Points[0].y) / 100);
+                    output += (vector.x / 250).ToString(CultureInfo.InvariantCulture) + "," + ((vector.y - lineRenderer.Points[0].y) / 100).ToString(CultureInfo.InvariantCulture);
                     
                     counter++;
                 }
@@ -73,7 +74,7 @@ public class ECGDraw : MonoBehaviour
         for(int i = 0; i < points.Length; i++)
 		{
             string[] xy = pointStrings[i].Split(',');
-            points[i] = new Vector2(float.Parse(xy[0]), float.Parse(xy[1]));
+            points[i] = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
 		}
 
 
@@ -116,7 +117,7 @@ public class ECGDraw : MonoBehaviour
             {
                 output += ",";
             }
-            output += testY.ToString("F3");
+            output += testY.ToString("F3", CultureInfo.InvariantCulture);
             count += 0.02f;
         }
 
@@ -133,7 +134,7 @@ public class ECGDraw : MonoBehaviour
         outputLength.text = ((yPoints.Length - 1) * 0.02f).ToString() + " ms";
         for (int i = 0; i < yPoints.Length; i++)
 		{
-            AddPoint(i * 0.02f, float.Parse(yPoints[i]));
+            AddPoint(i * 0.02f, float.Parse(yPoints[i], CultureInfo.InvariantCulture));
 		}
 	}
 
