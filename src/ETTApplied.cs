@@ -28,15 +28,15 @@ public class ETTApplied : MonoBehaviour
 		// The caller passes +1 or -1; any other step changes the depth without adjusting EtCO2.
 		tubeDepth += newDepth;
 
-		// Entering the maxTubeDepth step halves EtCO2, and leaving it multiplies by 1.5. Example:
-		// 40 → 20 → 30, so the value does not return to where it started.
+		// Entering the maxTubeDepth step halves EtCO2, and leaving it doubles it. Example:
+		// 40 → 20 → 40, so the value returns to where it started.
 		if (newDepth == 1 && tubeDepth == phys.patientData["maxTubeDepth"]) //just got too deep
 		{
 			phys.etco2 = phys.etco2 / 2f;
 		}
 		else if (newDepth == -1 && tubeDepth == phys.patientData["maxTubeDepth"] - 1) //just got right
 		{
-			phys.etco2 = phys.etco2 + (phys.etco2 / 2f);
+			phys.etco2 = phys.etco2 * 2f;
 		}
 
 		phys.NewEvent("Endotracheal tube depth: " + tubeDepth + " cm at the teeth", "Change ETT Depth", false);
