@@ -24,16 +24,16 @@ public class ETTWindow : MonoBehaviour
 
 	public void WithdrawTube()
 	{
-        // Keeps the depth within 18–30 cm. Comparing floats for equality only works while the
-        // depth stays a whole number.
-        if (tubeScript.tubeDepth > 18) // cur - 1 > 18
+        // Keeps the depth within 18–30 cm. Each step is only taken when the result stays in range,
+        // so half-centimetre depths are handled too.
+        if (tubeScript.tubeDepth - 1 >= 18) // cur - 1 >= 18
         {
             tubeScript.ChangeDepth(-1);
             depthText.text = tubeScript.tubeDepth.ToString();
             insertDepth.interactable = true;
         }
 
-        if(tubeScript.tubeDepth == 18)
+        if(tubeScript.tubeDepth - 1 < 18)
 		{
             withdrawDepth.interactable = false;
 		}
@@ -41,14 +41,14 @@ public class ETTWindow : MonoBehaviour
 
     public void InsertTube()
 	{
-        if (tubeScript.tubeDepth < 30)// cur + 1 < 30
+        if (tubeScript.tubeDepth + 1 <= 30)// cur + 1 <= 30
         {
             tubeScript.ChangeDepth(1);
             depthText.text = tubeScript.tubeDepth.ToString();
             withdrawDepth.interactable = true;
         }
 
-        if(tubeScript.tubeDepth == 30)
+        if(tubeScript.tubeDepth + 1 > 30)
 		{
             insertDepth.interactable = false;
 		}
