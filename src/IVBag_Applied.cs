@@ -101,6 +101,7 @@ public class IVBag_Applied : MonoBehaviour
             {
                 foreach (KeyValuePair<string, float> med in medicationContents) { physiology.AddMedicationIV(med.Key, medicationContents[med.Key]); }
                 medicationContents.Clear();
+                physiology.ivFluid += volumeRemaining;
                 volumeRemaining = 0;
                 myEmissionModule.enabled = false;
             }
