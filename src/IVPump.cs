@@ -117,6 +117,10 @@ public class IVPump : MonoBehaviour
             return;
         }
 
+        if (isAlarming)
+        {
+            StopAlarm();
+        }
         pumpAStatus.text = "PUMPING";
 
         anim.Play("On Light", -1, 0);
