@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Cinemachine;
 using TMPro;
@@ -80,7 +81,7 @@ public class IVPumpWindow : MonoBehaviour
         // 1000) = 30 mL/hr.
         rate = ((dose * weight) * 60) / ((concentration / volume) * 1000);
         // The pump gets the new rate at once, so a dose step takes effect even while it is
-        // pumping. This happens without the 999 mL/hr limit that ApplySettings enforces.
+        // pumping. ChangeDose keeps back any step whose rate would exceed 999 mL/hr.
         pumpScript.rate = rate;
         displayDose.GetComponent<TextMeshProUGUI>().text = "Dose: <font=\"Montserrat-Regular SDF\">" + dose.ToString("F2") + " mcg/kg/min</font>";	
         displayRate.GetComponent<TextMeshProUGUI>().text = "Rate: <font=\"Montserrat-Regular SDF\">" + rate.ToString("F2") + " mL / hr</font>";
@@ -109,7 +110,7 @@ public class IVPumpWindow : MonoBehaviour
         foreach (GameObject input in inputFields)
         {
             // An empty string is rejected before float.Parse, because parsing it would throw. Text
-            // that isn't a number still reaches the parse.
+            // that isn't a number is rejected by the check below.
             if (input.GetComponentInChildren<TMP_InputField>().text == "") // If input field is required but nothing entered
             {
                 notification.OpenNotification("IV Pump Error", input.name + " is a required value in IV Pump settings.", "error");
@@ -118,7 +119,7 @@ public class IVPumpWindow : MonoBehaviour
 
             // This rejects zero, so the later divisions by duration, volume and concentration
             // never get a zero from a required field.
-            if (float.Parse(input.GetComponentInChildren<TMP_InputField>().text) <= 0) // If input field is required but is 0 or negative
+            if (!float.TryParse(input.GetComponentInChildren<TMP_InputField>().text, out float parsedValue) || parsedValue <= 0) // If input field is required but is 0 or negative
             {
                 notification.OpenNotification("IV Pump Error", input.name + " is an invalid value.", "error");
                 return false;
@@ -157,7 +158,7 @@ public class IVPumpWindow : MonoBehaviour
                 }
                 if (anyInput == inputDose)
                 {
-                    dose = float.Parse(inputDose.GetComponentInChildren<TMP_InputField>().text);
+                    dose = float.Parse(inputDose.GetComponentInChildren<TMP_InputField>().text.Replace(',', '.'), CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -326,7 +327,7 @@ public class IVPumpWindow : MonoBehaviour
                 // checks below.
                 if (input.GetComponentInChildren<TMP_InputField>().text != "")
                 {
-                    if (float.Parse(input.GetComponentInChildren<TMP_InputField>().text) <= 0)
+                    if (!float.TryParse(input.GetComponentInChildren<TMP_InputField>().text, out float parsedValue) || parsedValue <= 0)
                     {
                         notification.OpenNotification("IV Pump Error", input.name + " is an invalid value.", "error");
                         return;
@@ -657,44 +658,49 @@ public class IVPumpWindow : MonoBehaviour
 
     public void ChangeDose(string changeDirection) // Add or subtract one dose step for the norepinephrine, dopamine or epinephrine preset.
     {
+        float previousDose = dose;
         if (medPreset == "norepinephrine")
         {
-            // Steps happen only inside the preset's range, so with an in-range start the dose
-            // stays between the range bounds. Repeated float steps can drift by small rounding
-            // errors.
+            // Steps happen only inside the preset's range, and each step stops at the range
+            // bounds.
             if ((changeDirection == "up") && (dose < 1.95f))
             {
-                dose += 0.05f;
+                dose = Mathf.Min(dose + 0.05f, 2f);
             }
             else if ((changeDirection == "down") && (dose > 0.05f))
             {
-                dose -= 0.05f;
+                dose = Mathf.Max(dose - 0.05f, 0.05f);
             }
         }
         else if (medPreset == "dopamine")
         {
             if ((changeDirection == "up") && (dose < 50))
             {
-                dose += 1;
+                dose = Mathf.Min(dose + 1, 50);
             }
             else if ((changeDirection == "down") && (dose > 2))
             {
-                dose -= 1;
+                dose = Mathf.Max(dose - 1, 2);
             }
         }
         else if (medPreset == "epinephrine")
         {
             if ((changeDirection == "up") && (dose < 2))
             {
-                dose += 0.01f;
+                dose = Mathf.Min(dose + 0.01f, 2f);
             }
             else if ((changeDirection == "down") && (dose > 0.01f))
             {
-                dose -= 0.01f;
+                dose = Mathf.Max(dose - 0.01f, 0.01f);
             }
         }
         // Recalculate runs even when no step was taken, or when the preset has no dose, which uses
         // the weight and concentration still stored.
+        if ((dose != previousDose) && ((((dose * weight) * 60) / ((concentration / volume) * 1000)) > 999))
+        {
+            notification.OpenNotification("IV Pump Error", "Rate cannot exceed 999 mL/hr.", "error");
+            dose = previousDose;
+        }
         Recalculate();
     }
 
@@ -727,7 +733,7 @@ public class IVPumpWindow : MonoBehaviour
         stopPump.interactable = true;
         string textBlock = "IV Pump Infusion Started,";
         // Fields that are zero are left out of the log. Values kept from an earlier preset are
-        // nonzero and still appear.
+        // nonzero and still appear, except weight and dose, which are logged only while their fields are shown.
         if (duration != 0)
         {
             textBlock += " Duration: " + duration + " min";
@@ -753,12 +759,12 @@ public class IVPumpWindow : MonoBehaviour
             textBlock += " VTBI: " + VTBI + " mL";
         }
 
-        if (weight != 0)
+        if ((weight != 0) && inputWeight.activeSelf)
         {
             textBlock += " Weight: " + weight + " kg";
         }
 
-        if (dose != 0)
+        if ((dose != 0) && inputDose.activeSelf)
         {
             textBlock += " Dose: " + dose + " mcg/kg/min";
         }
