@@ -10,7 +10,7 @@ public class ImageBlink : MonoBehaviour
     SpriteRenderer spriteRenderer;
     public float blinkRate;
 
-    void Start()
+    void OnEnable()
     {
         spriteRenderer = GetComponent<SpriteRenderer>();
         StartCoroutine(Blink());
@@ -18,8 +18,8 @@ public class ImageBlink : MonoBehaviour
 
     IEnumerator Blink()
     {
-        // Disabling the object stops the coroutine, and Start does not run again, so blinking does
-        // not resume on re-enable.
+        // Disabling the object stops the coroutine, and OnEnable starts it again, so blinking
+        // resumes on re-enable.
         while (true)
         {
             spriteRenderer.enabled = true;
