@@ -175,7 +175,7 @@ public class MedAdminWindow : MonoBehaviour
 		}
 		if (selectedMed == "normalsaline")
 		{
-			currentMed = Instantiate(normalsaline, new Vector3(pos.x, pos.y, -3281.245f), norepinephrine.transform.rotation);
+			currentMed = Instantiate(normalsaline, new Vector3(pos.x, pos.y, -3281.245f), normalsaline.transform.rotation);
 		}
 		if (selectedMed == "oxytocin")
 		{
