@@ -32,7 +32,7 @@ public class NasalCannula : MonoBehaviour
         if (SuperRaycast.Raycast(myCamera.ScreenPointToRay(Input.mousePosition), rendArray, out RaycastHitRenderer rendHit, float.MaxValue))
         {
             // It snaps only when no other airway, mask or nebuliser key is in appliedItems.
-            if (rendHit.renderer.name == "male_nose" && phys.appliedItems.ContainsKey("bvm") == false && phys.appliedItems.ContainsKey("opa") == false && phys.appliedItems.ContainsKey("ett") == false && phys.appliedItems.ContainsKey("cric") == false && phys.appliedItems.ContainsKey("igel") == false && phys.appliedItems.ContainsKey("nrb") == false && phys.appliedItems.ContainsKey("nebulizer") == false)
+            if (rendHit.renderer.name == "male_nose" && phys.appliedItems.ContainsKey("bvm") == false && phys.appliedItems.ContainsKey("opa") == false && phys.appliedItems.ContainsKey("ett") == false && phys.appliedItems.ContainsKey("cric") == false && phys.appliedItems.ContainsKey("igel") == false && phys.appliedItems.ContainsKey("nrb") == false && phys.appliedItems.ContainsKey("cpap") == false && phys.appliedItems.ContainsKey("nebulizer") == false)
             {
                 transform.rotation = Quaternion.Lerp(transform.rotation, PatientParts.head.transform.rotation * Quaternion.Euler(90f,0,0), 10f * Time.deltaTime);
                 // Hovers 0.2 units in front of the hit point, short of the nose.
