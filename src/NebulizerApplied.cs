@@ -193,6 +193,10 @@ public class NebulizerApplied : MonoBehaviour
                     flowing = true;
                     StartCoroutine("Flow");
                 }
+                else
+                {
+                    fluidVolume += volume;
+                }
             }
             else
             {
