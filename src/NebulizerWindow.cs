@@ -18,7 +18,7 @@ public class NebulizerWindow : MonoBehaviour
     {
         // The slider value is rounded because the device stores whole L/min.
         nebScript.UpdateFlowRate(Mathf.RoundToInt(rate));
-        flowText.text = rate.ToString();
+        flowText.text = Mathf.RoundToInt(rate).ToString();
 
         //used to check if close button should add an event
         nebScript.flowRateChanged = true;
