@@ -1015,6 +1015,11 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
             // WaitForSeconds uses scaled time, so a pause also stops this countdown.
             yield return new WaitForSeconds(randomNumber);
 
+            // A midazolam dose given during the wait prevents this seizure.
+            if (versedDose >= 0.4f)
+            {
+                yield break;
+            }
 
             // Both the scenario field and phys are set. CalculateLOC reads the field through
             // GetLOC() and keeps the patient unresponsive from then on.
@@ -1726,13 +1731,19 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
 
     /// <summary>
     /// Started without being registered in activeCoroutines, so clearing that map or stopping
-    /// "stopseizure" leaves it running. Only StopAllCoroutines in NSR, PEA or SVT ends it early.
+    /// "stopseizure" leaves it running. It ends early when a new seizure starts, or on
+    /// StopAllCoroutines in NSR, PEA or SVT.
     /// </summary>
     IEnumerator GradualHeartRate(int targetHeartRate)
     {
         while (true)
         {
             yield return new WaitForSeconds(UnityEngine.Random.Range(4,10));
+            // A new seizure sets its own rate, so the easing ends here.
+            if (phys.anim.GetBool("isSeizing"))
+            {
+                yield break;
+            }
             int randomNumber = UnityEngine.Random.Range(0, 9);
             // Steps down by 0–8 bpm every 4–9 s, and stops once the next step would reach or pass
             // the target. Example: heart rate 84, target 80, roll 5 gives 79, which is not above
@@ -2134,7 +2145,7 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
             phys.patientData["spo2"] = spo2;
         }
 
-        if (heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
+        if (phys.heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
         {
             if (!phys.appliedItems.ContainsKey("cpr_continuous") || phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause)
             {
@@ -2481,7 +2492,7 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
         {
             if (med.drugName == "Morphine")
             {
-                nauseaChange = med.currentDose * phys.patientData["painMedNausea"];
+                nauseaChange += med.currentDose * phys.patientData["painMedNausea"];
             } else if (med.drugName == "Dimenhydrinate")
             {
                 // Doses count up to 50 mg. Example: 25 mg at effectiveness 5 removes 5 points, and
@@ -2592,7 +2603,7 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
         phys.bpDiastolic = 0;
         phys.pulsePressure = 0;
         phys.ChangeLOC("Unresponsive");
-        if (UnityEngine.Random.Range(0, 1) == 0)
+        if (UnityEngine.Random.Range(0, 2) == 0)
         {
             VTach();
         }
@@ -3448,6 +3459,7 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
         }
         if (!isPacing)
         {
+            phys.patientData["painScale"] = painScale;
             phys.painScale = painScale;
         }
     }
@@ -3553,6 +3565,7 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
             else if (actionTaken.eventName == "StandClear")
             {
                 phys.AddResult(actionTaken.timeStamp, actionTaken.message, null, "Info", actionTaken);
+                heardStandClear = true;
             }
 
             // Patient positioning
@@ -3596,6 +3609,7 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
             else if (actionTaken.eventName == "CPR Resume")
             {
                 phys.AddResult(actionTaken.timeStamp, actionTaken.message, null, "Info", actionTaken);
+                heardStandClear = false;
             }
 
             // ALS / Paramedic procedures. Crew should not perform anything out of their scope
@@ -3715,9 +3729,9 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
                     // marks an IV attempt made during an active seizure.
                     phys.AddResult(actionTaken.timeStamp, actionTaken.message, "During active seizures, IM anticonvulsant therapy is preferred over IV initiation", "Red", actionTaken);
                 }
-                else if (ivFailedCount > 2 && CheckIfAfter(eventsList, "IO", actionTaken) && PlayerPrefs.GetInt("scope_io") == 1)
+                else if (ivFailedCount > 2 && !CheckIfAfter(eventsList, "IO", actionTaken) && PlayerPrefs.GetInt("scope_io") == 1)
                 {
-                    // Yellow when more than two earlier IV failures exist, IO is in scope and an
+                    // Yellow when more than two earlier IV failures exist, IO is in scope and no
                     // IO was placed before this IV.
                     phys.AddResult(actionTaken.timeStamp, actionTaken.message, "Consider IO access after multiple failed IV attempts", "Yellow", actionTaken);
                 }

@@ -302,6 +302,18 @@ namespace Tests
         }
 
         [Fact]
+        public void NeurologicalSeizureMidazolamBeforeTheSeizurePreventsIt()
+        {
+            Begin("NeurologicalSeizure", 2);
+            Assert.Equal("conscious", F("scenarioType"));
+            Iv();
+            Draw("1mL", 180, "midazolam");
+            Push(Lock);
+            s.Do("click Fast Forward", "wait 30", "click Fast Forward", "wait 30", "click Fast Forward", "wait 30");
+            Assert.False(Logged("SeizureBegins"));
+        }
+
+        [Fact]
         public void NeurologicalStrokeParalysisLastsWithTheSedative()
         {
             Begin("NeurologicalStroke", 2);
