@@ -21,6 +21,7 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
     private string scenarioType;
     private List<string> infusionsList = new List<string>();
     private bool ettFailed;
+    private float paralysisRespRate;
     public bool pulsePresent_Neck { get; set; } = true;
     public bool pulsePresent_WristLeft { get; set; } = true;
     public bool pulsePresent_WristRight { get; set; } = true;
@@ -1394,7 +1395,7 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
             phys.patientData["spo2"] = spo2;
         }
 
-        if (heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
+        if (phys.heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
         {
             if (!phys.appliedItems.ContainsKey("cpr_continuous") || phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause)
             {
@@ -1570,11 +1571,14 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
         {
             if (!newParlayzedStatus)
             {
+                respRate = paralysisRespRate;
+                phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
             if (newParlayzedStatus)
             {
+                paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0f;
                 phys.patientData["respRate"] = 0f;
                 phys.respRate = 0f;
@@ -1653,7 +1657,7 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
         {
             if (drug.drugName == "Morphine")
             {
-                newNausea = drug.currentDose * phys.patientData["painMedNausea"];
+                newNausea += drug.currentDose * phys.patientData["painMedNausea"];
             }
             else if (drug.drugName == "Dimenhydrinate")
             {
@@ -2572,6 +2576,7 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
         bool vitalSignsObtained = false;
         bool spo2PulseApplied = false;
         bool capnographyApplied = false;
+        bool standClear = false;
         int failedIV = 0;
         bool glucometryApplied = false;
         string level_LOC = "";
@@ -2608,6 +2613,7 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
             else if (theEvent.eventName == "StandClear")
             {
                 phys.AddResult(theEvent.timeStamp, theEvent.message, null, "Info", theEvent);
+                standClear = true;
             }
             else if (theEvent.eventName == "Supine")
             {
@@ -2629,6 +2635,7 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
             else if (theEvent.eventName == "CPR Resume")
             {
                 phys.AddResult(theEvent.timeStamp, theEvent.message, null, "Info", theEvent);
+                standClear = false;
             }
             else if (theEvent.eventName == "Obtain 3 Lead")
             {
@@ -2736,7 +2743,7 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
                     phys.AddResult(theEvent.timeStamp, theEvent.message, "IV access is outside of your defined scope of practice", "Red", theEvent);
                     critErrorStatus = true;
                 }
-                else if (failedIV > 2 && CheckIfAfter(eventsList, "IO", theEvent) && PlayerPrefs.GetInt("scope_io") == 1)
+                else if (failedIV > 2 && !CheckIfAfter(eventsList, "IO", theEvent) && PlayerPrefs.GetInt("scope_io") == 1)
                 {
                     phys.AddResult(theEvent.timeStamp, theEvent.message, "Consider IO access after multiple failed IV attempts", "Yellow", theEvent);
                 }
@@ -2776,7 +2783,7 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
                     critErrorStatus = true;
                 }
                 // Graded Green after at least two earlier IV failures, Yellow otherwise.
-                if (failedIV >= 2)
+                else if (failedIV >= 2)
                 {
                     phys.AddResult(theEvent.timeStamp, theEvent.message, "Obtaining IO access is reasonable for this patient", "Green", theEvent);
                 }
@@ -2807,7 +2814,7 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
                 }
                 else if (theEvent.vitalSign.ECGRhythm == "CoarseVF" || theEvent.vitalSign.ECGRhythm == "FineVF" || (theEvent.vitalSign.ECGRhythm == "VTach" && theEvent.vitalSign.heartRate == 0))
                 {
-                    if (!capnographyApplied)
+                    if (!standClear)
                     {
                         phys.AddResult(theEvent.timeStamp, theEvent.message, "Ensure that all providers \"Stand Clear\" prior to delivering a shock", "Red", theEvent);
                         critErrorStatus = true;
