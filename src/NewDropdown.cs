@@ -67,7 +67,7 @@ public class NewDropdown : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
         // animation ends.
         if (state == "close")
             StartCoroutine(CollapseMenu());
-        else
+        else if (state != "collapsed")
             state = "expanded";
 
         yield return null;
