@@ -6,6 +6,7 @@ public class NitroSpray : MonoBehaviour
     Camera myCamera;
     GameObject target;
     Vector3 newCoordinates;
+    bool clickPending;
     Animator anim;
     AudioSource audioSource;
     public AudioClip sprayClip;
@@ -47,8 +48,9 @@ public class NitroSpray : MonoBehaviour
         mousePosition.z = distance;
         newCoordinates = myCamera.ScreenToWorldPoint(mousePosition);
        
-        if (Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject())
+        if (clickPending)
         {
+            clickPending = false;
             UseObject();
             // Particles are only emitted when missing the mouth, giving visible spray into the
             // air.
@@ -57,6 +59,12 @@ public class NitroSpray : MonoBehaviour
                 myParticleSystem.Emit(100);
             }
         }
+    }
+
+    private void Update()
+    {
+        if (Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject())
+            clickPending = true;
     }
 
     private void LateUpdate()
