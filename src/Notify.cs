@@ -14,6 +14,7 @@ public class Notify : MonoBehaviour
     public bool activeNotification;
 
     Animator anim;
+    Coroutine notifyTimer;
 
     // Start is called before the first frame update
     void Start()
@@ -40,9 +41,14 @@ public class Notify : MonoBehaviour
 
         anim.Play("Expand Notification");
 
+        if (notifyTimer != null)
+        {
+            StopCoroutine(notifyTimer);
+            notifyTimer = null;
+        }
         if (notifyDuration != 0)
         {
-            StartCoroutine(NotifyTimer(notifyDuration));
+            notifyTimer = StartCoroutine(NotifyTimer(notifyDuration));
         }
     }
 
