@@ -276,6 +276,8 @@ public class PatientVoice : MonoBehaviour
             // This is set before the first yield so that a second Speak started during this one
             // sees it and returns at once.
             this.isSpeaking = true;
+            try
+            {
             for (int i = 0; i < clipsToPlay.Length; i++)
             {
                 if (clipsToPlay[i] == "*/")
@@ -309,9 +311,12 @@ public class PatientVoice : MonoBehaviour
                     yield return new WaitForSeconds(audioClips[clipsToPlay[i]].length - .15f);
                 }
             }
-            // This is reached only when the loop finishes. If the coroutine throws partway through
-            // or is stopped, isSpeaking stays true and every later Speak call is ignored.
-            this.isSpeaking = false;
+            }
+            finally
+            {
+                // This runs when the loop finishes or the coroutine throws partway through.
+                this.isSpeaking = false;
+            }
         }
     }
 
