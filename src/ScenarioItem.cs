@@ -75,7 +75,7 @@ public class ScenarioItem : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
                 if (si != this)
                 {
                     si.selected = false;
-                    si.image.sprite = defaultSprite;
+                    si.image.sprite = si.defaultSprite;
                 }
                 else
                 {
