@@ -11,12 +11,14 @@ public class SortSiblings : MonoBehaviour
         List<Transform> myChildrenList = new List<Transform>();
 
         foreach (Transform child in childrenList) {
-            myChildrenList.Add(child);
+            if (child.parent == transform) {
+                myChildrenList.Add(child);
+            }
         }
             
         myChildrenList.Sort(SortByName);
         for (int i = 0; i < myChildrenList.Count; i++) {
-            // Orders by ordinal name comparison; nested transforms get index i among their own
+            // Orders by ordinal name comparison; each direct child gets index i among its
             // siblings.
             myChildrenList[i].SetSiblingIndex(i);
         }
