@@ -8,6 +8,7 @@ public class SternumRub : MonoBehaviour
     private Renderer[] rendArray;
     private Animator anim;
     private Vector3 newCoordinates;
+    private bool clickPending;
 
     private void Awake()
     {
@@ -25,6 +26,14 @@ public class SternumRub : MonoBehaviour
     public void Rub()
     {
         anim.Play("Rub");
+    }
+
+    private void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            clickPending = true;
+        }
     }
 
     private void FixedUpdate()
@@ -47,7 +56,7 @@ public class SternumRub : MonoBehaviour
                 // in front of the surface.
                 distance = Vector3.Distance(hit.point, Camera.main.transform.position) - .1f;
 
-                if (Input.GetMouseButtonDown(0))
+                if (clickPending)
                 {
                     Rub();
                 }
@@ -57,6 +66,7 @@ public class SternumRub : MonoBehaviour
         Vector3 mousePos = Input.mousePosition;
         mousePos.z = distance;
         newCoordinates = myCamera.ScreenToWorldPoint(mousePos);
+        clickPending = false;
     }
 
     void LateUpdate()
