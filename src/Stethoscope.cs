@@ -34,6 +34,12 @@ public class Stethoscope : MonoBehaviour
         Ray ray = myCamera.ScreenPointToRay(Input.mousePosition);
         if (Physics.Raycast(ray, out RaycastHit hit))
         {
+            if (lastRenderer != null && lastRenderer != hit.collider.GetComponent<Renderer>())
+            {
+                lastRenderer.material.SetFloat("_Alpha", 1.0f);
+                lastRenderer = null;
+                MuteAll();
+            }
             // Colliders are matched by exact GameObject name, so renaming one in the scene
             // silently turns it into an ordinary surface that resets the stethoscope.
             if (hit.collider.name == "auscultate_heart")
