@@ -46,8 +46,10 @@ public class StethoscopeRope : MonoBehaviour
         blueprint.path.AddControlPoint(transform.GetChild(0).GetChild(0).transform.position, Vector3.zero, Vector3.zero, Vector3.zero, 0.01f, 0.1f, 0.1f, 1, Color.white, "mid2");
         blueprint.path.AddControlPoint(transform.GetChild(0).GetChild(1).transform.position, Vector3.zero, Vector3.zero, Vector3.zero, 0.01f, 0.1f, 0.1f, 1, Color.white, "end");
 
-        // Flushes the path changes so the blueprint's groups exist before they are read below.
+        // Flushes the path changes and generates the blueprint so its groups exist before they are read below.
         blueprint.path.FlushEvents();
+        var generator = blueprint.Generate();
+        while (generator.MoveNext()) { }
 
         rope.ropeBlueprint = blueprint;
 
