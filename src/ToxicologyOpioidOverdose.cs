@@ -185,7 +185,7 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
 
         // Assign allergy dialogues
         string[] inputArray = new string[] {"penicillin", "bees", "morphine", "aspirin", "ibuprofen", "peanuts", "shellfish", "sulfa drugs"};
-        int inputRandom = Random.Range(0, inputArray.Length);
+        int inputRandom = Random.Range(0, inputArray.Length + 1);
         if (inputRandom == inputArray.Length)
         {
             voice_Allergies = "no";
@@ -1343,7 +1343,7 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
         }
 
         // Resp/cardiac arrest
-        if (heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
+        if (phys.heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
         {
             if (!phys.appliedItems.ContainsKey("cpr_continuous") || phys.appliedItems.ContainsKey("cpr_continuous") && phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause == true)
             {
@@ -1685,7 +1685,7 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
             //Set value of nauseaFactor depending on drugs given
             if (drug.drugName == "Morphine")
             {
-                tempNausea = drug.currentDose * phys.patientData["painMedNausea"];
+                tempNausea += drug.currentDose * phys.patientData["painMedNausea"];
             }
             else if (drug.drugName == "Dimenhydrinate")
             {
@@ -2705,6 +2705,7 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
         bool pulseOx = false;
         bool naloxone = false;
         bool abnormalVentilations = false;
+        bool standClear = false;
         bool emesis = false;
         bool suctioning = false;
         bool history = false;
@@ -2740,6 +2741,7 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
                 // Non-assessed
                 case "StandClear":
                     phys.AddResult(item.timeStamp, item.message, null, "Info", item);
+                    standClear = true;
                     break;
                 case "Supine":
                     phys.AddResult(item.timeStamp, item.message, null, "Info", item);
@@ -2766,6 +2768,7 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
                 // Generic combined resume CPR
                 case "CPR Resume":
                     phys.AddResult(item.timeStamp, item.message, null, "Info", item);
+                    standClear = false;
                     break;
                 case "Obtain 12 Lead":
                     if (PlayerPrefs.GetInt("scope_12lead") == 0)
@@ -2808,6 +2811,7 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
                     {
                         phys.AddResult(item.timeStamp, item.message, "It is reasonable to monitor this patient's capnography", "Green", item);
                     }
+                    abnormalVentilations = true;
                     break;
                 case "deepsuction":
                     if (PlayerPrefs.GetInt("scope_deepsuction") == 0)
@@ -2920,7 +2924,7 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
                     {
                         // Shockable means coarse or fine VF, or VT recorded with a heart rate of
                         // 0.
-                        if (!lateShock)
+                        if (!standClear)
                         {
                             phys.AddResult(item.timeStamp, item.message, "Ensure that all providers \"Stand Clear\" prior to delivering a shock", "Red", item);
                             criticalError = true;

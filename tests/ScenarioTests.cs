@@ -370,10 +370,15 @@ namespace Tests
             Assert.Equal(new[] { "Patient LOC Change: Pain", "Patient LOC Change: Alert" }, Phys.eventList.Where(e => e.eventName == "LOCChange").Select(e => e.message));
             Assert.Equal("Alert", Phys.LOC);
             Assert.InRange(Phys.respRate, 10, 16);
+            // A shock in VF after Stand Clear.
+            Use("traumashears", "male_shirt"); Use("defibpads", "male_chest");
+            s.Do("key BackQuote", "click Development Console/CoarseVF", "key BackQuote");
+            s.Do("click Patient Model/Lifepak Monitor", "wait 0.5", "click Stand Clear", "click " + B("charge"), "wait 5", "click " + B("shock"), "wait 1");
 
             var rows = End();
             Assert.Equal("Green", Colour(rows, "Manual Resuscitator Applied"));
-            Assert.Equal("Yellow", Colour(rows, "Naloxone 1.20 mg"));   // more than the usual 0.8 mg, which alone would not wake him
+            Assert.Equal("Yellow", Colour(rows, "Naloxone 1.20 mg"));
+            Assert.Equal("Green", Colour(rows, "Defibrillation shock delivered"));   // more than the usual 0.8 mg, which alone would not wake him
             Assert.Equal("Red", Colour(rows, "Blood Pressure"));   // not taken: the mistake
             Assert.True(Failed);
         }
