@@ -1025,7 +1025,7 @@ public class Tutorial : MonoBehaviour, IScenario
 			spoO2Change += Mathf.Clamp(phys.appliedItems["nebulizer"].GetComponent<NebulizerApplied>().flowRate, 0, 10) *
 				phys.patientData["oxygenEffectiveness"];
 		}
-		if (heartRate == 0 && phys.appliedItems.ContainsKey("cpr_thirtytotwo") == false)
+		if (phys.heartRate == 0 && phys.appliedItems.ContainsKey("cpr_thirtytotwo") == false)
 		{
 			if (phys.appliedItems.ContainsKey("cpr_continuous") == false)
 			{
@@ -1127,6 +1127,7 @@ public class Tutorial : MonoBehaviour, IScenario
 			{
 				calculatedSedation += Mathf.Clamp(Mathf.RoundToInt(drugEntry.currentDose / 2), 0, 3);
 			}
+		}
 
 			phys.sedationLevel = calculatedSedation;
 			// Glucose bands: 3.5 and up is Alert, 2.5 to 3.5 is Verbal, 2 to 2.5 is Pain, below 2
@@ -1201,7 +1202,6 @@ public class Tutorial : MonoBehaviour, IScenario
 			{
 				phys.ChangeLOC(checkedLOC);
 			}
-		}
 	}
 
 	private void CalculateParalyzed()
@@ -1322,7 +1322,7 @@ public class Tutorial : MonoBehaviour, IScenario
 		{
 			if (drugEntry.drugName == "Morphine")
 			{
-				scaleChange = drugEntry.currentDose * phys.patientData["painMedNausea"];
+				scaleChange += drugEntry.currentDose * phys.patientData["painMedNausea"];
 			}
 			else if (drugEntry.drugName == "Dimenhydrinate")
 			{
@@ -1425,7 +1425,7 @@ public class Tutorial : MonoBehaviour, IScenario
 			}
 		}
 		
-		if (heartRate >= 150) {
+		if (phys.heartRate >= 150) {
 			if (phys.currentRhythm == "SinusTach") {
 				phys.currentRhythm = "SVT";
 			}
@@ -1957,6 +1957,7 @@ public class Tutorial : MonoBehaviour, IScenario
 			else if (vitalCopy.eventName == "StandClear")
 			{
 				phys.AddResult(vitalCopy.timeStamp, vitalCopy.message, null, "Info", vitalCopy);
+				cpr = true;
 			}
 			else if (vitalCopy.eventName == "Supine")
 			{
@@ -1994,7 +1995,7 @@ public class Tutorial : MonoBehaviour, IScenario
 					{
 						phys.AddResult(vitalCopy.timeStamp, vitalCopy.message, "Ensure that all providers \"Stand Clear\" prior to delivering a shock", "Red", vitalCopy);
 					}
-					else if (vitalCopy.eventDose >= 120)
+					else if (vitalCopy.eventDose < 120)
 					{
 						phys.AddResult(vitalCopy.timeStamp, vitalCopy.message, "Adult defibrillation should use at least 120 J", "Red", vitalCopy);
 					}
@@ -2017,9 +2018,9 @@ public class Tutorial : MonoBehaviour, IScenario
 					{
 						phys.AddResult(vitalCopy.timeStamp, vitalCopy.message, "Ensure that all providers \"Stand Clear\" prior to delivering a shock", "Red", vitalCopy);
 					}
-					else if (vitalCopy.eventDose >= 50)
+					else if (vitalCopy.eventDose < 50)
 					{
-						phys.AddResult(vitalCopy.timeStamp, vitalCopy.message, "Adult cardioversion should use at least 120 J", "Red", vitalCopy);
+						phys.AddResult(vitalCopy.timeStamp, vitalCopy.message, "Adult cardioversion should use at least 50 J", "Red", vitalCopy);
 					}
 					else if (vitalCopy.eventDose > 200)
 					{
@@ -2140,8 +2141,8 @@ public class Tutorial : MonoBehaviour, IScenario
 				if (vitalCopy.vitalSign.heartRate != 0)
 				{
 					phys.AddResult(vitalCopy.timeStamp, vitalCopy.message, "This patient does not require CPR", "Red", vitalCopy);
+					criticalError = true;
 				}
-				criticalError = true;
 			}
 			else if (vitalCopy.eventName == "IVAmiodarone" || vitalCopy.eventName == "IMAmiodarone")
 			{
