@@ -79,10 +79,10 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
     public string upper_right_inspiration = "normal_inspiration";
     public string lower_left_inspiration = "normal_inspiration";
     public string lower_right_inspiration = "normal_inspiration";
-    public string upper_left_expiration = "normal_inspiration";
-    public string upper_right_expiration = "normal_inspiration";
-    public string lower_left_expiration = "normal_inspiration";
-    public string lower_right_expiration = "normal_inspiration";
+    public string upper_left_expiration = "normal_expiration";
+    public string upper_right_expiration = "normal_expiration";
+    public string lower_left_expiration = "normal_expiration";
+    public string lower_right_expiration = "normal_expiration";
 
     private float salbutamolGiven;
     private float atroventGiven;
@@ -129,6 +129,7 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
     string voice_DescribePain;
 
     public bool deepSuctioned;
+    private float paralyzedRespRate;
 
     private void Awake()
     {
@@ -606,7 +607,7 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
                 }
             }
         }
-        if (oxygenReserve < 100)
+        if (phys.oxygenReserve < 100)
         {
             // The rise equals the reserve deficit times spo2TachycardiaFactor: 120 − 90 = 30 bpm.
             adjustedHeartRate = adjustedHeartRate + (phys.maxOxygenReserve - phys.oxygenReserve) * phys.patientData["spo2TachycardiaFactor"];
@@ -803,7 +804,7 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
         }
         // Breath credit is dropped when heartRate is 0 with no 30:2 CPR and no running continuous
         // CPR. Paused continuous CPR counts as no CPR.
-        if (heartRate == 0 && (!phys.appliedItems.ContainsKey("cpr_thirtytotwo")))
+        if (phys.heartRate == 0 && (!phys.appliedItems.ContainsKey("cpr_thirtytotwo")))
         {
             if (!phys.appliedItems.ContainsKey("cpr_continuous") || phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause)
             {
@@ -1005,7 +1006,7 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
             }
             else
             {
-                paralyzed = false;
+                // Other drugs leave the flag as it is.
             }
         }
         // Work happens only on a transition. Setting phys.paralyzed last keeps the branch from
@@ -1014,12 +1015,15 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
         {
             if (!paralyzed)
             {
+                phys.patientData["respRate"] = paralyzedRespRate;
+                respRate = paralyzedRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
             if (paralyzed)
             {
                 // Going paralyzed zeroes the baseline too, so CalculateRespRate also yields 0.
+                paralyzedRespRate = phys.patientData["respRate"];
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;
@@ -1101,7 +1105,7 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
         {
             if (drug.drugName == "Morphine")
             {
-                adjustedNausea = drug.currentDose * phys.patientData["painMedNausea"];
+                adjustedNausea = adjustedNausea + drug.currentDose * phys.patientData["painMedNausea"];
             }
             else if (drug.drugName == "Dimenhydrinate")
             {
@@ -1209,7 +1213,7 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
             }
         }
 
-        if (heartRate >= 150)
+        if (phys.heartRate >= 150)
         {
             if (phys.currentRhythm == "SinusTach")
             {
@@ -1231,6 +1235,7 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
     /// </summary>
     public void Code()
     {
+        paralyzedRespRate = 0;
         phys.respRate = 0;
         respRate = 0;
         phys.patientData["respRate"] = 0;
@@ -2186,6 +2191,10 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
                 {
                     phys.AddResult(currentEvent.timeStamp, currentEvent.message, "This patient does not require CPR", "Red", currentEvent);
                     criticalError = true;
+                }
+                else
+                {
+                    phys.AddResult(currentEvent.timeStamp, currentEvent.message, null, "Info", currentEvent);
                 }
             }
             else if (currentEvent.eventName == "IVAmiodarone" || currentEvent.eventName == "IMAmiodarone")
