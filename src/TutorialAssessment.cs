@@ -671,7 +671,7 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
 				}
             }
         }
-        if (oxygenReserve < 100) {
+        if (phys.oxygenReserve < 100) {
             // The deficit below maxOxygenReserve, times spo2TachycardiaFactor (1 here), is added.
             // A reserve of 80 of 120 adds 40 bpm.
             tempHeartRate += (phys.maxOxygenReserve - phys.oxygenReserve) * phys.patientData["spo2TachycardiaFactor"];
@@ -804,7 +804,7 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
 			tempSpO2 = Mathf.Clamp(phys.appliedItems["nebulizer"].GetComponent<NebulizerApplied>().flowRate, 0, 10) * phys.patientData["oxygenEffectiveness"];
 		}
 
-        if (heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo")) {
+        if (phys.heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo")) {
             if (phys.appliedItems.ContainsKey("cpr_continuous")) {
                 if (phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause) {
                     phys.breathEffectiveness = 0;
@@ -950,8 +950,10 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
             // 32.
             if (drug.drugName == "Rocuronium" && drug.currentDose >= 0.15f * phys.weight) {
                 tempParalyzed = true;
+                break;
             } else if (drug.drugName == "Succinylcholine" && drug.currentDose >= 0.4f * weight) {
                 tempParalyzed = true;
+                break;
             } else {
                 tempParalyzed = false;
             }
@@ -1028,7 +1030,7 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
         foreach (Drug drug in phys.drugsList) {
             if (drug.drugName == "Morphine") {
                 // Morphine 5 with painMedNausea 1 gives 5.
-                tempNausea = drug.currentDose * phys.patientData["painMedNausea"];
+                tempNausea += drug.currentDose * phys.patientData["painMedNausea"];
             } else if(drug.drugName == "Dimenhydrinate") {
                 // Dimenhydrinate is capped at 50. 25 removes 5 points and 50 or more removes 10.
                 tempNausea -= Mathf.Clamp(drug.currentDose, 0, 50)/25 * phys.patientData["antiemeticEffectiveness"];
@@ -1106,7 +1108,7 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
             }
         }
 
-        if (heartRate >= 150) {
+        if (phys.heartRate >= 150) {
             if (phys.currentRhythm == "SinusTach") {
     		    phys.currentRhythm = "SVT";
             }
@@ -1125,7 +1127,7 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
         phys.bpDiastolic = 0;
         phys.pulsePressure = 0;
         phys.ChangeLOC("Unresponsive");
-        if (UnityEngine.Random.Range(0, 1) == 0) {
+        if (UnityEngine.Random.Range(0, 2) == 0) {
             VTach();
         } else {
             CoarseVF();
