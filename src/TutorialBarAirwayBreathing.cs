@@ -59,7 +59,7 @@ public class TutorialBarAirwayBreathing : MonoBehaviour
         blackScreen = GameObject.Find("Black Screen").GetComponent<CanvasGroup>();
         topBar = parent.GetComponentInChildren<TopBar>();
 
-        // The mandatory-item check starts here and runs for the life of this object.
+        // The mandatory-item check starts here and runs until it reports a missing item.
         StartCoroutine(CheckMandatoryItems());
     }
 
@@ -72,13 +72,13 @@ public class TutorialBarAirwayBreathing : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(5.0f);
-            // One missing item can trigger CriticalError on every pass, and each call adds another
-            // listener to the restart button.
+            // The first missing item triggers CriticalError once, and the check then stops.
             foreach (string item in mandatoryItems)
             {
                 if (phys.appliedItems.ContainsKey(item) == false)
                 {
                     CriticalError();
+                    yield break;
                 }
             }
         }
