@@ -208,7 +208,7 @@ public class TutorialBarIVAccess : MonoBehaviour
             // Collapsed sizes are fixed: 60 for the drop-down, 30 for the content and 120 for the
             // glow, whatever the text length.
             textDropDown.sizeDelta = Vector2.Lerp(textDropDown.sizeDelta, new Vector2(textDropDown.sizeDelta.x, 60), elapsedTime / 0.2f);
-            contentRect.sizeDelta = Vector2.Lerp(contentRect.sizeDelta, new Vector2(contentRect.sizeDelta.x, 30), elapsedTime / 0.21f);
+            contentRect.sizeDelta = Vector2.Lerp(contentRect.sizeDelta, new Vector2(contentRect.sizeDelta.x, 30), elapsedTime / 0.2f);
             yield return null;
         }
         glowRect.sizeDelta = new Vector2(1295, 120);
@@ -307,6 +307,7 @@ public class TutorialBarIVAccess : MonoBehaviour
                 CheckMandatoryItems();
                 if(!phys.appliedItems.ContainsKey(item)){
                     CriticalError();
+                    yield break;
                 }
             }
         }
@@ -702,7 +703,7 @@ public class TutorialBarIVAccess : MonoBehaviour
                     arrayStep -= 1;
                     Correct();
                 }
-                else if (currentError == 0 && selectedObject != "iv_ringers" && selectedObject != "io_drill") 
+                else if (currentError == 0 && selectedObject != null && selectedObject != "iv_ringers" && selectedObject != "io_drill") 
                 {
                     currentError = 2;
                     placeholderText = "You have selected the wrong item.\n\nSelect the <color=#E06538>Lactated Ringers 1000mL</color> item from the <color=#E06538>IV/IO</color> menu.";
