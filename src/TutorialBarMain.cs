@@ -1708,7 +1708,7 @@ public class TutorialBarMain : MonoBehaviour, IPointerExitHandler
                     arrayStep = 30;
                     Correct();
                 }
-                else if (syringe.fluidVolume < 4f)
+                else if (currentError != 10 && syringe.fluidVolume < 4f)
                 {
                     placeholderText = "You have wasted too much medication and must restart this portion of the tutorial.  Click <color=#E06538>Discard Current Syringe</color>.";
                     currentError = 10;
@@ -2206,7 +2206,7 @@ public class TutorialBarMain : MonoBehaviour, IPointerExitHandler
                 {
                     // 23 plus the increment in UpdateMessage gives step 24, the add-vial
                     // instruction.
-                    arrayStep = 24;
+                    arrayStep = 23;
                     Correct();
                 }
                 else if (currentError == 0 && medAdmin.slotSyringes.Count != 0)
