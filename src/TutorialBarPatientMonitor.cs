@@ -317,7 +317,7 @@ public class TutorialBarPatientMonitor : MonoBehaviour
         {
             elapsedTime += Time.deltaTime;
             textDropDown.sizeDelta = Vector2.Lerp(textDropDown.sizeDelta, new Vector2(textDropDown.sizeDelta.x, 60), elapsedTime / 0.2f);
-            contentRect.sizeDelta = Vector2.Lerp(contentRect.sizeDelta, new Vector2(contentRect.sizeDelta.x, 30), elapsedTime / 0.21f);
+            contentRect.sizeDelta = Vector2.Lerp(contentRect.sizeDelta, new Vector2(contentRect.sizeDelta.x, 30), elapsedTime / 0.2f);
             yield return null;
         }
         glowRect.sizeDelta = new Vector2(1295, 120);
@@ -406,7 +406,7 @@ public class TutorialBarPatientMonitor : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs for the life of the component. Every 5 seconds it checks that each item added so far is
+    /// Runs until a critical error. Every 5 seconds it checks that each item added so far is
     /// still applied. Removing any of them, for example taking off the pulse oximeter after step
     /// -1, forces a restart through CriticalError.
     /// </summary>
@@ -415,14 +415,14 @@ public class TutorialBarPatientMonitor : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(5);
-            // If several items are missing, CriticalError is called once for each of them in the
-            // same pass.
+            // If several items are missing, CriticalError is called once and the checks stop.
             foreach (string item in mandatoryItems)
             {
                 CheckMandatoryItems();
                 if (!phys.appliedItems.ContainsKey(item))
                 {
                     CriticalError();
+                    yield break;
                 }
             }
         }
@@ -845,7 +845,7 @@ public class TutorialBarPatientMonitor : MonoBehaviour
                                       "\n\nSpin the <color=#E06538>SPEED DIAL</color> until the white <color=#E06538>NIBP</color> box is selected.";
                     Incorrect();
                 }
-                else if (currentError == 1 && lifepak.knobValue == 4)
+                else if (currentError == 2 && lifepak.knobValue == 4)
                 {
                     arrayStep--;
                     Correct();
