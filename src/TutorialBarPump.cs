@@ -217,19 +217,19 @@ public class TutorialBarPump : MonoBehaviour, IPointerExitHandler
 	//Periodically verifies that the items placed during the tutorial are still applied
 	private IEnumerator CheckMandatoryItems()
 	{
-		// This loop runs for the life of the component. Any site recorded in mandatoryItems that
+		// This loop runs until a critical error. Any site recorded in mandatoryItems that
 		// later disappears from appliedItems triggers the restart popup.
 		while (true)
 		{
 			yield return new WaitForSeconds(5);
 
-			// CriticalError does not stop this loop. If an item stays missing, the popup is set up
-			// again every 5 seconds and another restart listener is added each time.
+			// The first missing item triggers CriticalError once, and the check then stops.
 			foreach (string item in mandatoryItems)
 			{
 				if (phys.appliedItems.ContainsKey(item) == false)
 				{
 					CriticalError();
+					yield break;
 				}
 			}
 		}
@@ -329,6 +329,10 @@ public class TutorialBarPump : MonoBehaviour, IPointerExitHandler
 
 	private void Correct()
 	{
+		if (arrayStep >= tutorialArray.Length - 1)
+		{
+			return;
+		}
 		currentError = 0;
 		// While ready is false, Update does nothing, so the same condition cannot fire Correct
 		// twice before the animation calls UpdateMessage and sets ready back to true.
@@ -1030,12 +1034,11 @@ public class TutorialBarPump : MonoBehaviour, IPointerExitHandler
 					Correct();
 				}
 				//Get IV pump component for next step
-				else if (pumpSettings.activeInHierarchy == false)
+				else if (pumpSettings.activeInHierarchy == false && phys.appliedItems.ContainsKey("pump"))
 				{
 					// The settings panel is child 1 of the pump window, as set in Awake. Once it
 					// is hidden, Apply Settings has been pressed, and the pump is looked up for
-					// step 16's rate check. CheckIVBag above has already confirmed that the "pump"
-					// key exists.
+					// step 16's rate check. The lookup only runs while the "pump" key exists.
 					ivPump = phys.appliedItems["pump"].transform.GetComponent<IVPump>();
 					Correct();
 				}
