@@ -510,7 +510,7 @@ public class TutorialBasics : MonoBehaviour, IScenario
                 returnValue = Mathf.Clamp(etco2 + ((10 - phys.actualRespRate) * 2), 2, 100);
             }
             //If slow rate
-            else if (phys.actualRespRate < 8)
+            else if (phys.actualRespRate < 8 && phys.actualRespRate != 0)
             {
                 returnValue = Mathf.Clamp(etco2 + ((10 - phys.actualRespRate) * 2), 2, 100);
             }
@@ -959,7 +959,7 @@ public class TutorialBasics : MonoBehaviour, IScenario
         }
 
         //OxygenReserve under 100 increases tachycardia amount
-        if (oxygenReserve < 100)
+        if (phys.oxygenReserve < 100)
         {
             hrChange = hrChange + ((phys.maxOxygenReserve - phys.oxygenReserve) * phys.patientData["spo2TachycardiaFactor"]); //Maxs out at logic
         }
@@ -1188,7 +1188,7 @@ public class TutorialBasics : MonoBehaviour, IScenario
         }
 
         //Heart Rate simulation
-        if (heartRate == 0)
+        if (phys.heartRate == 0)
         {
             if (phys.appliedItems.ContainsKey("cpr_thirtytotwo") == false && (phys.appliedItems.ContainsKey("cpr_continuous") == false || phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause == true))
             {
@@ -1418,10 +1418,12 @@ public class TutorialBasics : MonoBehaviour, IScenario
             if (theDrug.drugName == "Rocuronium" && theDrug.currentDose >= 0.15f * phys.weight)
             {
                 isParalyzed = true;
+                break;
             }
             else if (theDrug.drugName == "Succinylcholine" && theDrug.currentDose >= 0.4f * weight)
             {
                 isParalyzed = true;
+                break;
             }
             else
             {
@@ -1441,7 +1443,6 @@ public class TutorialBasics : MonoBehaviour, IScenario
             if (isParalyzed == true)
             {
                 respRate = 0;
-                phys.patientData["respRate"] = 0f;
                 phys.respRate = 0f;
                 StopCoroutine(phys.Breathing());
             }
@@ -1456,8 +1457,8 @@ public class TutorialBasics : MonoBehaviour, IScenario
         int respChange = 0;
 
 
-        //Stops respirations when heart rate is zero
-        if (phys.heartRate == 0)
+        //Stops respirations when heart rate is zero or the patient is paralyzed
+        if (phys.heartRate == 0 || phys.paralyzed)
         {
             // With no heart rate, respiration stops regardless of the baseline.
             phys.respRate = 0;
@@ -1665,7 +1666,7 @@ public class TutorialBasics : MonoBehaviour, IScenario
         }
 
         //Sinus tach
-        if (heartRate >= 150)
+        if (phys.heartRate >= 150)
         {
             if (phys.currentRhythm == "SinusTach")
             {
