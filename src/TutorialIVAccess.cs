@@ -396,12 +396,13 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
         if (!phys.appliedItems.ContainsKey("ett") && !phys.appliedItems.ContainsKey("igel"))
         {
             // Without an advanced airway, rates from 10 to 20 leave baseline ETCO2 unchanged. Slow
-            // breathing adds 2 per breath below 10 (rate 6: 40 becomes 48). Fast breathing
+            // breathing adds 2 per breath below 10 (rate 6: 40 becomes 48), while a rate of 0 adds
+            // etco2Factor. Fast breathing
             // subtracts 1 per breath above 20 (rate 26: 40 becomes 34). Results are held between 2
             // and 100.
             if (phys.actualRespRate >= 10 && phys.actualRespRate <= 20) { newEtco2 = etco2; }
             else if (phys.actualRespRate < 10 && phys.actualRespRate >= 8) { newEtco2 = Mathf.Clamp(etco2 + (10 - phys.actualRespRate) * 2, 2, 100); }
-            else if (phys.actualRespRate < 8) { newEtco2 = Mathf.Clamp(etco2 + (10 - phys.actualRespRate) * 2, 2, 100); }
+            else if (phys.actualRespRate < 8 && phys.actualRespRate != 0) { newEtco2 = Mathf.Clamp(etco2 + (10 - phys.actualRespRate) * 2, 2, 100); }
             else if (phys.actualRespRate > 20) { newEtco2 = Mathf.Clamp(etco2 - Mathf.Abs(phys.actualRespRate - 20), 2, 100); }
             else if (phys.actualRespRate == 0) { newEtco2 = Mathf.Clamp(etco2 + etco2Factor, 2, 100); }
             return newEtco2;
@@ -570,6 +571,11 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
 
     void CalculateHeartRate()
     {
+        // An arrest rhythm holds the live rate at zero.
+        if (phys.heartRate == 0 && (phys.currentRhythm == "VTach" || phys.currentRhythm == "CoarseVF" || phys.currentRhythm == "FineVF" || phys.currentRhythm == "Asystole" || phys.currentRhythm == "cpr"))
+        {
+            return;
+        }
         float heartRateChange = 0;
         foreach (Drug currentDrug in phys.drugsList)
         {
@@ -662,7 +668,7 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
                 }
             }
         }
-        if (oxygenReserve < 100)
+        if (phys.oxygenReserve < 100)
         {
             heartRateChange = heartRateChange + (phys.maxOxygenReserve - phys.oxygenReserve) * (phys.patientData["spo2TachycardiaFactor"]);
         }
@@ -848,7 +854,7 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
         }
         // When the heartRate field is 0 and 30:2 CPR is not applied, breaths count only while
         // continuous CPR is running and not paused.
-        if (heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
+        if (phys.heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
         {
             if (!phys.appliedItems.ContainsKey("cpr_continuous") || phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause)
             {
@@ -979,10 +985,12 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
             if (currentDrug.drugName == "Rocuronium" && currentDrug.currentDose >= 0.15f * phys.weight)
             {
                 newParalyzed = true;
+                break;
             }
             else if (currentDrug.drugName == "Succinylcholine" && currentDrug.currentDose >= 0.4f * weight)
             {
                 newParalyzed = true;
+                break;
             }
             else
             {
@@ -1085,7 +1093,7 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
         {
             if (currentDrug.drugName == "Morphine")
             {
-                nauseaChange = currentDrug.currentDose * phys.patientData["painMedNausea"];
+                nauseaChange = nauseaChange + currentDrug.currentDose * phys.patientData["painMedNausea"];
             }
             else if (currentDrug.drugName == "Dimenhydrinate")
             {
@@ -1151,7 +1159,7 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
         {
             Code();
         }
-        if (heartRate >= 150)
+        if (phys.heartRate >= 150)
         {
             // SinusTach escalates to SVT at 150 or more. The test reads the scenario's own
             // heartRate field, not phys.heartRate.
@@ -1170,7 +1178,7 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
         phys.bpDiastolic = 0;
         phys.pulsePressure = 0;
         phys.ChangeLOC("Unresponsive");
-        int randomNumber = UnityEngine.Random.Range(0, 1);
+        int randomNumber = UnityEngine.Random.Range(0, 2);
         if (randomNumber == 0) { VTach(); }
         else { CoarseVF(); }
     }
@@ -1473,6 +1481,7 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
     }
     public void Defibrillate(float joules)
     {
+        StopAllCoroutines();
         lifepak.CreateECG("Shock");
         lifepak.nextRhythm = "NSR";
         phys.currentRhythm = "NSR";
@@ -1486,6 +1495,7 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
         bpSystolic = Random.Range(100, 120);
         pulsePressure = Mathf.RoundToInt(bpSystolic / (Random.Range(3f, 4f)));
         bpDiastolic = bpSystolic - pulsePressure;
+        phys.pulsePressure = pulsePressure;
         phys.patientData["bpSystolic"] = bpSystolic;
         phys.patientData["bpDiastolic"] = bpDiastolic;
         wasDefibrillated = true;
@@ -1542,7 +1552,7 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
     { 
         if (medication == "Activated Charcoal")
         {
-            StartCoroutine(Adenosine(currentDose));
+
         }
         else if (medication == "Adenosine")
         {
