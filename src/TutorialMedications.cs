@@ -431,7 +431,7 @@ public class TutorialMedications : MonoBehaviour, IScenario
                 etco2Calc = Mathf.Clamp(etco2 + ((10 - phys.actualRespRate) * 2), 2, 100);
             }
 
-            else if(phys.actualRespRate < 8)
+            else if(phys.actualRespRate < 8 && phys.actualRespRate != 0)
             {
                 etco2Calc = Mathf.Clamp(etco2 + ((10 - phys.actualRespRate) * 2), 2, 100);
             }
@@ -874,7 +874,7 @@ public class TutorialMedications : MonoBehaviour, IScenario
         }
 
         // Calculate Spo2 effect
-        if (oxygenReserve < 100)
+        if (phys.oxygenReserve < 100)
         {
             // Adds the reserve deficit: with a max of 120, a reserve of 90 and factor 1, the rate
             // rises by 30.
@@ -1093,7 +1093,7 @@ public class TutorialMedications : MonoBehaviour, IScenario
             spo2Boost = Mathf.Clamp(phys.appliedItems["nebulizer"].GetComponent<NebulizerApplied>().flowRate, 0, 10) * phys.patientData["oxygenEffectiveness"];
         }
 
-        if(heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
+        if(phys.heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
         {
             if (!phys.appliedItems.ContainsKey("cpr_continuous") || phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause)
             {
@@ -1319,7 +1319,7 @@ public class TutorialMedications : MonoBehaviour, IScenario
             {
                 paralyzed = true;
             }
-            else
+            else if (!paralyzed)
             {
                 paralyzed = false;
             }
@@ -1438,7 +1438,7 @@ public class TutorialMedications : MonoBehaviour, IScenario
         {
             if (drug.drugName == "Morphine")
             {
-                nauseaBoost = drug.currentDose * phys.patientData["painMedNausea"];
+                nauseaBoost += drug.currentDose * phys.patientData["painMedNausea"];
             }
 
             if (drug.drugName == "Dimenhydrinate")
@@ -1533,7 +1533,7 @@ public class TutorialMedications : MonoBehaviour, IScenario
 
         // NSR becomes SinusTach above sinusLimit (90), and SinusTach becomes SVT at 150 or more.
         // Any other rhythm is left alone here.
-        if (heartRate >= 150)
+        if (phys.heartRate >= 150)
         {
             if (phys.currentRhythm == "SinusTach")
             {
