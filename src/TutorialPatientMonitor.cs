@@ -37,6 +37,7 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
   public int sedationLevel;
   private string allergy;
   private TutorialBarPatientMonitor tutorialBar;
+  private Coroutine rhythmTimerRoutine;
 
   private Dictionary<string, string> patientData = new Dictionary<string, string>();
   private Dictionary<string, string> palpateData = new Dictionary<string, string>();
@@ -741,7 +742,7 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
     }
 
     // Oxygen Saturation
-    if(oxygenReserve < 100)
+    if(phys.oxygenReserve < 100)
     {
       // Adds (max reserve − current reserve) × factor: 120 − 90 with a factor of 1 adds 30.
       tempHR = tempHR + ((phys.maxOxygenReserve - phys.oxygenReserve) * phys.patientData["spo2TachycardiaFactor"]);
@@ -934,7 +935,7 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
     }
 
     // No pulse present
-    if((heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo")) && (!phys.appliedItems.ContainsKey("cpr_continuous") || phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause))
+    if((phys.heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo")) && (!phys.appliedItems.ContainsKey("cpr_continuous") || phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause))
     {
       phys.breathEffectiveness = 0;
     }
@@ -1125,10 +1126,12 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
       if(drug.drugName == "Rocuronium" && drug.currentDose >= (0.15f * phys.weight))
       {
         tempBool = true;
+        break;
       }
       else if(drug.drugName == "Succinylcholine" && drug.currentDose >= (0.4f * weight))
       {
         tempBool = true;
+        break;
       }
       else
       {
@@ -1238,7 +1241,7 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
     {
       if(drug.drugName == "Morphine")
       {
-        tempNausea = drug.currentDose * phys.patientData["painMedNausea"];
+        tempNausea = tempNausea + drug.currentDose * phys.patientData["painMedNausea"];
       }
       if(drug.drugName == "Dimenhydrinate")
       {
@@ -1325,7 +1328,7 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
 
     // Only SinusTach escalates to SVT. NSR must first turn into SinusTach once the rate passes
     // sinusLimit.
-    if(heartRate >= 150)
+    if(phys.heartRate >= 150)
     {
       if(phys.currentRhythm == "SinusTach") 
       {
@@ -1472,7 +1475,7 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
     ecgData["Interpretation2"] = "";
     
     phys.currentRhythm = "VTach";
-    StartCoroutine(RhythmTimer(20f, "CoarseVF"));
+    rhythmTimerRoutine = StartCoroutine(RhythmTimer(20f, "CoarseVF"));
   }
 
   /// <summary>
@@ -1538,7 +1541,7 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
 
     phys.currentRhythm = "FineVF";
     lifepak.CreateECG("FineVF");
-    StartCoroutine(RhythmTimer(20f, "Asystole"));
+    rhythmTimerRoutine = StartCoroutine(RhythmTimer(20f, "Asystole"));
   }
 
   public void Asystole()
@@ -1596,6 +1599,10 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
   public void Defibrillate(float joules)
   {
     lifepak.CreateECG("Shock");
+    if(rhythmTimerRoutine != null)
+    {
+      StopCoroutine(rhythmTimerRoutine);
+    }
     lifepak.nextRhythm = "NSR";
     phys.currentRhythm = "NSR";
     heartRate = UnityEngine.Random.Range(70,100);
@@ -1604,6 +1611,7 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
     bpSystolic = UnityEngine.Random.Range(100,120);
     pulsePressure =  Mathf.RoundToInt(bpSystolic / UnityEngine.Random.Range(3f,4f));
     bpDiastolic = bpSystolic - pulsePressure;
+    phys.pulsePressure = pulsePressure;
     phys.patientData["bpSystolic"] = bpSystolic;
     phys.patientData["bpDiastolic"] = bpDiastolic;
     tutorialBar.wasDefibrillated = true;
