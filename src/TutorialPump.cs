@@ -434,7 +434,7 @@ public class TutorialPump : MonoBehaviour, IScenario
                 // Baseline 40 at 6 breaths per minute gives 40 + 4 * 2 = 48. At 26 breaths per
                 // minute it gives 40 − 6 = 34.
                 etco2Val = Mathf.Clamp((etco2 + (10 - phys.actualRespRate)*2), (int)2, (int)100);
-            } else if (phys.actualRespRate < 8)
+            } else if (phys.actualRespRate < 8 && phys.actualRespRate != 0)
             {
                 etco2Val = Mathf.Clamp((etco2 + (10 - phys.actualRespRate) * 2), 2, 100);
             } else if (phys.actualRespRate > 20)
@@ -794,7 +794,12 @@ public class TutorialPump : MonoBehaviour, IScenario
     void CalculateHeartRate()
     {
         // Each drug adds to totalHR as an offset from the baseline in patientData["heartRate"],
-        // not from the live rate. The live rate is therefore recomputed from scratch every tick.
+        // not from the live rate. The live rate is therefore recomputed from scratch every tick,
+        // except while an arrest rhythm holds it at zero.
+        if (phys.heartRate == 0 && (phys.currentRhythm == "VTach" || phys.currentRhythm == "CoarseVF" || phys.currentRhythm == "FineVF" || phys.currentRhythm == "Asystole" || phys.currentRhythm == "cpr"))
+        {
+            return;
+        }
         float totalHR = 0;
         foreach (Drug drug in phys.drugsList)
         {
@@ -894,7 +899,7 @@ public class TutorialPump : MonoBehaviour, IScenario
             }
         }
 
-        if (oxygenReserve < 100)
+        if (phys.oxygenReserve < 100)
         {
             // With factor 1, each unit the reserve sits below its maximum adds a beat. A reserve
             // of 80 out of 120 adds 40.
@@ -1106,7 +1111,7 @@ public class TutorialPump : MonoBehaviour, IScenario
         // With no heart rate, breaths are thrown away unless 30:2 CPR is applied or continuous CPR
         // is applied and not paused. Ventilation alone then cannot refill the reserve during
         // arrest.
-        if (heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
+        if (phys.heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
         {
             if (!phys.appliedItems.ContainsKey("cpr_continuous") || phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause)
             {
@@ -1304,10 +1309,12 @@ public class TutorialPump : MonoBehaviour, IScenario
             if (drug.drugName == "Rocuronium" && drug.currentDose >= 0.15f*phys.weight)
             {
                 paralyzed = true;
+                break;
             }
             else if (drug.drugName == "Succinylcholine" && drug.currentDose >= 0.4f * weight)
             {
                 paralyzed = true;
+                break;
             }
             else
             {
@@ -1415,7 +1422,7 @@ public class TutorialPump : MonoBehaviour, IScenario
         {
             if (drug.drugName == "Morphine")
             {
-                nauseaChange = (drug.currentDose) * phys.patientData["painMedNausea"];
+                nauseaChange = nauseaChange + (drug.currentDose) * phys.patientData["painMedNausea"];
             }
 
             if (drug.drugName == "Dimenhydrinate")
@@ -1523,7 +1530,7 @@ public class TutorialPump : MonoBehaviour, IScenario
 
         // Rhythm labels only move forward here, from NSR to SinusTach above sinusLimit (90) and
         // from SinusTach to SVT. No ECG strip is rebuilt in this method.
-        if (heartRate >= 150) // SVT if it's 150 or above
+        if (phys.heartRate >= 150) // SVT if it's 150 or above
         {
             if(phys.currentRhythm == "SinusTach")
             {
@@ -1553,7 +1560,7 @@ public class TutorialPump : MonoBehaviour, IScenario
         phys.bpDiastolic = 0;
         phys.pulsePressure = 0;
         phys.ChangeLOC("Unresponsive");
-        int randomNum = UnityEngine.Random.Range(0, 1);
+        int randomNum = UnityEngine.Random.Range(0, 2);
         if (randomNum == 0)
         {
             VTach();
@@ -2198,8 +2205,8 @@ public class TutorialPump : MonoBehaviour, IScenario
                 if (rec.vitalSign.heartRate != 0)
                 {
                     phys.AddResult(rec.timeStamp, rec.message, "This patient does not require CPR", "Red", rec);
+                    criticalError = true;
                 }
-                criticalError = true;
             }
             // Medications
             else if (rec.eventName == "IVAmiodarone" || rec.eventName == "IMAmiodarone")
