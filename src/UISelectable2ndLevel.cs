@@ -16,8 +16,8 @@ public class UISelectable2ndLevel : MonoBehaviour
     public void Initialize()
     {
         image = GetComponent<Image>();
-        // Any children at all means the arrow is taken from index 1, so at least two are needed.
-        if (transform.childCount != 0)
+        // The arrow is taken from index 1, so at least two children are needed.
+        if (transform.childCount > 1)
         {
             arrow = transform.GetChild(1).GetComponent<Image>();
             hasArrow = true;
@@ -33,7 +33,7 @@ public class UISelectable2ndLevel : MonoBehaviour
     }
 
     /// <summary>
-    /// Works only when Initialize found children; otherwise arrow is null.
+    /// Works only when Initialize found at least two children; otherwise arrow is null.
     /// </summary>
     public void Arrow(bool state)
     {
