@@ -112,7 +112,7 @@ public class VersionBar : MonoBehaviour, IPointerExitHandler
             // Collapsed sizes are 60 for the dropdown and 30 for the content, with the glow set to
             // 120 afterwards.
             textDropDown.sizeDelta = Vector2.Lerp(textDropDown.sizeDelta, new Vector2(textDropDown.sizeDelta.x, 60), (elapsedTime / 0.2f));
-            contentRect.sizeDelta = Vector2.Lerp(contentRect.sizeDelta, new Vector2(contentRect.sizeDelta.x, 30), (elapsedTime / 0.21f));
+            contentRect.sizeDelta = Vector2.Lerp(contentRect.sizeDelta, new Vector2(contentRect.sizeDelta.x, 30), (elapsedTime / 0.2f));
             yield return null;
         }
         glowRect.sizeDelta = new Vector2(1295, 120);
