@@ -1774,7 +1774,7 @@ public class CardiacArrest : MonoBehaviour, IScenario
         phys.bpDiastolic = 0;
         phys.pulsePressure = 0;
         phys.ChangeLOC("Unresponsive");
-        if (Random.Range(0,1) == 0)
+        if (Random.Range(0,2) == 0)
         {
             VTach();
         }

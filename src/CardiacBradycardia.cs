@@ -2132,7 +2132,7 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
         phys.pulsePressure = 0;
         phys.ChangeLOC("Unresponsive");
 
-        if (UnityEngine.Random.Range(0, 1) == 0)
+        if (UnityEngine.Random.Range(0, 2) == 0)
         {
             VTach();
         }

@@ -856,7 +856,7 @@ public class CardiacChestPain : MonoBehaviour, IScenario
         phys.pulsePressure = 0;
         phys.ChangeLOC("Unresponsive");
 
-        var chosenRhythm = Random.Range(0, 1);
+        var chosenRhythm = Random.Range(0, 2);
         if (chosenRhythm == 0)
         {
             VTach();

@@ -1320,7 +1320,7 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
         phys.pulsePressure = 0;
         phys.ChangeLOC("Unresponsive");
 
-        if (Random.Range(0, 1) == 0)
+        if (Random.Range(0, 2) == 0)
         {
             VTach();
         }

@@ -1403,7 +1403,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
 		phys.bpDiastolic = 0;
 		phys.pulsePressure = 0;
         phys.ChangeLOC("Unresponsive");
-        if(UnityEngine.Random.Range(0,1) == 0){
+        if(UnityEngine.Random.Range(0,2) == 0){
             VTach();
         }else{
             CoarseVF();

@@ -1856,7 +1856,7 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
         phys.bpDiastolic = 0;
         phys.pulsePressure = 0;
         phys.ChangeLOC("Unresponsive");
-        int randomChance = Random.Range(0,1);
+        int randomChance = Random.Range(0,2);
         if (randomChance == 0) {
             VTach();
         }

@@ -1439,8 +1439,8 @@ public class Tutorial : MonoBehaviour, IScenario
 	}
 
 	/// <summary>
-	/// Zeroes the displayed vitals, forces Unresponsive and enters VTach. That starts the 20-second
-	/// chain VTach → CoarseVF → FineVF → Asystole.
+	/// Zeroes the displayed vitals, forces Unresponsive and enters VTach or CoarseVF. That starts
+	/// the 20-second chain VTach → CoarseVF → FineVF → Asystole from there.
 	/// </summary>
 	public void Code() {
 		phys.respRate = 0;
@@ -1450,7 +1450,7 @@ public class Tutorial : MonoBehaviour, IScenario
 		phys.pulsePressure = 0;
 		phys.ChangeLOC("Unresponsive");
 
-		if (UnityEngine.Random.Range(0, 1) == 0) {
+		if (UnityEngine.Random.Range(0, 2) == 0) {
 			VTach();
 		}
 		else {
