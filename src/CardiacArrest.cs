@@ -1680,7 +1680,7 @@ public class CardiacArrest : MonoBehaviour, IScenario
         {
             if (drugToApply.drugName == "Morphine")
             {
-                calculatedNausea = (drugToApply.currentDose * phys.patientData["painMedNausea"]);
+                calculatedNausea += (drugToApply.currentDose * phys.patientData["painMedNausea"]);
             }
             else if (drugToApply.drugName == "Dimenhydrinate")
             {

@@ -2025,7 +2025,7 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
         {
             if (drugGiven.drugName == "Morphine")
             {
-                calcNausea = drugGiven.currentDose * phys.patientData["painMedNausea"];
+                calcNausea += drugGiven.currentDose * phys.patientData["painMedNausea"];
             }
             else if (drugGiven.drugName == "Dimenhydrinate")
             {

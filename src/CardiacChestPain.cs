@@ -1979,7 +1979,7 @@ public class CardiacChestPain : MonoBehaviour, IScenario
         {
             if (x.drugName == "Morphine")
             {
-                newNausea = x.currentDose * phys.patientData["painMedNausea"];
+                newNausea += x.currentDose * phys.patientData["painMedNausea"];
             }
             else if (x.drugName == "Dimenhydrinate")
             {

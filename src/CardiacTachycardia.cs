@@ -2655,7 +2655,7 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
         {
             if (medication.drugName == "Morphine")
             {
-                nauseaDelta = medication.currentDose * phys.patientData["painMedNausea"];
+                nauseaDelta += medication.currentDose * phys.patientData["painMedNausea"];
             }
             else if (medication.drugName == "Dimenhydrinate")
             {

@@ -1344,7 +1344,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
         float newNausea = 0;
         foreach(Drug med in phys.drugsList){
             if(med.drugName == "Morphine"){
-                newNausea = med.currentDose * phys.patientData["painMedNausea"];
+                newNausea += med.currentDose * phys.patientData["painMedNausea"];
             }else if(med.drugName == "Dimenhydrinate"){
                 newNausea -= Mathf.Clamp(med.currentDose,0,50)/25 * phys.patientData["antiemeticEffectiveness"];
             }

@@ -1919,7 +1919,7 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
         {
             if (drug.drugName == "Morphine")
             {
-                nauseaChange = drug.currentDose * phys.patientData["painMedNausea"];
+                nauseaChange += drug.currentDose * phys.patientData["painMedNausea"];
             }
             else if (drug.drugName == "Dimenhydrinate")
             {

@@ -1759,7 +1759,7 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
         float newNausea = 0;
         foreach (Drug med in phys.drugsList) {
             if (med.drugName == "Morphine") {
-                newNausea = med.currentDose*phys.patientData["painMedNausea"];
+                newNausea += med.currentDose*phys.patientData["painMedNausea"];
             }
             else if (med.drugName == "Dimenhydrinate") {
                 // Dimenhydrinate counts up to 50. A dose of 50 removes 50/25*5 = 10, and 25
