@@ -1355,7 +1355,7 @@ public class CardiacArrest : MonoBehaviour, IScenario
         }
 
         //If not intubated, and heart stops and no cpr, no breaths
-        if (heartRate == 0)
+        if (phys.heartRate == 0)
         {
             // With no heart rate, breaths count only during 30:2 CPR or unpaused continuous CPR.
             // Any other breath this tick is thrown away before it reaches the reserve.

@@ -1713,7 +1713,7 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
         {
             calcSpo2 = Mathf.Clamp((float)phys.appliedItems["nebulizer"].GetComponent<NebulizerApplied>().flowRate, 0f, 10f) * phys.patientData["oxygenEffectiveness"];
         }
-        if (heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo") && (!phys.appliedItems.ContainsKey("cpr_continuous") || phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause))
+        if (phys.heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo") && (!phys.appliedItems.ContainsKey("cpr_continuous") || phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause))
         {
             phys.breathEffectiveness = 0;
         }

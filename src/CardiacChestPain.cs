@@ -1651,7 +1651,7 @@ public class CardiacChestPain : MonoBehaviour, IScenario
         }
 
         //Add oxygenation by breathing
-        if (heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
+        if (phys.heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
         {
             if (!phys.appliedItems.ContainsKey("cpr_continuous") || phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause == true)
             {
@@ -2090,7 +2090,7 @@ public class CardiacChestPain : MonoBehaviour, IScenario
         }
 
         //Sinus Tach, NSR
-        if (heartRate >= 150)
+        if (phys.heartRate >= 150)
         {
             if (phys.currentRhythm == "SinusTach")
             {

@@ -2309,11 +2309,10 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
         }
 
         //unconscious or chest compressions
-        if (heartRate == 0)
+        if (phys.heartRate == 0)
         {
             // Without a pulse, breaths count only under 30:2 CPR, or under continuous CPR while it
-            // is not paused; otherwise this tick's breath contribution is discarded. The heartRate
-            // tested above is this component's copy, not phys.heartRate.
+            // is not paused; otherwise this tick's breath contribution is discarded.
             if (!phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
             {
                 if (phys.appliedItems.ContainsKey("cpr_continuous"))

@@ -1147,7 +1147,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
         // This check reads the scenario's own heartRate field, which only the start-up roll and
         // GradualHeartRate change. It does not read phys.heartRate, which Code() and the arrest
         // rhythms set to 0.
-        if(heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo")){
+        if(phys.heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo")){
             if(!phys.appliedItems.ContainsKey("cpr_continuous") || phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause){
                 phys.breathEffectiveness = 0;
             }

@@ -1608,7 +1608,7 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
 
         // With no circulation, breaths only count during 30:2 CPR or during continuous
         // compressions that are not paused.
-        if (heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
+        if (phys.heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo"))
         {
             if (!phys.appliedItems.ContainsKey("cpr_continuous") || (phys.appliedItems.ContainsKey("cpr_continuous") && phys.appliedItems["cpr_continuous"].GetComponent<CPRHands>().cprPause == true))
             {

@@ -1510,7 +1510,7 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
 
         // When heartRate is 0 and no 30:2 CPR is applied, banked breaths are discarded. The one
         // exception is continuous CPR that is not paused.
-        if (heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo")) {
+        if (phys.heartRate == 0 && !phys.appliedItems.ContainsKey("cpr_thirtytotwo")) {
             if (!phys.appliedItems.ContainsKey("cpr_continuous")) {
                 phys.breathEffectiveness = 0;
             }
