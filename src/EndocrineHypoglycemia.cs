@@ -2067,6 +2067,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
                 phys.AddResult(myEvent.timeStamp,myEvent.message,"It is appropriate to obtain a full history form the patient","Green",myEvent);
             }else if (myEvent.eventName == "StandClear"){
                 phys.AddResult(myEvent.timeStamp, myEvent.message,null,"Info",myEvent);
+                defibrillate = true;
             }else if (myEvent.eventName == "Supine"){
                 phys.AddResult(myEvent.timeStamp, myEvent.message,null,"Info",myEvent);
             }else if (myEvent.eventName == "Sitting"){
@@ -2085,6 +2086,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
                     } 
             }else if (myEvent.eventName == "CPR Resume"){
                 phys.AddResult(myEvent.timeStamp,myEvent.message,null,"Info",myEvent);
+                defibrillate = false;
             }else if (myEvent.eventName == "Obtain 3 Lead"){
                 if(PlayerPrefs.GetInt("scope_3lead") == 0){
                     phys.AddResult(myEvent.timeStamp,myEvent.message,"3 lead ECG acquisition is outside of your defined scope of practice","Red",myEvent);
@@ -2149,8 +2151,8 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
                     phys.AddResult(myEvent.timeStamp,myEvent.message,"IV access is outside of your defined scope of practice","Red",myEvent);
                     isCriticalError = true;
                 }else{
-                    // True when an IO event appears anywhere before this IV event.
-                    if(CheckIfAfter(eventsList,"IO", myEvent) && riskyMeds > 2){
+                    // IO is suggested when no IO event appears before this IV event.
+                    if(!CheckIfAfter(eventsList,"IO", myEvent) && riskyMeds > 2){
                         phys.AddResult(myEvent.timeStamp,myEvent.message,"Consider IO access after multiple failed IV attempts","Red",myEvent);
                     }else{
                         phys.AddResult(myEvent.timeStamp,myEvent.message,"This patient requires IV access","Green",myEvent);
