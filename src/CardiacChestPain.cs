@@ -2967,9 +2967,8 @@ public class CardiacChestPain : MonoBehaviour, IScenario
                 if (ev.vitalSign.heartRate != 0)
                 {
                     phys.AddResult(ev.timeStamp, ev.message, "This patient does not require CPR", "Red", ev);
+                    criticalError = true;
                 }
-
-                criticalError = true;
             }
 
             else if (ev.eventName == "Activated Charcoal")

@@ -3440,8 +3440,8 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
                 if (obj.vitalSign.heartRate != 0)
                 {
                     phys.AddResult(obj.timeStamp, obj.message, "This patient does not require CPR", "Red", obj);
+                    criticalError = true;
                 }
-                criticalError = true;
             }
             else if (obj.eventName == "Activated Charcoal")
             {
