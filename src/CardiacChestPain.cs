@@ -2969,6 +2969,10 @@ public class CardiacChestPain : MonoBehaviour, IScenario
                     phys.AddResult(ev.timeStamp, ev.message, "This patient does not require CPR", "Red", ev);
                     criticalError = true;
                 }
+                else
+                {
+                    phys.AddResult(ev.timeStamp, ev.message, null, "Info", ev);
+                }
             }
 
             else if (ev.eventName == "Activated Charcoal")

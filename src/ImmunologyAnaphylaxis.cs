@@ -3442,6 +3442,10 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
                     phys.AddResult(obj.timeStamp, obj.message, "This patient does not require CPR", "Red", obj);
                     criticalError = true;
                 }
+                else
+                {
+                    phys.AddResult(obj.timeStamp, obj.message, null, "Info", obj);
+                }
             }
             else if (obj.eventName == "Activated Charcoal")
             {

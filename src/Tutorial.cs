@@ -2143,6 +2143,10 @@ public class Tutorial : MonoBehaviour, IScenario
 					phys.AddResult(vitalCopy.timeStamp, vitalCopy.message, "This patient does not require CPR", "Red", vitalCopy);
 					criticalError = true;
 				}
+				else
+				{
+					phys.AddResult(vitalCopy.timeStamp, vitalCopy.message, null, "Info", vitalCopy);
+				}
 			}
 			else if (vitalCopy.eventName == "IVAmiodarone" || vitalCopy.eventName == "IMAmiodarone")
 			{

@@ -1740,11 +1740,13 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
                 phys.AddResult(simEvent.timeStamp, simEvent.message, "This patient does not require needle decompression", "Red", simEvent);
                 tempCriticalError = true;
             } else if (simEvent.eventName == "cpr_continuous" || simEvent.eventName == "cpr_thirtytotwo") {
-                // CPR is flagged only when a heart rate was present. With no heart rate, no result
-                // row is added at all.
+                // CPR is flagged only when a heart rate was present. With no heart rate, it gets an
+                // Info row.
                 if (simEvent.vitalSign.heartRate != 0) {
                     phys.AddResult(simEvent.timeStamp, simEvent.message, "This patient does not require CPR", "Red", simEvent);
                     tempCriticalError = true;
+                } else {
+                    phys.AddResult(simEvent.timeStamp, simEvent.message, null, "Info", simEvent);
                 }
             } else if (simEvent.eventName == "IVAmiodarone" || simEvent.eventName == "IMAmiodarone") {
                 phys.AddResult(simEvent.timeStamp, simEvent.message, "This medication is not appropriate for this patient", "Red", simEvent);

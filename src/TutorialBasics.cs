@@ -2596,6 +2596,10 @@ public class TutorialBasics : MonoBehaviour, IScenario
                     phys.AddResult(theEvent.timeStamp, theEvent.message, "This patient does not require CPR", "Red", theEvent);
                     hasCriticalError = true;
                 }
+                else
+                {
+                    phys.AddResult(theEvent.timeStamp, theEvent.message, null, "Info", theEvent);
+                }
             }
 
             //=========MEDICATION ERRORS=========//

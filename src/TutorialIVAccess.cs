@@ -1908,6 +1908,10 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
                     phys.AddResult(re.timeStamp, re.message, "This patient does not require CPR", "Red", re);
                     criticalError = true;
                 }
+                else
+                {
+                    phys.AddResult(re.timeStamp, re.message, null, "Info", re);
+                }
             }
             else if (re.eventName == "IVAmiodarone" || re.eventName == "IMAmiodarone")
             {

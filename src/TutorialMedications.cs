@@ -2316,6 +2316,10 @@ public class TutorialMedications : MonoBehaviour, IScenario
                     phys.AddResult(e.timeStamp, e.message, "This patient does not require CPR", "Red", e);
                     criticalError = true;
                 }
+                else
+                {
+                    phys.AddResult(e.timeStamp, e.message, null, "Info", e);
+                }
             }
 
             else if (e.eventName == "IVAmiodarone" || e.eventName == "IMAmiodarone")

@@ -2052,6 +2052,10 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
           phys.AddResult(theEvent.timeStamp, theEvent.message, "This patient does not require CPR", "Red", theEvent);
           isCritical = true;
         }
+        else
+        {
+          phys.AddResult(theEvent.timeStamp, theEvent.message, null, "Info", theEvent);
+        }
       }
 
       // Premature Medications

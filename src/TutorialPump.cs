@@ -2207,6 +2207,10 @@ public class TutorialPump : MonoBehaviour, IScenario
                     phys.AddResult(rec.timeStamp, rec.message, "This patient does not require CPR", "Red", rec);
                     criticalError = true;
                 }
+                else
+                {
+                    phys.AddResult(rec.timeStamp, rec.message, null, "Info", rec);
+                }
             }
             // Medications
             else if (rec.eventName == "IVAmiodarone" || rec.eventName == "IMAmiodarone")
