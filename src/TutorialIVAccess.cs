@@ -50,10 +50,10 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
     public string upper_right_inspiration = "normal_inspiration";
     public string lower_left_inspiration = "normal_inspiration";
     public string lower_right_inspiration = "normal_inspiration";
-    public string upper_left_expiration = "normal_inspiration";
-    public string upper_right_expiration = "normal_inspiration";
-    public string lower_left_expiration = "normal_inspiration";
-    public string lower_right_expiration = "normal_inspiration";
+    public string upper_left_expiration = "normal_expiration";
+    public string upper_right_expiration = "normal_expiration";
+    public string lower_left_expiration = "normal_expiration";
+    public string lower_right_expiration = "normal_expiration";
     float temperature;
     float glucose;
     int bpSystolic, bpDiastolic, pulsePressure;

@@ -87,10 +87,10 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
   public string upper_right_inspiration = "normal_inspiration";
   public string lower_left_inspiration = "normal_inspiration";
   public string lower_right_inspiration = "normal_inspiration";
-  public string upper_left_expiration = "normal_inspiration";
-  public string upper_right_expiration = "normal_inspiration";
-  public string lower_left_expiration = "normal_inspiration";
-  public string lower_right_expiration = "normal_inspiration";
+  public string upper_left_expiration = "normal_expiration";
+  public string upper_right_expiration = "normal_expiration";
+  public string lower_left_expiration = "normal_expiration";
+  public string lower_right_expiration = "normal_expiration";
   /// <summary>
   /// A random value from 1.2 to 1.9, compared against glucose in CalculateLOC.
   /// </summary>
