@@ -1147,7 +1147,7 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
             {
                 calcetco2 = Mathf.Clamp(etco2 + (10 - phys.actualRespRate) * 2, 2, 100);
             }
-            else if (phys.actualRespRate < 8)
+            else if (phys.actualRespRate < 8 && phys.actualRespRate != 0)
             {
                 calcetco2 = Mathf.Clamp(etco2 + (10 - phys.actualRespRate) * 2, 2, 100);
             }

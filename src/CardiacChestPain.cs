@@ -606,10 +606,9 @@ public class CardiacChestPain : MonoBehaviour, IScenario
             {
                 etValue = Mathf.Clamp(etco2 + ((10 - phys.actualRespRate) * 2), 2, 100);
             }
-            else if (phys.actualRespRate < 8)
+            else if (phys.actualRespRate < 8 && phys.actualRespRate != 0)
             {
-                // Any rate below 8, including 0, adds 2 per missing breath. A rate of 0 gives 40 +
-                // 20 = 60.
+                // Any rate below 8, except 0, adds 2 per missing breath.
                 etValue = Mathf.Clamp(etco2 + ((10 - phys.actualRespRate) * 2), 2, 100);
             }
             //Tachypnea

@@ -1002,7 +1002,7 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
             {
                 etco2Out = Mathf.Clamp(etco2 + ((10 - phys.actualRespRate) * 2), 2, 100);
             }
-            else if (phys.actualRespRate < 8)
+            else if (phys.actualRespRate < 8 && phys.actualRespRate != 0)
             {
                 etco2Out = Mathf.Clamp(etco2 + ((10 - phys.actualRespRate) * 2), 2, 100);
             }

@@ -608,7 +608,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
                 curEtco2 = etco2;
             }else if(phys.actualRespRate < 10 && phys.actualRespRate >= 8){
                 curEtco2 = Mathf.Clamp(etco2 + ((10 - phys.actualRespRate) * 2),2,100);
-            }else if(phys.actualRespRate < 8){
+            }else if(phys.actualRespRate < 8 && phys.actualRespRate != 0){
                 curEtco2 = Mathf.Clamp(etco2 + ((10 - phys.actualRespRate) * 2),2,100);
             }else if(phys.actualRespRate > 20){
                 curEtco2 = Mathf.Clamp(etco2 - (Mathf.Abs(phys.actualRespRate - 20)),2,100);

@@ -842,10 +842,9 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
                 etco2 = Mathf.Clamp(this.etco2 + ((10 - phys.actualRespRate) * 2), 2, 100);
                 return etco2;
             }
-            else if (phys.actualRespRate < 8)
+            else if (phys.actualRespRate < 8 && phys.actualRespRate != 0)
             {
-                // The same formula for slower rates: 4 breaths give plus 12, and a rate of 0 gives
-                // plus 20.
+                // The same formula for slower rates: 4 breaths give plus 12.
                 etco2 = Mathf.Clamp(this.etco2 + ((10 - phys.actualRespRate) * 2), 2, 100);
                 return etco2;
             }

@@ -770,7 +770,7 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
                 // a rate of 8 gives 49 and a rate of 6 gives 53.
                 etco2 = Mathf.Clamp(this.etco2+((10-phys.actualRespRate)*2),2,100);
             }
-            else if (phys.actualRespRate < 8) {
+            else if (phys.actualRespRate < 8 && phys.actualRespRate != 0) {
                 etco2 = Mathf.Clamp(this.etco2+((10-phys.actualRespRate)*2),2,100);
             }
             else if (phys.actualRespRate > 20) {

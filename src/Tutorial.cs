@@ -469,7 +469,7 @@ public class Tutorial : MonoBehaviour, IScenario
 			{
 				calcETCO2 = Mathf.Clamp(etco2 + ((10 - phys.actualRespRate) * 2), 2, 100);
 			}
-			else if (phys.actualRespRate < 8)
+			else if (phys.actualRespRate < 8 && phys.actualRespRate != 0)
 			{
 				calcETCO2 = Mathf.Clamp(etco2 + ((10 - phys.actualRespRate) * 2), 2, 100);
 			}

@@ -426,7 +426,7 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
                 tempEtco2 = etco2;
             } else if (phys.actualRespRate < 10 && phys.actualRespRate >= 8) {
                 tempEtco2 = Mathf.Clamp(etco2 + (10 - phys.actualRespRate) * 2, 2, 100);
-            } else if (phys.actualRespRate < 8) {
+            } else if (phys.actualRespRate < 8 && phys.actualRespRate != 0) {
                 tempEtco2 = Mathf.Clamp(etco2 + (10 - phys.actualRespRate) * 2, 2, 100);
             } else if (phys.actualRespRate > 20) {
                 tempEtco2 = Mathf.Clamp(etco2 - Mathf.Abs(phys.actualRespRate - 20), 2, 100);

@@ -438,7 +438,7 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
       {
         temp = Mathf.Clamp(etco2 + ((10 - phys.actualRespRate) * 2), 2, 100);
       }
-      else if(phys.actualRespRate < 8)
+      else if(phys.actualRespRate < 8 && phys.actualRespRate != 0)
       {
         temp = Mathf.Clamp(etco2 + ((10 - phys.actualRespRate) * 2), 2, 100);
       }
