@@ -26,6 +26,7 @@ public class CardiacArrest : MonoBehaviour, IScenario
     private bool ettFailed = false;
     private float weight = 0;
     private float respRate = 0;
+    private float paralysisRespRate;
     private int heartRate = 0;
     private float spo2 = 0f;
     private int etco2 = 0;
@@ -1585,6 +1586,8 @@ public class CardiacArrest : MonoBehaviour, IScenario
         {
             if (checkParalyzed == false)
             {
+                respRate = paralysisRespRate;
+                phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
@@ -1592,6 +1595,7 @@ public class CardiacArrest : MonoBehaviour, IScenario
             // rate restored later from that baseline.
             if (checkParalyzed == true)
             {
+                paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;

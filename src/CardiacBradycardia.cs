@@ -73,6 +73,7 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
     public string lower_right_expiration = "normal_expiration";
     float weight;
     float respRate;
+    float paralysisRespRate;
     int heartRate;
     float spo2;
     int etco2;
@@ -1933,11 +1934,14 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
         {
             if (!shouldParalyze)
             {
+                respRate = paralysisRespRate;
+                phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
             if (shouldParalyze)
             {
+                paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0f;
                 phys.patientData["respRate"] = 0f;
                 phys.respRate = 0f;

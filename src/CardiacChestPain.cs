@@ -16,6 +16,7 @@ public class CardiacChestPain : MonoBehaviour, IScenario
     //---VITAL SIGN DATA---
     private float weight;
     private float respRate;
+    private float paralysisRespRate;
     private int heartRate;
     private float spo2;
     private int etco2;
@@ -1869,6 +1870,8 @@ public class CardiacChestPain : MonoBehaviour, IScenario
             {
                 // The state changes only when paralysis flips, so breathing is restarted once per
                 // release rather than every tick.
+                respRate = paralysisRespRate;
+                phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
@@ -1878,6 +1881,7 @@ public class CardiacChestPain : MonoBehaviour, IScenario
             {
                 // The baseline respiratory rate is zeroed as well as the live value, because
                 // CalculateRespRate rebuilds phys.respRate from the baseline every tick.
+                paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;

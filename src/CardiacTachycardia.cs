@@ -42,6 +42,7 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
     public int pacingThreshold = 80;
 
     float respRate;
+    float paralysisRespRate;
     /// <summary>
     /// This component's copy of the rate. CalculateOxygenSaturation and CalculateRhythm read it,
     /// while other checks read phys.heartRate.
@@ -2542,6 +2543,8 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
         {
             if (paralyzed == false)
             {
+                respRate = paralysisRespRate;
+                phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
@@ -2550,6 +2553,7 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
             {
                 // Paralysis zeroes the baseline respRate in patientData as well as the live
                 // values.
+                paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;

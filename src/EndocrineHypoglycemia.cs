@@ -26,6 +26,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
     private bool ettFailed;
     private float weight;
     private float respRate;
+    private float paralysisRespRate;
     private int heartRate;
     private float spo2;
     private int etco2;
@@ -1275,10 +1276,13 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
         }
         if(newParalyzed != phys.paralyzed){
             if(!newParalyzed){
+                respRate = paralysisRespRate;
+                phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
             if(newParalyzed){
+                paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;

@@ -51,6 +51,7 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
     /// </summary>
     private float weight;
     private float respRate;
+    private float paralysisRespRate;
     /// <summary>
     /// The starting rate. NSR, PEA and Junctional choose their interpretation text from this field,
     /// not from phys.heartRate.
@@ -1820,11 +1821,14 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
         {
             if (tempBool == false)
             {
+                respRate = paralysisRespRate;
+                phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
             if (tempBool == true)
             {
+                paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;

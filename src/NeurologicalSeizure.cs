@@ -57,6 +57,7 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
 
     public string LOC = "Alert";
     float respRate;
+    float paralysisRespRate;
     int heartRate;
     float spo2;
     int etco2;
@@ -2382,11 +2383,14 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
             if (paralyzed == false)
             {
                 // Breathing resumes at the baseline rate kept in patientData.
+                respRate = paralysisRespRate;
+                phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
             if (paralyzed == true)
             {
+                paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;

@@ -14,6 +14,7 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
     private string scenarioType;
     private float weight;
     private float respRate;
+    private float paralysisRespRate;
     private int heartRate;
     public float iTime;
     public float eTime;
@@ -1681,12 +1682,15 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
         // than on every tick.
         if (newParalyzed != phys.paralyzed) {
             if (!newParalyzed) {
+                respRate = paralysisRespRate;
+                phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
             if (newParalyzed) {
                 // The rate is zeroed in all three places so that CalculateRespRate, which copies
                 // patientData on every tick, keeps it at 0.
+                paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;

@@ -34,6 +34,7 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
 
     private float weight;
     private float respRate;
+    private float paralysisRespRate;
     private int heartRate;
     private float spo2;
 
@@ -1577,12 +1578,15 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
             if (retVal == false)
             {
                 // No paralytic agents, restore respRate
+                respRate = paralysisRespRate;
+                phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
             if (retVal == true)
             {
                 // No spontaneous breathing
+                paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;

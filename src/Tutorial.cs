@@ -30,6 +30,7 @@ public class Tutorial : MonoBehaviour, IScenario
 
 	// Vital Signs---------------
 	float respRate;
+	float paralysisRespRate;
 	int heartRate;
 	float spo2;
 	int etco2;
@@ -1228,11 +1229,14 @@ public class Tutorial : MonoBehaviour, IScenario
 		{
 			if (paralyzed == false)
 			{
+				respRate = paralysisRespRate;
+				phys.patientData["respRate"] = paralysisRespRate;
 				phys.respRate = phys.patientData["respRate"];
 				StartCoroutine(phys.Breathing());
 			}
 			if (paralyzed == true)
 			{
+				paralysisRespRate = phys.patientData["respRate"];
 				respRate = 0;
 				phys.patientData["respRate"] = 0;
 				phys.respRate = 0;

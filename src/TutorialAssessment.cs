@@ -23,6 +23,7 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
     private string scenarioType;
     private float weight;
     private float respRate;
+    private float paralysisRespRate;
     private int heartRate;
     public float iTime;
     public float eTime;
@@ -962,11 +963,14 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
         // tick.
         if (tempParalyzed != phys.paralyzed) {
             if (!tempParalyzed) {
+                respRate = paralysisRespRate;
+                phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
             
             if (tempParalyzed) {
+                paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;

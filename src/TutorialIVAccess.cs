@@ -22,6 +22,7 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
     public string currentRhythm = "NSR";
     string scenarioType;
     float weight, respRate;
+    float paralysisRespRate;
     public bool pulsePresent_Neck { get; set; } = true;
     public bool pulsePresent_WristLeft { get; set; } = true;
     public bool pulsePresent_WristRight { get; set; } = true;
@@ -1002,12 +1003,15 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
         {
             if (newParalyzed == false)
             {
+                respRate = paralysisRespRate;
+                phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
             if (newParalyzed == true)
             {
                 // Paralysis zeroes the private rate, the baseline and the live rate together.
+                paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;

@@ -19,6 +19,7 @@ public class TutorialMedications : MonoBehaviour, IScenario
     string scenarioType;
     float weight;
     float respRate;
+    float paralysisRespRate;
     int heartRate;
     public float iTime;
     public float eTime;
@@ -1329,12 +1330,15 @@ public class TutorialMedications : MonoBehaviour, IScenario
         {
             if (paralyzed == false)
             {
+                respRate = paralysisRespRate;
+                phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
 
             if (paralyzed == true)
             {
+                paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;

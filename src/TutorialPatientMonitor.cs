@@ -21,6 +21,7 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
   private string scenarioType;
   private float weight;
   private float respRate;
+  private float paralysisRespRate;
   private int heartRate;
   public float iTime;
   public float eTime;
@@ -1145,12 +1146,15 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
     {
       if(tempBool == false)
       {
+        respRate = paralysisRespRate;
+        phys.patientData["respRate"] = paralysisRespRate;
         phys.respRate = phys.patientData["respRate"];
         // Started on this behaviour, so StopAllCoroutines in SVT and CoarseVF also stops it.
         StartCoroutine(phys.Breathing());
       }
       if(tempBool == true)
       {
+        paralysisRespRate = phys.patientData["respRate"];
         respRate = 0;
         phys.patientData["respRate"] = 0;
         phys.respRate = 0;

@@ -110,6 +110,7 @@ public class TutorialPump : MonoBehaviour, IScenario
 
     private float weight;               // Patient's weight (kgs)
     private float respRate;             // Patient's respiratory rate
+    private float paralysisRespRate;
     private int heartRate;              // Patient's heart rate
     private float spo2;                 // Patient's oxygen saturation
     private int etco2;                  // Patient's end tidal co2
@@ -1327,6 +1328,8 @@ public class TutorialPump : MonoBehaviour, IScenario
         {
             if (paralyzed == false)
             {
+                respRate = paralysisRespRate;
+                phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
@@ -1334,6 +1337,7 @@ public class TutorialPump : MonoBehaviour, IScenario
             {
                 // The baseline rate is zeroed too, because CalculateRespRate rebuilds
                 // phys.respRate from patientData each tick.
+                paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;
