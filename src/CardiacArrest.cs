@@ -2777,6 +2777,7 @@ public class CardiacArrest : MonoBehaviour, IScenario
         else
         {
             // Turning pacing off puts the displayed pain back to the initial painScale.
+            phys.patientData["painScale"] = painScale;
             phys.painScale = painScale;
         }
     }

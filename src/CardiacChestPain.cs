@@ -2171,6 +2171,7 @@ public class CardiacChestPain : MonoBehaviour, IScenario
         {
             // When pacing stops, phys.painScale goes back to the value rolled at start. The next
             // CalculatePain tick recomputes it from patientData.
+            phys.patientData["painScale"] = painScale;
             phys.painScale = painScale;
         }
     }

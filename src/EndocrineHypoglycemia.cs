@@ -2027,7 +2027,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
         }
         // Stopping pacing writes the scenario's painScale field to the displayed pain; the next
         // CalculatePain step recomputes it from the patientData baseline.
-        if(!isPacing){phys.painScale = painScale;}
+        if(!isPacing){phys.patientData["painScale"] = painScale; phys.painScale = painScale;}
     }
 
     /// <summary>

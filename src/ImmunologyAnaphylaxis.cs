@@ -2905,6 +2905,7 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
         // Stopping resets the live pain score to the starting field (0).
         if (!isPacing)
         {
+            phys.patientData["painScale"] = painScale;
             phys.painScale = painScale;
         }
     }

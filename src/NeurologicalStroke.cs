@@ -2560,6 +2560,7 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
         }
         if (!isPacing)
         {
+            phys.patientData["painScale"] = painScale;
             phys.painScale = painScale;
         }
     }

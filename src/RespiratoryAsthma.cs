@@ -2520,6 +2520,7 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
         }
         // Puts the live pain scale back to the value stored during setup.
         if (!isPacing) {
+            phys.patientData["painScale"] = painScale;
             this.phys.painScale = painScale;
         }
     }

@@ -2686,6 +2686,7 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
         }
         else if (isPacing == false)
         {
+            phys.patientData["painScale"] = painScale;
             phys.painScale = painScale;
         }
     }

@@ -1670,6 +1670,7 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
         // its next tick.
         if (!isPacing)
         {
+            phys.patientData["painScale"] = painScale;
             phys.painScale = painScale;
         }
     }

@@ -1425,9 +1425,10 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
             ecgData["Interpretation1"] = "• <b>Abnormal ECG *Unconfirmed **</b>\n• Ventricular paced rhythm";
             ecgData["Interpretation2"] = "";
         }
-        // Stopping pacing resets the shown pain to this class's painScale. The baseline in
-        // patientData is left as set.
+        // Stopping pacing resets the shown pain and the baseline in patientData to this class's
+        // painScale.
         if (!isPacing) {
+            phys.patientData["painScale"] = painScale;
             phys.painScale = painScale;
         }
     }

@@ -2298,6 +2298,7 @@ public class TutorialBasics : MonoBehaviour, IScenario
 
         if (isPacing == false)
         {
+            phys.patientData["painScale"] = painScale;
             phys.painScale = painScale;
         }
     }

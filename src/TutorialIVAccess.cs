@@ -1716,9 +1716,9 @@ public class TutorialIVAccess : MonoBehaviour, IScenario
             ecgData["Interpretation1"] = "• <b>Abnormal ECG *Unconfirmed **</b>\n• Ventricular paced rhythm";
             ecgData["Interpretation2"] = "";
         }
-        // Stopping pacing sets the displayed pain back to the painScale field (0 unless changed).
-        // phys.patientData["painScale"] is left as it is.
-        if (!isPacing) { phys.painScale = painScale; }
+        // Stopping pacing sets the displayed pain and its baseline back to the painScale field (0
+        // unless changed).
+        if (!isPacing) { phys.patientData["painScale"] = painScale; phys.painScale = painScale; }
     }
 
     public IEnumerator Adenosine(float dose)

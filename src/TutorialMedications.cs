@@ -2050,9 +2050,10 @@ public class TutorialMedications : MonoBehaviour, IScenario
         ecgData["Interpretation2"] = "";
         }
 
-        // Only the displayed pain is reset here. The baseline painScale set above remains 8.
+        // The displayed pain and the baseline painScale set above are both reset here.
         if(isPacing == false)
         {
+            phys.patientData["painScale"] = painScale;
             phys.painScale = painScale;
         }
     }

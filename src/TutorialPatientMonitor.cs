@@ -1759,6 +1759,7 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
 
     if(isPacing == false)
     {
+      phys.patientData["painScale"] = painScale;
       phys.painScale = painScale;
     }
   }
