@@ -1415,6 +1415,11 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
 
     private void CalculateHeartRate()
     {
+        // An arrest rhythm holds the live rate at zero.
+        if (phys.heartRate == 0 && (phys.currentRhythm == "VTach" || phys.currentRhythm == "CoarseVF" || phys.currentRhythm == "FineVF" || phys.currentRhythm == "Asystole" || phys.currentRhythm == "cpr"))
+        {
+            return;
+        }
         // Heart rate is the patientData baseline plus the sum of this tick's drug and vagal
         // modifiers, clamped to 0..240. Changing the baseline in patientData, as the Atropine
         // coroutine does, moves every later tick.

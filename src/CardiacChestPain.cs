@@ -1266,6 +1266,11 @@ public class CardiacChestPain : MonoBehaviour, IScenario
     /// </summary>
     private void CalculateHeartRate()
     {
+        // An arrest rhythm holds the live rate at zero.
+        if (phys.heartRate == 0 && (phys.currentRhythm == "VTach" || phys.currentRhythm == "CoarseVF" || phys.currentRhythm == "FineVF" || phys.currentRhythm == "Asystole" || phys.currentRhythm == "cpr"))
+        {
+            return;
+        }
         float newHeartRate = 0;
 
         //Choose drug from drugs list, or cycle through them all

@@ -2016,6 +2016,11 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
     /// </summary>
     void CalculateHeartRate()
     {
+        // An arrest rhythm holds the live rate at zero.
+        if (phys.heartRate == 0 && (phys.currentRhythm == "VTach" || phys.currentRhythm == "CoarseVF" || phys.currentRhythm == "FineVF" || phys.currentRhythm == "Asystole" || phys.currentRhythm == "cpr"))
+        {
+            return;
+        }
         float heartRateDelta = 0;
         foreach (Drug medication in phys.drugsList)
         {

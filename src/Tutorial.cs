@@ -746,6 +746,11 @@ public class Tutorial : MonoBehaviour, IScenario
 
 	private void CalculateHeartRate()
 	{
+		// An arrest rhythm holds the live rate at zero.
+		if (phys.heartRate == 0 && (phys.currentRhythm == "VTach" || phys.currentRhythm == "CoarseVF" || phys.currentRhythm == "FineVF" || phys.currentRhythm == "Asystole" || phys.currentRhythm == "cpr"))
+		{
+			return;
+		}
 		float hrChange = 0;
 		foreach (Drug drugEntry in phys.drugsList)
 		{

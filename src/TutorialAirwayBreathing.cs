@@ -510,6 +510,11 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
     }
     void CalculateHeartRate()
     {
+        // An arrest rhythm holds the live rate at zero.
+        if (phys.heartRate == 0 && (phys.currentRhythm == "VTach" || phys.currentRhythm == "CoarseVF" || phys.currentRhythm == "FineVF" || phys.currentRhythm == "Asystole" || phys.currentRhythm == "cpr"))
+        {
+            return;
+        }
         float adjustedHeartRate = 0;
         foreach (Drug drug in phys.drugsList)
         {

@@ -616,6 +616,10 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
     }
 
     private void CalculateHeartRate() {
+        // An arrest rhythm holds the live rate at zero.
+        if (phys.heartRate == 0 && (phys.currentRhythm == "VTach" || phys.currentRhythm == "CoarseVF" || phys.currentRhythm == "FineVF" || phys.currentRhythm == "Asystole" || phys.currentRhythm == "cpr")) {
+            return;
+        }
         float tempHeartRate = 0;
         foreach (Drug drug in phys.drugsList) {
             if (drug.drugName == "Epinephrine" && drug.route == "Pump") {

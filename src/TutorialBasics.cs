@@ -831,6 +831,11 @@ public class TutorialBasics : MonoBehaviour, IScenario
     //HR simulation
     private void CalculateHeartRate()
     {
+        // An arrest rhythm holds the live rate at zero.
+        if (phys.heartRate == 0 && (phys.currentRhythm == "VTach" || phys.currentRhythm == "CoarseVF" || phys.currentRhythm == "FineVF" || phys.currentRhythm == "Asystole" || phys.currentRhythm == "cpr"))
+        {
+            return;
+        }
         // Every effect is an offset from the baseline heart rate. The total is clamped to 0-240 at
         // the end.
         float hrChange = 0;

@@ -771,6 +771,11 @@ public class TutorialMedications : MonoBehaviour, IScenario
     /// </summary>
     void CalculateHeartRate()
     {
+        // An arrest rhythm holds the live rate at zero.
+        if (phys.heartRate == 0 && (phys.currentRhythm == "VTach" || phys.currentRhythm == "CoarseVF" || phys.currentRhythm == "FineVF" || phys.currentRhythm == "Asystole" || phys.currentRhythm == "cpr"))
+        {
+            return;
+        }
         float heartRateBoost = 0;
 
         foreach (Drug drug in phys.drugsList)

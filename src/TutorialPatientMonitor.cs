@@ -649,6 +649,11 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
   /// </summary>
   private void CalculateHeartRate()
   {
+    // An arrest rhythm holds the live rate at zero.
+    if (phys.heartRate == 0 && (phys.currentRhythm == "VTach" || phys.currentRhythm == "CoarseVF" || phys.currentRhythm == "FineVF" || phys.currentRhythm == "Asystole" || phys.currentRhythm == "cpr"))
+    {
+      return;
+    }
     float tempHR = 0;
     foreach(Drug drug in phys.drugsList)
     {
