@@ -2153,6 +2153,8 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
 
     private void ROSC()
     {
+        // A pending rhythm timer would otherwise take the patient back into arrest.
+        StopAllCoroutines();
         LifePakApplied lifepakApplied = phys.appliedItems["lifepak"].GetComponent<LifePakApplied>();
 
         // Setting the LOC field below to Unresponsive pins CalculateLOC to Unresponsive from here

@@ -874,6 +874,8 @@ public class CardiacChestPain : MonoBehaviour, IScenario
     /// </summary>
     private void ROSC()
     {
+        // A pending rhythm timer would otherwise take the patient back into arrest.
+        StopAllCoroutines();
         var lpa = phys.appliedItems["lifepak"].GetComponent<LifePakApplied>();
 
         phys.currentRhythm = "NSR";

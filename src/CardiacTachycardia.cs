@@ -1337,6 +1337,8 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
     /// </summary>
     void ROSC() //Return of spontaneous circulation
     {
+        // A pending rhythm timer would otherwise take the patient back into arrest.
+        StopAllCoroutines();
         LifePakApplied tempLifepak = phys.appliedItems["lifepak"].GetComponent<LifePakApplied>();
         phys.currentRhythm = "NSR";
         LOC = "Unresponsive";

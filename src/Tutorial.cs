@@ -1469,6 +1469,8 @@ public class Tutorial : MonoBehaviour, IScenario
 
 	private void ROSC()
 	{
+		// A pending rhythm timer would otherwise take the patient back into arrest.
+		StopAllCoroutines();
 		// Needs "lifepak" in appliedItems; the indexer throws KeyNotFoundException without it.
 		// Every method here that reaches the monitor has the same need.
 		phys.appliedItems ["lifepak"].GetComponent<LifePakApplied> ().nextRhythm = "NSR";

@@ -1892,6 +1892,8 @@ public class TutorialMedications : MonoBehaviour, IScenario
     /// </summary>
     public void Defibrillate(float joules)
     {
+        // A pending rhythm timer would otherwise take the patient back into arrest.
+        StopAllCoroutines();
         lifepak.CreateECG("Shock");
         lifepak.nextRhythm = "NSR";
         phys.currentRhythm = "NSR";
@@ -1901,6 +1903,7 @@ public class TutorialMedications : MonoBehaviour, IScenario
         bpSystolic = UnityEngine.Random.Range(100, 120);
         pulsePressure = Mathf.RoundToInt(bpSystolic / UnityEngine.Random.Range(3f, 4f));
         bpDiastolic = bpSystolic - pulsePressure;
+        phys.pulsePressure = pulsePressure;
         phys.patientData["bpSystolic"] = bpSystolic;
         phys.patientData["bpDiastolic"] = bpDiastolic;
         wasDefibrillated = true;

@@ -1578,6 +1578,8 @@ public class TutorialPump : MonoBehaviour, IScenario
     // Heaven or hell.  Restart again if someone wants to play again
     private void ROSC()
     {
+        // A pending rhythm timer would otherwise take the patient back into arrest.
+        StopAllCoroutines();
         // ROSC requires a "lifepak" entry in appliedItems, as do the strip-changing methods.
         // Indexing a missing key throws KeyNotFoundException.
         phys.appliedItems["lifepak"].GetComponent<LifePakApplied>().nextRhythm = "NSR";
