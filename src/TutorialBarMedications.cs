@@ -364,7 +364,7 @@ public class TutorialBarMedications : MonoBehaviour
             // Collapses to a fixed 60-tall strip whatever the text length.
             textDropDown.sizeDelta = Vector2.Lerp(textDropDown.sizeDelta, new Vector2(textDropDown.sizeDelta.x, 60), elapsedTime / 0.2f);
 
-            contentRect.sizeDelta = Vector2.Lerp(contentRect.sizeDelta, new Vector2(contentRect.sizeDelta.x, 30), elapsedTime / 0.21f);
+            contentRect.sizeDelta = Vector2.Lerp(contentRect.sizeDelta, new Vector2(contentRect.sizeDelta.x, 30), elapsedTime / 0.2f);
 
             yield return null;
         }
@@ -478,6 +478,7 @@ public class TutorialBarMedications : MonoBehaviour
                 if (!phys.appliedItems.ContainsKey(item))
                 {
                     CriticalError();
+                    yield break;
                 }
             }
         }

@@ -290,7 +290,7 @@ public class TutorialBarPump : MonoBehaviour, IPointerExitHandler
 			elapsedTime += Time.deltaTime;
 			// The collapsed heights of 60 and 30 match the glow height of 120 set after the loop.
 			textDropDown.sizeDelta = Vector2.Lerp(textDropDown.sizeDelta, new Vector2(textDropDown.sizeDelta.x, 60), elapsedTime / 0.2f);
-			contentRect.sizeDelta = Vector2.Lerp(contentRect.sizeDelta, new Vector2(contentRect.sizeDelta.x, 30), elapsedTime / 0.21f);
+			contentRect.sizeDelta = Vector2.Lerp(contentRect.sizeDelta, new Vector2(contentRect.sizeDelta.x, 30), elapsedTime / 0.2f);
 			yield return null;
 		}
 
