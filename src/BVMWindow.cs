@@ -48,7 +48,7 @@ public class BVMWindow : MonoBehaviour
         bvmScript.StopCoroutine(bvmScript.Ventilations());
         // The slider value is rounded; a value of 0 makes the Ventilations loop exit.
         bvmScript.ventRate = Mathf.RoundToInt(rate);
-        ventText.text = rate.ToString();
+        ventText.text = Mathf.RoundToInt(rate).ToString();
         bvmScript.StartCoroutine(bvmScript.Ventilations());
 
         bvmScript.ventRateChanged = true;
@@ -61,7 +61,7 @@ public class BVMWindow : MonoBehaviour
     public void UpdatePEEP(float peep) 
     {
         bvmScript.peepLevel = Mathf.RoundToInt(peep);
-        peepText.text = peep.ToString();
+        peepText.text = Mathf.RoundToInt(peep).ToString();
 
         bvmScript.peepChanged = true;
     }

@@ -12,9 +12,9 @@ public class CPAPWindow : MonoBehaviour
 
 	public void UpdateFlowRate(float rate)
 	{
-		// The slider value is rounded for the mask, but the label shows the unrounded float.
+		// The slider value is rounded for the mask, and the label shows the rounded value.
 		cpapScript.UpdateFlowRate(Mathf.RoundToInt(rate));
-		flowText.text = rate.ToString();
+		flowText.text = Mathf.RoundToInt(rate).ToString();
 	}
 
 	/// <summary>

@@ -12,9 +12,9 @@ public class NRBWindow : MonoBehaviour
 
     public void UpdateFlowRate(float rate)
     {
-        // Whole L/min only; the text shows the raw slider value.
+        // Whole L/min only, in the text too.
         nrbScript.UpdateFlowRate(Mathf.RoundToInt(rate));
-        flowText.text = rate.ToString();
+        flowText.text = Mathf.RoundToInt(rate).ToString();
     }
 
     /// <summary>

@@ -15,10 +15,10 @@ public class NasalCannulaWindow : MonoBehaviour
     //access the nasal cannula script - set flow rate, remove, etc. 
     public void UpdateFlowRate(float rate)
     {
-        // The slider float is rounded to whole L/min; the text shows the raw slider value.
+        // The slider float is rounded to whole L/min, in the text too.
         // SetTarget must run first, since only it sets ncScript.
         ncScript.UpdateFlowRate(Mathf.RoundToInt(rate));
-        flowText.text = rate.ToString();
+        flowText.text = Mathf.RoundToInt(rate).ToString();
     }
 
     public void SetTarget(GameObject targetObject)
