@@ -1,4 +1,4 @@
-// Playing a scenario (issue 8): the assessment tools' prefabs, the history questions, the transport and
+// Playing a scenario: the assessment tools' prefabs, the history questions, the transport and
 // end-scenario pop-ups, the end screen with its results rows, the ambulance's arrival timer and scenery,
 // the in-game menu with its settings, fast forward, the stopwatch's buttons and the development console.
 using System.Linq;

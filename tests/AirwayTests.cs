@@ -1,4 +1,4 @@
-// Airway and breathing tools (issue 9): each tool picked on the toolbar and used on the patient through the camera,
+// Airway and breathing tools: each tool picked on the toolbar and used on the patient through the camera,
 // its window changing its settings; checked by the applied item, the logged event and the scenario's answer.
 using System.Linq;
 using Host;

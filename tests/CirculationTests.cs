@@ -1,4 +1,4 @@
-// Circulation, access and trauma tools (issue 10): each job through the toolbar, the patient and the item windows.
+// Circulation, access and trauma tools: each job through the toolbar, the patient and the item windows.
 using System.Linq;
 using Host;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Log in, join a class and play its assignments (issue 7), against the stand-in services.
+// Log in, join a class and play its assignments, against the stand-in services.
 using System;
 using System.IO;
 using System.Linq;

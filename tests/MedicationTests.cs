@@ -1,4 +1,4 @@
-// Medications (issue 11): oral and sublingual drugs at the mouth, drawing up on the medication bench, and giving
+// Medications: oral and sublingual drugs at the mouth, drawing up on the medication bench, and giving
 // prepared and prefilled syringes at a site, with Physiology absorbing what was given.
 using System.Linq;
 using UnityEngine;

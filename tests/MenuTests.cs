@@ -1,4 +1,4 @@
-// The main menu's jobs (issue 6): boot and version bar, new scenario, tutorials, settings, scope of practice, licence key,
+// The main menu's jobs: boot and version bar, new scenario, tutorials, settings, scope of practice, licence key,
 // quit, bug reporting.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The patient monitor (issue 3): view it, attach and remove its sensors, NIBP, printouts, defibrillation,
+// The patient monitor: view it, attach and remove its sensors, NIBP, printouts, defibrillation,
 // synchronized cardioversion and pacing, each from the start through the monitor's own buttons and dial.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Playing a scenario (issue 8): dispatch, history, assessment, position, transport, end and results, the in-game menu,
+// Playing a scenario: dispatch, history, assessment, position, transport, end and results, the in-game menu,
 // the development console, each from the main menu through the host's scenario scene.
 using System.Linq;
 using Host;

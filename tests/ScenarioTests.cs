@@ -1,4 +1,4 @@
-// The ten scenarios (issue 12): each started from the main menu, treated as its code rewards and once with a mistake its
+// The ten scenarios: each started from the main menu, treated as its code rewards and once with a mistake its
 // grading catches, ended, and its results read on the end screen.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The start (issue 4): the main menu lists its buttons, and a scenario is reached, dispatched and ticks.
+// The start: the main menu lists its buttons, and a scenario is reached, dispatched and ticks.
 using System.Linq;
 using UnityEngine;
 using Xunit;

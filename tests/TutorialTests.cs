@@ -1,4 +1,4 @@
-// The tutorials (issue 13): picked in the main menu's tutorial window, started in the Tutorial scene, followed
+// The tutorials: picked in the main menu's tutorial window, started in the Tutorial scene, followed
 // step by step through their bar's text.
 using System.Linq;
 using Host;

@@ -1,4 +1,4 @@
-// The web services (issue 5): the stand-in on a free loopback port answers the game's login; without the setting, no server is reached.
+// The web services: the stand-in on a free loopback port answers the game's login; without the setting, no server is reached.
 using System;
 using System.Linq;
 using Host;
