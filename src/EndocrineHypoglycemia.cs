@@ -2032,7 +2032,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
 
     /// <summary>
     /// Grades the recorded events in list order, adding one result per event, then adds summary
-    /// results for skills that were never done. Counters such as riskyMeds, glucometerSkill and
+    /// results for skills that were never done. Counters such as failedIVCount, glucometerSkill and
     /// dextroseSkill only reflect events earlier in the list, so the same action can grade
     /// differently depending on its position. PlayerPrefs.GetInt returns 0 for a missing key, so an
     /// unset scope flag counts as outside the scope of practice.
@@ -2043,9 +2043,9 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
         bool bpSkill = false;
         bool pulseOxSkill = false;
         float dextroseSkill = 0;
-        bool defibrillate = false;
-        // riskyMeds counts the IVFailed events seen so far, and the IV and IO grading reads it.
-        int riskyMeds = 0;
+        bool standClear = false;
+        // failedIVCount counts the IVFailed events seen so far, and the IV and IO grading reads it.
+        int failedIVCount = 0;
         bool oralSkill = false;
         bool dextroseSkill2 = false;
         bool glucagonSkill = false;
@@ -2071,7 +2071,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
                 phys.AddResult(myEvent.timeStamp,myEvent.message,"It is appropriate to obtain a full history form the patient","Green",myEvent);
             }else if (myEvent.eventName == "StandClear"){
                 phys.AddResult(myEvent.timeStamp, myEvent.message,null,"Info",myEvent);
-                defibrillate = true;
+                standClear = true;
             }else if (myEvent.eventName == "Supine"){
                 phys.AddResult(myEvent.timeStamp, myEvent.message,null,"Info",myEvent);
             }else if (myEvent.eventName == "Sitting"){
@@ -2090,7 +2090,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
                     } 
             }else if (myEvent.eventName == "CPR Resume"){
                 phys.AddResult(myEvent.timeStamp,myEvent.message,null,"Info",myEvent);
-                defibrillate = false;
+                standClear = false;
             }else if (myEvent.eventName == "Obtain 3 Lead"){
                 if(PlayerPrefs.GetInt("scope_3lead") == 0){
                     phys.AddResult(myEvent.timeStamp,myEvent.message,"3 lead ECG acquisition is outside of your defined scope of practice","Red",myEvent);
@@ -2156,7 +2156,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
                     isCriticalError = true;
                 }else{
                     // IO is suggested when no IO event appears before this IV event.
-                    if(!CheckIfAfter(eventsList,"IO", myEvent) && riskyMeds > 2){
+                    if(!CheckIfAfter(eventsList,"IO", myEvent) && failedIVCount > 2){
                         phys.AddResult(myEvent.timeStamp,myEvent.message,"Consider IO access after multiple failed IV attempts","Red",myEvent);
                     }else{
                         phys.AddResult(myEvent.timeStamp,myEvent.message,"This patient requires IV access","Green",myEvent);
@@ -2169,7 +2169,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
                     phys.AddResult(myEvent.timeStamp,myEvent.message,"IO access is outside of your defined scope of practice","Red",myEvent);
                     isCriticalError = true;
                 }else{
-                    if(riskyMeds >= 2){
+                    if(failedIVCount >= 2){
                         phys.AddResult(myEvent.timeStamp, myEvent.message,"Obtaining IO access is reasonable for this patient","Green",myEvent);
                     }else{
                         phys.AddResult(myEvent.timeStamp, myEvent.message,"Consider if IO access was necessary for this patient","Yellow",myEvent);
@@ -2189,7 +2189,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
                     isCriticalError = true;
                 }else{
                     if(myEvent.vitalSign.ECGRhythm == "CoarseVF" || myEvent.vitalSign.ECGRhythm == "FineVF" || (myEvent.vitalSign.ECGRhythm == "VTach" && myEvent.vitalSign.heartRate == 0)){
-                        if(!defibrillate){
+                        if(!standClear){
                             phys.AddResult(myEvent.timeStamp, myEvent.message,"Ensure that all providers \"Stand Clear\" prior to delivering a shock","Red",myEvent);
                             isCriticalError = true;
                         }else{
@@ -2487,7 +2487,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
                 }else if(myEvent.vitalSign.LOC != "Alert"){
                     phys.AddResult(myEvent.timeStamp, myEvent.message, "It is reasonable to administer IM glucagon to unresponsive patients", "Red",myEvent);
                 }
-                if(riskyMeds >= 1){
+                if(failedIVCount >= 1){
                     phys.AddResult(myEvent.timeStamp, myEvent.message, "It is reasonable to administer IM glucagon to patients with di", "Red",myEvent);
                 }else{
                     phys.AddResult(myEvent.timeStamp,myEvent.message,"Oral medications should not be provided to patients that are not alert","Red",myEvent);
@@ -2687,12 +2687,12 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
                     isCriticalError = true;
                 }
             }else if(myEvent.eventName == "IVFailed"){
-                if(riskyMeds > 2 && PlayerPrefs.GetInt("scope_io") == 1){
+                if(failedIVCount > 2 && PlayerPrefs.GetInt("scope_io") == 1){
                     phys.AddResult(myEvent.timeStamp,myEvent.message,"Consider IO access after two failed IV attempts","Red",myEvent);
                 }else{
                     phys.AddResult(myEvent.timeStamp,myEvent.message,null,"Info",myEvent);
                 }
-                riskyMeds++;
+                failedIVCount++;
             }else if(myEvent.eventName == "Vomit"){
                 phys.AddResult(myEvent.timeStamp, myEvent.message,null,"Info",myEvent);
             }else if(myEvent.eventName == "Yankauer"){
