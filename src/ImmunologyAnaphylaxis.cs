@@ -1803,30 +1803,30 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
     /// </summary>
     private void CalculateParalyzed()
     {
-        bool tempBool = false;
+        bool paralyzed = false;
 
         foreach (Drug drug in phys.drugsList)
         {
             if (drug.drugName == "Rocuronium" && drug.currentDose >= (0.15f * phys.weight))
             {
-                tempBool = true;
+                paralyzed = true;
             }
             else if (drug.drugName == "Succinylcholine" && drug.currentDose >= (0.4f * weight))
             {
-                tempBool = true;
+                paralyzed = true;
             }
         }
 
-        if (tempBool != phys.paralyzed)
+        if (paralyzed != phys.paralyzed)
         {
-            if (tempBool == false)
+            if (paralyzed == false)
             {
                 respRate = paralysisRespRate;
                 phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
                 StartCoroutine(phys.Breathing());
             }
-            if (tempBool == true)
+            if (paralyzed == true)
             {
                 paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0;
@@ -1834,7 +1834,7 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
                 phys.respRate = 0;
                 StopCoroutine(phys.Breathing());
             }
-            phys.paralyzed = tempBool;
+            phys.paralyzed = paralyzed;
         }
     }
 

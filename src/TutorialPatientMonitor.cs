@@ -1125,31 +1125,31 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
   /// </summary>
   private void CalculateParalyzed()
   {
-    bool tempBool = false;
+    bool paralyzed = false;
 
     foreach(Drug drug in phys.drugsList)
     {
       if(drug.drugName == "Rocuronium" && drug.currentDose >= (0.15f * phys.weight))
       {
-        tempBool = true;
+        paralyzed = true;
         break;
       }
       else if(drug.drugName == "Succinylcholine" && drug.currentDose >= (0.4f * weight))
       {
-        tempBool = true;
+        paralyzed = true;
         break;
       }
       else
       {
-        tempBool = false;
+        paralyzed = false;
       }
     }
 
     // Acts only on a change of state. Paralysis zeroes the breathing rate, including the baseline
     // in patientData, so CalculateRespRate keeps it at 0.
-    if(tempBool != phys.paralyzed)
+    if(paralyzed != phys.paralyzed)
     {
-      if(tempBool == false)
+      if(paralyzed == false)
       {
         respRate = paralysisRespRate;
         phys.patientData["respRate"] = paralysisRespRate;
@@ -1157,7 +1157,7 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
         // Started on this behaviour, so StopAllCoroutines in SVT and CoarseVF also stops it.
         StartCoroutine(phys.Breathing());
       }
-      if(tempBool == true)
+      if(paralyzed == true)
       {
         paralysisRespRate = phys.patientData["respRate"];
         respRate = 0;
@@ -1166,7 +1166,7 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
         StopCoroutine(phys.Breathing());
       }
 
-      phys.paralyzed = tempBool;
+      phys.paralyzed = paralyzed;
     }
   }
 
