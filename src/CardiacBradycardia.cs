@@ -2905,8 +2905,9 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
         }
         else
         {
-            // Restoring needs the entries that the first capture saved in originalData. The
-            // pressure and pain baselines return to their initial values.
+            // Restoring needs the entries that the first capture saved in originalData; the
+            // answers were saved only for a patient who had no pain. The pressure and pain
+            // baselines return to their initial values.
             if (!isPacing)
             {
                 ecgData["PR"] = originalData["PR"];
@@ -2915,14 +2916,17 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
                 ecgData["Axes"] = originalData["Axes"];
                 ecgData["Interpretation1"] = originalData["Interpretation1"];
                 ecgData["Interpretation2"] = originalData["Interpretation2"];
-                voice_PainStart = originalData["voice_PainStart"];
-                question_PainStart = originalData["question_PainStart"];
-                voice_BetterWorse = originalData["voice_BetterWorse"];
-                question_BetterWorse = originalData["question_BetterWorse"];
-                voice_DescribePain = originalData["voice_DescribePain"];
-                question_DescribePain = originalData["question_DescribePain"];
-                voice_Radiate = originalData["voice_Radiate"];
-                question_Radiate = originalData["question_Radiate"];
+                if (originalData.ContainsKey("voice_PainStart"))
+                {
+                    voice_PainStart = originalData["voice_PainStart"];
+                    question_PainStart = originalData["question_PainStart"];
+                    voice_BetterWorse = originalData["voice_BetterWorse"];
+                    question_BetterWorse = originalData["question_BetterWorse"];
+                    voice_DescribePain = originalData["voice_DescribePain"];
+                    question_DescribePain = originalData["question_DescribePain"];
+                    voice_Radiate = originalData["voice_Radiate"];
+                    question_Radiate = originalData["question_Radiate"];
+                }
                 phys.patientData["bpSystolic"] = bpSystolic;
                 phys.patientData["bpDiastolic"] = bpSystolic - pulsePressure;
                 phys.patientData["painScale"] = painScale;

@@ -212,6 +212,19 @@ namespace Tests
             s.Do("click " + B("pacer"), "wait 6");
             Assert.Equal(1, Count("PacingStopped"));
             Assert.True(lp.calculatedHR < 60);
+
+            // A patient with chest pain of his own gets his pressure back when pacing stops.
+            Begin("CardiacBradycardia", 8);
+            float sbp = phys.patientData["bpSystolic"];
+            Apply("traumashears", "male_shirt");
+            Apply("defibpads", "male_chest");
+            OpenMonitor();
+            s.Do("click " + B("pacer"), "click " + B("rate"));
+            while (lp.pacingCurrent < phys.pacingThreshold) s.Do("click " + B("current"));
+            s.Do("wait 6");
+            Assert.Equal(sbp + 30, phys.patientData["bpSystolic"]);
+            s.Do("click " + B("pacer"), "wait 6");
+            Assert.Equal(sbp, phys.patientData["bpSystolic"]);
         }
     }
 }
