@@ -3089,34 +3089,34 @@ public class CardiacChestPain : MonoBehaviour, IScenario
                     {
                         oralMeds.Add("ASA", ev.eventDose);
                     }
-                }
-                // CheckIfBefore matches by name, so every ASA event is judged by where the first
-                // ASA event falls relative to Allergies.
-                if (CheckIfBefore(eventsList, "Allergies", "ASA") == false)
-                {
-                    phys.AddResult(ev.timeStamp, ev.message, "Check the patient's allergy status prior to administering any medication", "Red", ev);
-                    criticalError = true;
-                }
-                else if (oralMeds["ASA"] < 160)
-                {
-                    phys.AddResult(ev.timeStamp, ev.message, null, "Green", ev);
-                }
-                else if (oralMeds["ASA"] == 160f)
-                {
-                    phys.AddResult(ev.timeStamp, ev.message + " (Total dose: " + oralMeds["ASA"].ToString() + " mg)", oralMeds["ASA"].ToString() + " mg is an appropriate ASA dose for this patient", "Green", ev);
-                }
-                else if (oralMeds["ASA"] == 240f)
-                {
-                    phys.AddResult(ev.timeStamp, ev.message + " (Total dose: " + oralMeds["ASA"].ToString() + " mg)", oralMeds["ASA"].ToString() + " mg is an appropriate ASA dose for this patient", "Green", ev);
-                }
-                else if (oralMeds["ASA"] == 320f)
-                {
-                    phys.AddResult(ev.timeStamp, ev.message + " (Total dose: " + oralMeds["ASA"].ToString() + " mg)", oralMeds["ASA"].ToString() + " mg is an appropriate ASA dose for this patient", "Green", ev);
-                }
-                else if (oralMeds["ASA"] > 320)
-                {
-                    phys.AddResult(ev.timeStamp, ev.message + " (Total dose: " + oralMeds["ASA"].ToString() + " mg)", oralMeds["ASA"].ToString() + " mg exceeds the appropriate ASA dose for this patient", "Red", ev);
-                    criticalError = true;
+                    // CheckIfBefore matches by name, so every ASA event is judged by where the first
+                    // ASA event falls relative to Allergies.
+                    if (CheckIfBefore(eventsList, "Allergies", "ASA") == false)
+                    {
+                        phys.AddResult(ev.timeStamp, ev.message, "Check the patient's allergy status prior to administering any medication", "Red", ev);
+                        criticalError = true;
+                    }
+                    else if (oralMeds["ASA"] < 160)
+                    {
+                        phys.AddResult(ev.timeStamp, ev.message, null, "Green", ev);
+                    }
+                    else if (oralMeds["ASA"] == 160f)
+                    {
+                        phys.AddResult(ev.timeStamp, ev.message + " (Total dose: " + oralMeds["ASA"].ToString() + " mg)", oralMeds["ASA"].ToString() + " mg is an appropriate ASA dose for this patient", "Green", ev);
+                    }
+                    else if (oralMeds["ASA"] == 240f)
+                    {
+                        phys.AddResult(ev.timeStamp, ev.message + " (Total dose: " + oralMeds["ASA"].ToString() + " mg)", oralMeds["ASA"].ToString() + " mg is an appropriate ASA dose for this patient", "Green", ev);
+                    }
+                    else if (oralMeds["ASA"] == 320f)
+                    {
+                        phys.AddResult(ev.timeStamp, ev.message + " (Total dose: " + oralMeds["ASA"].ToString() + " mg)", oralMeds["ASA"].ToString() + " mg is an appropriate ASA dose for this patient", "Green", ev);
+                    }
+                    else if (oralMeds["ASA"] > 320)
+                    {
+                        phys.AddResult(ev.timeStamp, ev.message + " (Total dose: " + oralMeds["ASA"].ToString() + " mg)", oralMeds["ASA"].ToString() + " mg exceeds the appropriate ASA dose for this patient", "Red", ev);
+                        criticalError = true;
+                    }
                 }
             }
 

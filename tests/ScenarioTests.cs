@@ -186,6 +186,17 @@ namespace Tests
         }
 
         [Fact]
+        public void CardiacChestPainAsaOutsideTheScopeIsGradedAfterTheAllergies()
+        {
+            Begin("CardiacChestPain", 1, "asa_oral");
+            s.Do("click Questions/Allergies", "wait 1");
+            Use("ASA", "Mouth");
+            var rows = End();
+            Assert.Equal("Red", Colour(rows, "Oral Medication Administration: ASA"));
+            Assert.True(Failed);
+        }
+
+        [Fact]
         public void CardiacTachycardiaAdenosineTwelveConvertsTheSvt()
         {
             Begin("CardiacTachycardia", 15);
