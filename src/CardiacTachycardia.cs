@@ -4109,9 +4109,9 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
                 }
                 else if(!scenarioStable)
                 {
-                    // Graded only when given before the first cardioversion; given after it, no
-                    // result line is added.
-                    if (CheckIfBefore(eventsList, recordedEvent.eventName, "Cardioversion"))
+                    // Graded only when a cardioversion follows; given after the last one, or with
+                    // none at all, no result line is added.
+                    if (CheckIfAfter(eventsList, recordedEvent, "Cardioversion"))
                     {
                         phys.AddResult(recordedEvent.timeStamp, recordedEvent.message, "Do not delay cardioversion of unstable patients to administer pain management", "Yellow", recordedEvent);
                     }
@@ -4175,7 +4175,7 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
                 }
                 else if (!scenarioStable)
                 {
-                    if (CheckIfBefore(eventsList, recordedEvent.eventName, "Cardioversion"))
+                    if (CheckIfAfter(eventsList, recordedEvent, "Cardioversion"))
                     {
                         phys.AddResult(recordedEvent.timeStamp, recordedEvent.message, "Do not delay cardioversion of unstable patients to administer pain management", "Yellow", recordedEvent);
                     }
@@ -4267,7 +4267,7 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
                     // midazolam event.
                     if (CheckIfAfter(eventsList, recordedEvent, "Cardioversion"))
                     {
-                        phys.AddResult(recordedEvent.timeStamp, recordedEvent.message, "It is reasonable to provide sedation to patients prior to cardioversion", "Red", recordedEvent);
+                        phys.AddResult(recordedEvent.timeStamp, recordedEvent.message, "It is reasonable to provide sedation to patients prior to cardioversion", "Green", recordedEvent);
                     }
                     else
                     {
@@ -4295,7 +4295,7 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
                 }
                 else if (!scenarioStable)
                 {
-                    if (CheckIfBefore(eventsList, recordedEvent.eventName, "Cardioversion"))
+                    if (CheckIfAfter(eventsList, recordedEvent, "Cardioversion"))
                     {
                         phys.AddResult(recordedEvent.timeStamp, recordedEvent.message, "Do not delay cardioversion of unstable patients to administer pain management", "Yellow", recordedEvent);
                     }

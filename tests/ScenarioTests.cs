@@ -235,6 +235,30 @@ namespace Tests
         }
 
         [Fact]
+        public void CardiacTachycardiaUnstableSedationAndPainReliefAreGradedAroundTheCardioversion()
+        {
+            // Fentanyl and never a cardioversion: the results still come, with the missing cardioversion.
+            Begin("CardiacTachycardia", 8);
+            Assert.False((bool)F("scenarioStable"));
+            s.Do("click Questions/Allergies", "wait 1");
+            Iv();
+            Draw("1mL", 40, "fentanyl");
+            Push(Lock);
+            Assert.True(Logged("IVFentanyl"));
+            Assert.Equal("Red", Colour(End(), "Cardioversion"));
+
+            // Midazolam, then the cardioversion.
+            Begin("CardiacTachycardia", 8);
+            Iv();
+            Draw("1mL", 40, "midazolam");
+            Push(Lock);
+            Use("traumashears", "male_shirt"); Use("defibpads", "male_chest");
+            s.Do("click Patient Model/Lifepak Monitor", "wait 0.5", "click " + B("sync"), "click " + B("charge"), "wait 4");
+            for (int i = 0; i < 10 && !Logged("Cardioversion"); i++) s.Do("drag " + B("shock") + " 0 0");
+            Assert.Equal("Green", Colour(End(), "Midazolam"));
+        }
+
+        [Fact]
         public void EndocrineHypoglycemiaOralGlucoseForTheConscious()
         {
             Begin("EndocrineHypoglycemia", 2);
