@@ -820,6 +820,7 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
             palpateData = new Dictionary<string, string>(){
             {"male_head","No signs of trauma"},
             {"male_neck","no signs of trauma"},
+            {"male_chest","No signs of trauma, equal chest expansion bilaterally"},
             {"male_back","No signs of trauma"},
             {"male_shoulder_left","No signs of trauma"},
             {"male_shoulder_right","No signs of trauma"},

@@ -270,6 +270,9 @@ namespace Tests
             Prefilled("glucagon", "male_leg_upper_left");   // the mistake
             s.Do("click Fast Forward", "wait 30", "click Fast Forward", "wait 30", "click Fast Forward", "wait 30");
             Assert.True(Phys.glucose >= 4.0f, glucose + " -> " + Phys.glucose);
+            Assert.Equal(2, F("glucoseThresholdMet"));
+            Use("palpate", "male_chest");
+            Assert.StartsWith("Palpate Chest: No signs of trauma", Phys.eventList.Last(e => e.eventName == "Palpate").message);
 
             var rows = End();
             Assert.Equal("Green", Colour(rows, "Blood Glucose Measurement"));
