@@ -1995,8 +1995,8 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
 
     /// <summary>
     /// Rates of 150 or more switch to SVT only once, because the rhythm check stops repeat calls
-    /// that would redraw the monitor every tick. Any rate under 150, including 0, calls NSR on
-    /// every tick.
+    /// that would redraw the monitor every tick. Any rate under 150 calls NSR on every tick; a rate
+    /// of 0 is an arrest and keeps its rhythm.
     /// </summary>
     private void CalculateRhythm()
     {
@@ -2004,7 +2004,7 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
         {
             SVT();
         }
-        else if (phys.heartRate < 150)
+        else if (phys.heartRate < 150 && phys.heartRate != 0)
         {
             NSR();
         }
@@ -3040,11 +3040,11 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
                 {
                     if (scenarioType == "Severe")
                     {
-                        if (!CheckIfAfter(eventsList, obj, "IMEpinephrine"))
+                        if (!CheckIfAfter(eventsList, "IMEpinephrine", obj))
                         {
                             phys.AddResult(obj.timeStamp, obj.message, "Consider IM epinephrine prior to initiating CPAP therapy on this patient", "Red", obj);
                         }
-                        else if (!CheckIfAfter(eventsList, obj, "Nebulizer"))
+                        else if (!CheckIfAfter(eventsList, "Nebulizer", obj))
                         {
                             phys.AddResult(obj.timeStamp, obj.message, "Consider nebulized bronchodilators prior to initiating CPAP therapy on this patient", "Red", obj);
                         }

@@ -1823,14 +1823,14 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
 
     /// <summary>
     /// SVT is entered once, when the rate reaches 150. Below 150, NSR runs on every tick and
-    /// relabels bradycardia, normal rhythm or tachycardia from the current rate. A rate at or above
-    /// 150 while already in SVT changes nothing.
+    /// relabels bradycardia, normal rhythm or tachycardia from the current rate; a rate of 0 is an
+    /// arrest and keeps its rhythm. A rate at or above 150 while already in SVT changes nothing.
     /// </summary>
     private void CalculateRhythm () {
         if (phys.heartRate >= 150 && phys.currentRhythm != "SVT") {
             SVT();
         }
-        else if (phys.heartRate < 150) {
+        else if (phys.heartRate < 150 && phys.heartRate != 0) {
             NSR();
         }
     }
@@ -2715,10 +2715,10 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
                 }
                 else {
                     if (scenarioType == "Severe") {
-                        if (!CheckIfAfter(eventsList,recordedEvent,"IMEpinephrine")) {
+                        if (!CheckIfAfter(eventsList,"IMEpinephrine",recordedEvent)) {
                             phys.AddResult(recordedEvent.timeStamp,recordedEvent.message,"Consider IM epinephrine prior to initiating CPAP therapy on this patient","Red",recordedEvent);
                         }
-                        else if (!CheckIfAfter(eventsList,recordedEvent,"Nebulizer")) {
+                        else if (!CheckIfAfter(eventsList,"Nebulizer",recordedEvent)) {
                             phys.AddResult(recordedEvent.timeStamp,recordedEvent.message,"Consider nebulized bronchodilators prior to initiating CPAP therapy on this patient","Red",recordedEvent);
                         }
                         else {

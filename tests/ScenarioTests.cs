@@ -295,6 +295,8 @@ namespace Tests
             s.Do("click Fast Forward", "wait 30", "wait 15");
             Assert.True(Phys.bpSystolic >= sbp + 9, sbp + " -> " + Phys.bpSystolic);
             Use("activatedcharcoal", "Mouth");   // the mistake
+            s.Do("key BackQuote", "click Development Console/VTach", "key BackQuote", "wait 6");
+            Assert.Equal("VTach", Phys.currentRhythm);
 
             var rows = End();
             Assert.Equal("Green", Colour(rows, "IM medication administration: Epinephrine"));
@@ -386,10 +388,14 @@ namespace Tests
             s.Do("click Toolbar/salbutamol", "click Nebulizer Applied(Clone)", "click Toolbar/atrovent", "click Nebulizer Applied(Clone)");
             s.Do("click Fast Forward", "wait 30", "click Fast Forward", "wait 30", "click Fast Forward", "wait 30");
             Assert.True(Phys.spo2 > spo2 + 2, spo2 + " -> " + Phys.spo2);
+            s.Do("click Nebulizer Applied(Clone)", "wait 1", "click Nebulizer/Discontinue", "wait 1", "click Toolbar/cpap", "click male_mouth", "wait 1");
+            s.Do("key BackQuote", "click Development Console/VTach", "key BackQuote", "wait 6");
+            Assert.Equal("VTach", Phys.currentRhythm);
 
             var rows = End();
             Assert.Equal("Green", Colour(rows, "IM medication administration: Epinephrine"));
             Assert.Equal("Green", Colour(rows, "Salbutamol"));
+            Assert.Equal("Green", Colour(rows, "CPAP Mask Applied"));   // after the epinephrine and the nebulizer
             Assert.Equal("Red", Colour(rows, "Lung Auscultation"));   // not listened to: the mistake
             Assert.True(Failed);
         }
