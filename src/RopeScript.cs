@@ -618,7 +618,10 @@ public class RopeScript : MonoBehaviour
 
 		this.blueprint.path.AddControlPoint(origin.GetChild(2).transform.position, Vector3.zero, Vector3.zero, Vector3.zero, width, 0.1f, this.lineSize, 0, Color.white, "start");
 		this.blueprint.path.AddControlPoint(origin.GetChild(3).transform.position, Vector3.zero, Vector3.zero, Vector3.zero, width, 0.1f, this.lineSize, 0, Color.white, "Point 1");
-		this.blueprint.path.AddControlPoint(PatientParts.spine1.transform.position + PatientParts.spine1.transform.forward * 0.5f, Vector3.zero, Vector3.zero, Vector3.zero, width, 0.1f, this.lineSize, 0, Color.white, "Extra Slack Point");
+		if (side == "left")
+		{
+			this.blueprint.path.AddControlPoint(PatientParts.spine1.transform.position + PatientParts.spine1.transform.forward * 0.5f, Vector3.zero, Vector3.zero, Vector3.zero, width, 0.1f, this.lineSize, 0, Color.white, "Extra Slack Point");
+		}
 		this.blueprint.path.AddControlPoint(target.GetChild(0).transform.position, Vector3.zero, Vector3.zero, Vector3.zero, width, 0.1f, this.lineSize, 0, Color.white, "Point 3");
 		this.blueprint.path.AddControlPoint(target.GetChild(1).transform.position, Vector3.zero, Vector3.zero, Vector3.zero, width, 0.1f, this.lineSize, 0, Color.white, "End");
 
@@ -647,9 +650,8 @@ public class RopeScript : MonoBehaviour
 		attach = base.gameObject.AddComponent<ObiParticleAttachment>();
 		attach.attachmentType = ObiParticleAttachment.AttachmentType.Static;
 		attach.target = target;
-		// For the left side, the last two groups are 3 and 4. Any other side value, including
-		// null, uses groups 2 and 3, which pins the slack point together with "Point 3" and leaves
-		// "End" unattached.
+		// Only the left side's path has the slack point, so its last two groups are 3 and 4. Any
+		// other side value, including null, has no slack point and its last two are 2 and 3.
 		if (side == "left")
 		{
 			attach.particleGroup = this.blueprint.groups[3];

@@ -67,6 +67,9 @@ namespace Tests
             Apply("pulse_oximeter", "male_hand_right");
             Apply("bpcuff", "male_arm_upper_left");
             s.Do("wait 4");
+            // The cable's end is held at the sensor on the right hand too.
+            var sensor = phys.appliedItems["pulse_oximeter"].transform;
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<Obi.ObiParticleAttachment>(), a => a.target == sensor && a.particleGroup.name == "End");
             Assert.True(lp.twelveLeadAttached && lp.defibPadsAttached);
             Assert.True(phys.appliedItems.ContainsKey("3leadchest") && phys.appliedItems.ContainsKey("bpcuff_left"));
             Assert.NotEqual("---", lp.hrText.text);
