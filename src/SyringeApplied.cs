@@ -436,15 +436,24 @@ public class SyringeApplied : MonoBehaviour
                     } else { //If there is air in the syringe
 
                         // Air is expelled first. If the push exceeds the remaining air,
-                        // overshootVolume is negative and only that excess leaves as fluid.
-                        // Example: air 1, push 3 gives overshoot -2, so fluid drops by 2.
+                        // overshootVolume is negative and only that excess leaves as fluid, capped
+                        // to what is left and given as any push. Example: air 1, push 3 gives
+                        // overshoot -2, so fluid drops by 2.
                         if (airVolume - displacedVolume < 0) { // stops the syringe removing more liquid than there is air in the syringe
-                            float overshootVolume = airVolume - displacedVolume;
+                            float overshootVolume = Mathf.Max(airVolume - displacedVolume, -fluidVolume);
                             airVolume = 0;
                             // Called before fluidVolume changes because UpdateConcentrations
                             // divides by the volume held before this push.
                             UpdateConcentrations(Mathf.Abs(overshootVolume), fluidVolume);
                             fluidVolume = fluidVolume + overshootVolume;
+
+                            if (currentRoute == "Bag")
+                                currentIVBag.volumeRemaining -= overshootVolume;
+
+                            if (currentRoute == "Luer Lock" || currentRoute=="Saline Lock" || currentRoute == "IO Saline Lock") {
+                                phys.ivFluid -= overshootVolume;
+                                administeredFluid -= overshootVolume;
+                            }
 
 
                         } else {
@@ -960,6 +969,8 @@ public class SyringeApplied : MonoBehaviour
 
                     } else {
                         medicationContents.Add(keyValuePair.Key, displacedMedication[keyValuePair.Key]);
+                        if (!administeredMedication.ContainsKey(keyValuePair.Key))
+                            administeredMedication.Add(keyValuePair.Key,0f);
                     }
                 }
 

@@ -108,14 +108,31 @@ namespace Tests
 
             // A prepared morphine syringe pushed into the bag: the bag holds it and drips it in.
             s.Do("click Toolbar/medicationmanager", "wait 0.5", "click 3mL", "click Add Syringe", "click morphine", "click Add Medication", "wait 0.2");
-            s.Do("click Lid", "drag Barrel 0 300", "wait 0.5", "drag Plunger 0 -80", "wait 1", "drag Barrel 0 -200", "wait 0.5");
+            s.Do("click Lid", "drag Barrel 0 300", "wait 0.5", "drag Plunger 0 -80", "wait 1", "drag Barrel 0 -200", "wait 0.5", "drag Plunger 0 -40", "wait 1");   // and some air
             s.Do("click Add Label", "wait 0.1", "type LabelField Morphine 10 mg", "click Label Popup/OK", "drag Barrel -740 0", "wait 0.5", "click Close Item", "wait 0.5");
+            float volume = bag.volumeRemaining;
             s.Do("click Prepared Slot(Clone)", "wait 0.2", "click Bag Left Arm", "wait 0.5", "drag Plunger 0 600", "wait 0.5", "click Close Item", "wait 0.5");
             Assert.Contains(p.eventList, e => e.eventName == "BagMorphine" && e.eventDose > 9.9f);
             Assert.InRange(bag.medicationContents["Morphine"], 9.8f, 10);
+            Assert.InRange(bag.volumeRemaining - volume, 0.8f, 1.05f);   // the 1 mL after the air goes into the bag, less what dripped meanwhile
             Assert.Equal(0f, Object.FindObjectsOfType<MedicationSlot>().Single(m => m.mainMenu).fluidVolume, 2);
             s.Do("wait 3");
             Assert.True(Given(p, "Morphine", "IV").totalDose > 0);
+
+            // A prepared naloxone syringe into the bag: pulling back draws the bag's morphine in, and the push gives both.
+            s.Do("click Toolbar/medicationmanager", "wait 0.5", "click Remove Medication", "click 3mL", "click Add Syringe", "click naloxone", "click Add Medication", "wait 0.2");
+            s.Do("click Lid", "drag Barrel 0 300", "wait 0.5", "drag Plunger 0 -80", "wait 1", "drag Barrel 0 -200", "wait 0.5");
+            s.Do("click Add Label", "wait 0.1", "type LabelField Naloxone", "click Label Popup/OK", "drag Barrel -740 0", "wait 0.5", "click Close Item", "wait 0.5");
+            var naloxone = Object.FindObjectsOfType<MedicationSlot>().First(m => m.mainMenu && m.fluidVolume > 0);
+            float morphine = bag.medicationContents["Morphine"];
+            s.Do("click " + Host.Session.PathOf(naloxone.gameObject), "wait 0.2", "click Bag Left Arm", "wait 0.5", "drag Plunger 0 -20", "wait 0.5");
+            var syringe = Object.FindObjectOfType<SyringeApplied>();
+            Assert.True(syringe.medicationContents["Morphine"] > 0);
+            s.Do("drag Plunger 0 600", "wait 0.5");
+            Assert.Equal(0f, syringe.fluidVolume, 2);
+            s.Do("click Close Item", "wait 0.5");
+            Assert.True(bag.medicationContents["Naloxone"] > 0.39f);
+            Assert.InRange(bag.medicationContents["Morphine"], morphine - 0.1f, morphine);
         }
     }
 }
