@@ -2645,7 +2645,6 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
     {
         if (medication == "Activated Charcoal")
         {
-            StartCoroutine(Adenosine(currentDose));
         }
         else if (medication == "Adenosine")
         {

@@ -3121,7 +3121,6 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
 
         if (medication == "Activated Charcoal")
         {
-            StartCoroutine(Adenosine(currentDose));
         }
         if (medication == "Adenosine")
         {

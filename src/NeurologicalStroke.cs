@@ -2266,7 +2266,6 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
     {
         if (medication == "Activated Charcoal")
         {
-            StartCoroutine(Adenosine(currentDose));
         }
         else if (medication == "Adenosine")
         {

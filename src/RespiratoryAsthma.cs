@@ -2293,7 +2293,6 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
     /// </summary>
     public void MedicationGiven (string medication, string route, float currentDose, float metabolized) {
         if (medication == "Activated Charcoal") {
-            StartCoroutine(Adenosine(currentDose));
         }
         else if (medication == "Adenosine") {
             // Adenosine is judged by the metabolized amount, not by currentDose.

@@ -2347,7 +2347,6 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
         // Activated Charcoal
         if (medication == "Activated Charcoal")
         {
-            StartCoroutine(Adenosine(currentDose));
         }
         // Adenosine
         else if (medication == "Adenosine")

@@ -1700,7 +1700,6 @@ public class Tutorial : MonoBehaviour, IScenario
 	{
 		if (medication == "Activated Charcoal")
 		{
-			StartCoroutine(Adenosine(currentDose));
 		}
 		else if (medication == "Adenosine")
 		{

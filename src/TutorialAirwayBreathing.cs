@@ -1516,7 +1516,6 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
     {
         if (medication == "Activated Charcoal")
         {
-            StartCoroutine(Adenosine(currentDose));
         }
         else if (medication == "Adenosine")
         {

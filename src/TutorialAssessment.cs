@@ -1394,7 +1394,6 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
 
     public void MedicationGiven(string medication, string route, float currentDose, float metabolized) {
         if (medication == "Activated Charcoal") {
-            StartCoroutine(Adenosine(currentDose));
         } else if (medication == "Adenosine") {
             // Runs as a coroutine on this component, so NSR() or SVT() would stop it partway.
             StartCoroutine(Adenosine(currentDose));

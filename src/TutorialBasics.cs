@@ -2161,7 +2161,6 @@ public class TutorialBasics : MonoBehaviour, IScenario
     {
         if (medication == "Activated Charcoal")
         {
-            StartCoroutine(Adenosine(currentDose));
 
         }
         else if (medication == "Adenosine")

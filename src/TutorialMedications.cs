@@ -2009,7 +2009,6 @@ public class TutorialMedications : MonoBehaviour, IScenario
     {
         if (medication == "Activated Charcoal")
         {
-            StartCoroutine(Adenosine(currentDose));
         }
 
         else if (medication == "Adenosine")

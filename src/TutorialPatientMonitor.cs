@@ -1715,7 +1715,6 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
   {
     if(medication == "Activated Charcoal")
     {
-      StartCoroutine(Adenosine(currentDose));
     }
     else if(medication == "Adenosine")
     {

@@ -699,7 +699,6 @@ public class TutorialPump : MonoBehaviour, IScenario
 
         if (medication == "Activated Charcoal")
         {
-            StartCoroutine(Adenosine(currentDose));
         }
 
         if (medication == "Adenosine")
