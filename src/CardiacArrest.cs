@@ -1589,7 +1589,7 @@ public class CardiacArrest : MonoBehaviour, IScenario
                 respRate = paralysisRespRate;
                 phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
-                StartCoroutine(phys.Breathing());
+                phys.StartCoroutine("Breathing");
             }
             // The baseline respRate in patientData is zeroed as well, so paralysis overrides any
             // rate restored later from that baseline.
@@ -1599,7 +1599,7 @@ public class CardiacArrest : MonoBehaviour, IScenario
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;
-                StopCoroutine(phys.Breathing());
+                phys.StopCoroutine("Breathing");
             }
             phys.paralyzed = checkParalyzed;
         }

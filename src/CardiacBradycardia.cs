@@ -1942,7 +1942,7 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
                 respRate = paralysisRespRate;
                 phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
-                StartCoroutine(phys.Breathing());
+                phys.StartCoroutine("Breathing");
             }
             if (shouldParalyze)
             {
@@ -1950,7 +1950,7 @@ public class CardiacBradycardia : MonoBehaviour, IScenario
                 respRate = 0f;
                 phys.patientData["respRate"] = 0f;
                 phys.respRate = 0f;
-                StopCoroutine(phys.Breathing());
+                phys.StopCoroutine("Breathing");
             }
 
             phys.paralyzed = shouldParalyze;

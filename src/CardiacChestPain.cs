@@ -1880,7 +1880,7 @@ public class CardiacChestPain : MonoBehaviour, IScenario
                 respRate = paralysisRespRate;
                 phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
-                StartCoroutine(phys.Breathing());
+                phys.StartCoroutine("Breathing");
             }
 
             //"Turning on" paralysis
@@ -1892,7 +1892,7 @@ public class CardiacChestPain : MonoBehaviour, IScenario
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;
-                StopCoroutine(phys.Breathing());
+                phys.StopCoroutine("Breathing");
             }
 
             phys.paralyzed = newParalyzed;

@@ -2553,7 +2553,7 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
                 respRate = paralysisRespRate;
                 phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
-                StartCoroutine(phys.Breathing());
+                phys.StartCoroutine("Breathing");
             }
 
             if (paralyzed == true)
@@ -2564,7 +2564,7 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;
-                StopCoroutine(phys.Breathing());
+                phys.StopCoroutine("Breathing");
             }
 
             phys.paralyzed = paralyzed;

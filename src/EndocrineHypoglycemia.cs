@@ -1280,14 +1280,14 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
                 respRate = paralysisRespRate;
                 phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
-                StartCoroutine(phys.Breathing());
+                phys.StartCoroutine("Breathing");
             }
             if(newParalyzed){
                 paralysisRespRate = phys.patientData["respRate"];
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;
-                StopCoroutine(phys.Breathing());
+                phys.StopCoroutine("Breathing");
             }
             phys.paralyzed = newParalyzed;
         }

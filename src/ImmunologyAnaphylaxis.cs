@@ -1824,7 +1824,7 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
                 respRate = paralysisRespRate;
                 phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
-                StartCoroutine(phys.Breathing());
+                phys.StartCoroutine("Breathing");
             }
             if (paralyzed == true)
             {
@@ -1832,7 +1832,7 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;
-                StopCoroutine(phys.Breathing());
+                phys.StopCoroutine("Breathing");
             }
             phys.paralyzed = paralyzed;
         }

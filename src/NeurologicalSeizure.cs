@@ -2386,7 +2386,7 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
                 respRate = paralysisRespRate;
                 phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
-                StartCoroutine(phys.Breathing());
+                phys.StartCoroutine("Breathing");
             }
             if (paralyzed == true)
             {
@@ -2394,7 +2394,7 @@ public class NeurologicalSeizure : MonoBehaviour, IScenario
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;
-                StopCoroutine(phys.Breathing());
+                phys.StopCoroutine("Breathing");
             }
             phys.paralyzed = paralyzed;
         }

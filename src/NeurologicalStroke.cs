@@ -1574,7 +1574,7 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
                 respRate = paralysisRespRate;
                 phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
-                StartCoroutine(phys.Breathing());
+                phys.StartCoroutine("Breathing");
             }
             if (newParlayzedStatus)
             {
@@ -1582,7 +1582,7 @@ public class NeurologicalStroke : MonoBehaviour, IScenario
                 respRate = 0f;
                 phys.patientData["respRate"] = 0f;
                 phys.respRate = 0f;
-                StopCoroutine(phys.Breathing());
+                phys.StopCoroutine("Breathing");
             }
             phys.paralyzed = newParlayzedStatus;
         }

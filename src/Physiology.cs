@@ -546,7 +546,7 @@ public partial class Physiology : MonoBehaviour {
 		sceneScript.SetPatientPosition((int)patientData["initialPosition"]);
 
 		//starts breathing
-		StartCoroutine(Breathing());
+		StartCoroutine("Breathing");
 		
 		
 		

@@ -1685,7 +1685,7 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
                 respRate = paralysisRespRate;
                 phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
-                StartCoroutine(phys.Breathing());
+                phys.StartCoroutine("Breathing");
             }
             if (newParalyzed) {
                 // The rate is zeroed in all three places so that CalculateRespRate, which copies
@@ -1694,7 +1694,7 @@ public class RespiratoryAsthma : MonoBehaviour, IScenario {
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;
-                StopCoroutine(phys.Breathing());
+                phys.StopCoroutine("Breathing");
             }
             phys.paralyzed = newParalyzed;
         }

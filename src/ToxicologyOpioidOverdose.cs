@@ -1581,7 +1581,7 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
                 respRate = paralysisRespRate;
                 phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
-                StartCoroutine(phys.Breathing());
+                phys.StartCoroutine("Breathing");
             }
             if (retVal == true)
             {
@@ -1590,7 +1590,7 @@ public class ToxicologyOpioidOverdose : MonoBehaviour, IScenario
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;
-                StopCoroutine(phys.Breathing());
+                phys.StopCoroutine("Breathing");
             }
 
             phys.paralyzed = retVal;

@@ -1023,7 +1023,7 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
                 phys.patientData["respRate"] = paralyzedRespRate;
                 respRate = paralyzedRespRate;
                 phys.respRate = phys.patientData["respRate"];
-                StartCoroutine(phys.Breathing());
+                phys.StartCoroutine("Breathing");
             }
             if (paralyzed)
             {
@@ -1032,7 +1032,7 @@ public class TutorialAirwayBreathing : MonoBehaviour, IScenario
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;
-                StopCoroutine(phys.Breathing());
+                phys.StopCoroutine("Breathing");
             }
             phys.paralyzed = paralyzed;
         }

@@ -970,7 +970,7 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
                 respRate = paralysisRespRate;
                 phys.patientData["respRate"] = paralysisRespRate;
                 phys.respRate = phys.patientData["respRate"];
-                StartCoroutine(phys.Breathing());
+                phys.StartCoroutine("Breathing");
             }
             
             if (tempParalyzed) {
@@ -978,7 +978,7 @@ public class TutorialAssessment : MonoBehaviour, IScenario {
                 respRate = 0;
                 phys.patientData["respRate"] = 0;
                 phys.respRate = 0;
-                StopCoroutine(phys.Breathing());
+                phys.StopCoroutine("Breathing");
             }
             phys.paralyzed = tempParalyzed;
         }

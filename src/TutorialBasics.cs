@@ -1443,13 +1443,13 @@ public class TutorialBasics : MonoBehaviour, IScenario
             if (!isParalyzed)
             {
                 phys.respRate = phys.patientData["respRate"];
-                StartCoroutine(phys.Breathing());
+                phys.StartCoroutine("Breathing");
             }
             if (isParalyzed == true)
             {
                 respRate = 0;
                 phys.respRate = 0f;
-                StopCoroutine(phys.Breathing());
+                phys.StopCoroutine("Breathing");
             }
             phys.paralyzed = isParalyzed;
         }

@@ -1154,8 +1154,8 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
         respRate = paralysisRespRate;
         phys.patientData["respRate"] = paralysisRespRate;
         phys.respRate = phys.patientData["respRate"];
-        // Started on this behaviour, so StopAllCoroutines in SVT and CoarseVF also stops it.
-        StartCoroutine(phys.Breathing());
+        // Restarted on phys, where Physiology started the one breathing loop.
+        phys.StartCoroutine("Breathing");
       }
       if(paralyzed == true)
       {
@@ -1163,7 +1163,7 @@ public class TutorialPatientMonitor : MonoBehaviour, IScenario {
         respRate = 0;
         phys.patientData["respRate"] = 0;
         phys.respRate = 0;
-        StopCoroutine(phys.Breathing());
+        phys.StopCoroutine("Breathing");
       }
 
       phys.paralyzed = paralyzed;

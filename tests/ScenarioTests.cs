@@ -375,6 +375,21 @@ namespace Tests
         }
 
         [Fact]
+        public void NeurologicalStrokeParalysisWearsOffAndBreathingResumesAtItsRate()
+        {
+            Begin("NeurologicalStroke", 2);
+            Iv();
+            Draw("12mL", 40, "succinylcholine");
+            Push(Lock);
+            for (int i = 0; i < 6 && !Phys.paralyzed; i++) s.Do("wait 5");
+            Assert.True(Phys.paralyzed);
+            for (int i = 0; i < 30 && Phys.paralyzed; i++) s.Do("wait 5");
+            Assert.False(Phys.paralyzed);
+            s.Do("wait 25");
+            Assert.InRange(Phys.actualRespRate, Phys.respRate - 3, Phys.respRate + 3);
+        }
+
+        [Fact]
         public void RespiratoryAsthmaEpinephrineAndNebulesRaiseTheSaturation()
         {
             Begin("RespiratoryAsthma", 6);
