@@ -3893,7 +3893,7 @@ public class CardiacTachycardia : MonoBehaviour, IScenario
                         }
                         else
                         {
-                            if (recordedEvent.vitalSign.ECGRhythm == "VTach")
+                            if (recordedEvent.vitalSign.ECGRhythm == "AFib")
                             {
                                 phys.AddResult(recordedEvent.timeStamp, recordedEvent.message, "This medication is appropriate for this patient", "Green", recordedEvent);
                             }

@@ -256,6 +256,22 @@ namespace Tests
             s.Do("click Patient Model/Lifepak Monitor", "wait 0.5", "click " + B("sync"), "click " + B("charge"), "wait 4");
             for (int i = 0; i < 10 && !Logged("Cardioversion"); i++) s.Do("drag " + B("shock") + " 0 0");
             Assert.Equal("Green", Colour(End(), "Midazolam"));
+
+            // AFib stays AFib through the cardioversion, and the amiodarone infusion after it is right.
+            Begin("CardiacTachycardia", 18);
+            Assert.Equal("AFib", F("scenarioType"));
+            Use("traumashears", "male_shirt"); Use("defibpads", "male_chest");
+            s.Do("click Patient Model/Lifepak Monitor", "wait 0.5", "click " + B("sync"), "click " + B("charge"), "wait 4");
+            for (int i = 0; i < 10 && !Logged("Cardioversion"); i++) s.Do("drag " + B("shock") + " 0 0");
+            Iv();
+            Use("iv_pump", "Saline Lock Left Arm"); Use("iv_saline_100", "IV Pump(Clone)");
+            Draw("12mL", 36, "amiodarone");
+            var slot = UnityEngine.Object.FindObjectsOfType<MedicationSlot>().First(m => m.mainMenu && m.fluidVolume > 0);
+            s.Do("click " + Session.PathOf(slot.gameObject), "wait 0.2", "click Bag IV Pump", "wait 0.5", "drag Plunger 0 600", "wait 0.5", "click Medication/Discontinue", "wait 0.5");
+            s.Do("click IV Pump(Clone)", "wait 0.5", "click Presets/amiodarone", "click Pump Settings/Apply", "click Current Settings/Start", "wait 10", "click Close Item");
+            Assert.True(Logged("AmiodaroneInfusion"));
+            Assert.Equal("AFib", Phys.currentRhythm);
+            Assert.Equal("Green", Colour(End(), "Amiodarone Infusion"));
         }
 
         [Fact]
