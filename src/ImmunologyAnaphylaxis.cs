@@ -3746,7 +3746,7 @@ public class ImmunologyAnaphylaxis : MonoBehaviour, IScenario
                 }
                 else
                 {
-                    if (obj.eventDose > 0.3f && obj.eventDose < 0.6)
+                    if (obj.eventDose >= 0.3f && obj.eventDose < 0.6)
                     {
                         phys.AddResult(obj.timeStamp, obj.message, "This medication is indicated for this patient", "Green", obj);
                     }

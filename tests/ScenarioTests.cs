@@ -310,12 +310,15 @@ namespace Tests
             Push("male_leg_upper_left");
             s.Do("click Fast Forward", "wait 30", "wait 15");
             Assert.True(Phys.bpSystolic >= sbp + 9, sbp + " -> " + Phys.bpSystolic);
+            Draw("1mL", 55, "epinephrineIM");   // a repeat dose of 0.3 mg, the low end of the range
+            Push("male_leg_upper_left");
             Use("activatedcharcoal", "Mouth");   // the mistake
             s.Do("key BackQuote", "click Development Console/VTach", "key BackQuote", "wait 6");
             Assert.Equal("VTach", Phys.currentRhythm);
 
             var rows = End();
             Assert.Equal("Green", Colour(rows, "IM medication administration: Epinephrine"));
+            Assert.Equal("Green", Colour(rows, "Epinephrine 0.30 mg"));
             Assert.Equal("Red", Colour(rows, "Activated Charcoal"));
             Assert.True(Failed);
         }
