@@ -2486,12 +2486,11 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
                     phys.AddResult(myEvent.timeStamp, myEvent.message,"Glucagon administration is outside of your defined scope of practice","Red",myEvent);
                     isCriticalError = true;
                 }else if(myEvent.vitalSign.LOC != "Alert"){
-                    phys.AddResult(myEvent.timeStamp, myEvent.message, "It is reasonable to administer IM glucagon to unresponsive patients", "Red",myEvent);
-                }
-                if(failedIVCount >= 1){
-                    phys.AddResult(myEvent.timeStamp, myEvent.message, "It is reasonable to administer IM glucagon to patients with di", "Red",myEvent);
+                    phys.AddResult(myEvent.timeStamp, myEvent.message, "It is reasonable to administer IM glucagon to unresponsive patients", "Green",myEvent);
+                }else if(failedIVCount >= 1){
+                    phys.AddResult(myEvent.timeStamp, myEvent.message, "It is reasonable to administer IM glucagon to patients with di", "Green",myEvent);
                 }else{
-                    phys.AddResult(myEvent.timeStamp,myEvent.message,"Oral medications should not be provided to patients that are not alert","Red",myEvent);
+                    phys.AddResult(myEvent.timeStamp,myEvent.message,"Whenever possible, conscious hypoglycemic patients should receive oral glucose","Red",myEvent);
                 }
             }else if(myEvent.eventName == "IVHaloperidol" || myEvent.eventName == "IMHaloperidol"){
                 if(PlayerPrefs.GetInt("scope_haloperidol_inj") == 0){

@@ -299,6 +299,19 @@ namespace Tests
         }
 
         [Fact]
+        public void EndocrineHypoglycemiaImGlucagonForTheUnresponsive()
+        {
+            Begin("EndocrineHypoglycemia", 1);
+            s.Do("wait 5");
+            Assert.Equal("unconscious", F("scenarioType"));
+            Assert.Equal("Unresponsive", Phys.LOC);
+            Prefilled("glucagon", "male_leg_upper_left");
+
+            var glucagon = End().Where(r => r.text.Contains("Glucagon")).ToList();
+            Assert.Equal("Green", Assert.Single(glucagon).colour);
+        }
+
+        [Fact]
         public void ImmunologyAnaphylaxisImEpinephrineLiftsThePressure()
         {
             Begin("ImmunologyAnaphylaxis", 6);
