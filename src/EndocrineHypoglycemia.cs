@@ -2744,9 +2744,9 @@ public class EndocrineHypoglycemia : MonoBehaviour, IScenario{
                 phys.AddResult(myEvent.timeStamp, myEvent.message, null,"Info",myEvent);
             }
         }
-        // Reached only if the scenario started Unresponsive and at least one airway adjunct or ETT
-        // event was recorded.
-        if(wasUnconscious == "Unresponsive" & unnecessaryAirways){
+        // Reached only if the scenario started Unresponsive and no airway adjunct or ETT event was
+        // recorded.
+        if(wasUnconscious == "Unresponsive" & !unnecessaryAirways){
             if(PlayerPrefs.GetInt("scope_opa") == 1 || PlayerPrefs.GetInt("scope_npa") == 1){
                 phys.AddResult("-----","Airway Management","Patients with snoring respirations should receive airway management","Red");
             }
