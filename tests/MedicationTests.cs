@@ -123,7 +123,7 @@ namespace Tests
             s.Do("click Toolbar/medicationmanager", "wait 0.5", "click Remove Medication", "click 3mL", "click Add Syringe", "click naloxone", "click Add Medication", "wait 0.2");
             s.Do("click Lid", "drag Barrel 0 300", "wait 0.5", "drag Plunger 0 -80", "wait 1", "drag Barrel 0 -200", "wait 0.5");
             s.Do("click Add Label", "wait 0.1", "type LabelField Naloxone", "click Label Popup/OK", "drag Barrel -740 0", "wait 0.5", "click Close Item", "wait 0.5");
-            var naloxone = Object.FindObjectsOfType<MedicationSlot>().First(m => m.mainMenu && m.fluidVolume > 0);
+            var naloxone = Object.FindObjectsOfType<MedicationSlot>().First(m => m.mainMenu && m.fluidVolume > 0.001f);
             float morphine = bag.medicationContents["Morphine"];
             s.Do("click " + Host.Session.PathOf(naloxone.gameObject), "wait 0.2", "click Bag Left Arm", "wait 0.5", "drag Plunger 0 -20", "wait 0.5");
             var syringe = Object.FindObjectOfType<SyringeApplied>();
