@@ -86,9 +86,10 @@ namespace Tests
         /// <summary>The prepared syringe given in full at the site.</summary>
         void Push(string site)
         {
-            var slot = UnityEngine.Object.FindObjectsOfType<MedicationSlot>().First(m => m.mainMenu && m.fluidVolume > 0.001f);   // an emptied one keeps a float residue
-            s.Do("click " + Session.PathOf(slot.gameObject), "wait 0.2", "click " + site, "wait 0.5", "drag Plunger 400 0", "wait 0.5", "click Close Item", "wait 0.5");
+            s.Do("click " + Session.PathOf(Prepared().gameObject), "wait 0.2", "click " + site, "wait 0.5", "drag Plunger 400 0", "wait 0.5", "click Close Item", "wait 0.5");
         }
+        /// <summary>The prepared syringe that holds a dose; an emptied one keeps a float residue.</summary>
+        MedicationSlot Prepared() => UnityEngine.Object.FindObjectsOfType<MedicationSlot>().First(m => m.mainMenu && m.fluidVolume > 0.001f);
         void Console(string field, int value) => s.Do("key BackQuote", "type " + field + " " + value, "click Development Console/Apply");
         string DiastolicInConsole()
         {
@@ -266,8 +267,7 @@ namespace Tests
             Iv();
             Use("iv_pump", "Saline Lock Left Arm"); Use("iv_saline_100", "IV Pump(Clone)");
             Draw("12mL", 36, "amiodarone");
-            var slot = UnityEngine.Object.FindObjectsOfType<MedicationSlot>().First(m => m.mainMenu && m.fluidVolume > 0.001f);
-            s.Do("click " + Session.PathOf(slot.gameObject), "wait 0.2", "click Bag IV Pump", "wait 0.5", "drag Plunger 0 600", "wait 0.5", "click Medication/Discontinue", "wait 0.5");
+            s.Do("click " + Session.PathOf(Prepared().gameObject), "wait 0.2", "click Bag IV Pump", "wait 0.5", "drag Plunger 0 600", "wait 0.5", "click Medication/Discontinue", "wait 0.5");
             s.Do("click IV Pump(Clone)", "wait 0.5", "click Presets/amiodarone", "click Pump Settings/Apply", "click Current Settings/Start", "wait 10", "click Close Item");
             Assert.True(Logged("AmiodaroneInfusion"));
             Assert.Equal("AFib", Phys.currentRhythm);
